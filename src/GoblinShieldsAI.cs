@@ -1,0 +1,53 @@
+using System.Collections;
+
+/// <summary>
+/// Flees fire. Otherwise it chases to attack and idles while skills recharge.
+/// </summary>
+public class GoblinShieldsAI : AIBase
+{
+    protected override IEnumerator StartAI()
+    {
+        while (!actor.isDestroy)
+        {
+            while (IsLock())
+            {
+                yield return null;
+            }
+
+            if (actor.HasBuffType(BuffType.Fire))
+            {
+                MoveScare(1, 3);
+            }
+            else if (FindTarget())
+            {
+                if (FindSkill())
+                {
+                    float distance = CommonUtil.Distance(actor, actor.targetObject);
+                    float shotRangge = actor.currSkillData.skillVo.Distance * MapManager.textSize;
+                    if (distance < shotRangge)
+                    {
+                        Attack();
+                        yield return null;
+                        while (actor.hasCreateMagic || actor.magicBase != null)
+                        {
+                            yield return null;
+                        }
+                    }
+                    else
+                    {
+                        MoveTo();
+                    }
+                }
+                else
+                {
+                    Idle();
+                }
+            }
+            else
+            {
+                Idle();
+            }
+            yield return null;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses only the base monster behaviour.
+/// </summary>
+public class LavaBall : Monster
+{
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// 范围回血
+/// </summary>
+public class Skill_Immediate_Range_Health : MagicBase
+{
+    protected override void StartMagic()
+    {
+        base.StartMagic();
+
+        transform.position = caster.transform.position;
+        GameObject.Instantiate(magicRes["MainEffect"], transform);
+    }
+
+    /// <summary>
+    /// Heals on the same Interval timer as the damage skills; the centre is fixed where the caster
+    /// stood at start.
+    /// </summary>
+    protected override void UpdateMagic()
+    {
+        base.UpdateMagic();
+
+        // 计算伤害
+        if (Time.time > damageTime)
+        {
+            damageTime = Time.time + skillVo.Interval;
+            DoDamage();
+        }
+    }
+
+    protected void DoDamage()
+    {
+        // 伤害
+        List<Actor> list = CommonUtil.DamageList(caster, skillVo, transform.position, skillVo.DamageRange * MapManager.textSize);
+        for (int i = list.Count - 1; i > -1; i--)
+        {
+            // 增幅血量
+            list[i].AddHp((uint)(skillVo.AddHp * (float)caster.actorData.maxHp));
+        }
+    }
+}
