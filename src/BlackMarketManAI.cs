@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Proto;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Assets.Script.Common;
 using UnityEngine;
 
 public class FireItem : BurnItem

@@ -1,8 +1,5 @@
-using Assets.Script.Scene;
-using Assets.Script.Common;
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Script.Game;
 
 public class IceGrassItem : BurnItem
 {

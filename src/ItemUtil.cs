@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using System.Linq;
-using pbc;
 
 public class ItemUtil {
     public static Dictionary<uint, float> itemCD = new Dictionary<uint, float>();

@@ -1,9 +1,7 @@
-using SWNetwork;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
-using Telrador;
 using DG.Tweening;
 
 /// <summary>

@@ -1,9 +1,6 @@
-using SWNetwork;
 using UnityEngine;
 using System;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Telrador;
 using Google.Protobuf.Collections;
 using DG.Tweening;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 
 public class MapManager : Singleton<MapManager> {
 

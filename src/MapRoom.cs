@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Google.Protobuf.Protocol;
 using UnityEngine;
 
 public class MapRoom

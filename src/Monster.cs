@@ -1,5 +1,3 @@
-using Assets.Script.Common;
-using Assets.Script.Game;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

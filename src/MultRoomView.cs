@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Protocol;
 
 
 public class MultRoomView : MonoBehaviour

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Protocol;
-using Util;
 
 public class MultRoomWaitingView : MonoBehaviour
 {

@@ -1,6 +1,3 @@
-using Assets.Script.Common;
-using Assets.Script.Game;
-using Assets.Script.Scene;
 using UnityEngine;
 
 public class Npc : SceneBase

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Script.Common;
 using System.Collections.Generic;
 
 /// <summary>

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Game;
-using Util;
 
 
 public class PlayerHeadBar : HeadBar

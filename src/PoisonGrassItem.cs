@@ -1,5 +1,3 @@
-using Assets.Script.Scene;
-using Assets.Script.Common;
 using UnityEngine;
 /// <summary>
 /// 抗毒草

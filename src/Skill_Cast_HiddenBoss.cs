@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BestHTTP.WebSocket;
 
 /*
 * 傲罗蓄力攻击技能

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BestHTTP.WebSocket;
 
 /*
 * 扇形技（目前为直线形式）

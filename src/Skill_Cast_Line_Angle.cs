@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BestHTTP.WebSocket;
 
 /*
  * 指定角度发射（目前是单发没加动画）

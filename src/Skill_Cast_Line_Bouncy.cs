@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BestHTTP.WebSocket;
 using System.Collections.Generic;
 
 /*

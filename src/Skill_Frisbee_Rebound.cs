@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BestHTTP.WebSocket;
 
 /*
 * 回旋镖

@@ -1,6 +1,4 @@
-using Assets.Script.Common;
 using UnityEngine;
-using Assets.Script.Scene;
 
 public class WoodenItem : BurnItem
 {

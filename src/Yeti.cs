@@ -1,4 +1,3 @@
-using Nature;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

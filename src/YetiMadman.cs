@@ -1,5 +1,4 @@
 using UnityEngine;
-using Nature;
 /// <summary>
 /// 技能BOSS
 /// </summary>
