@@ -156,7 +156,7 @@ public class ArenaDeathView : MonoBehaviour {
     //选择元素
     public void SelectElement() {
         if(elementType > 0) {
-            DataManager.SetElementLevel(element, elementType, DataManager.GetElementLevel(element, elementType));
+            DataManager.SetElementLevel(element, elementType, DataManager.GetElementLevel(element, elementType) + 1);
             EventSystem.DispatchEvent(EventType.ShowMsg, LanguageManager.GetText("210047"));
         }
         // The element branch is skipped when no element qualified, but the countdown still starts.

@@ -12,7 +12,7 @@ public class AudioPlayer: MonoBehaviour
     /// <summary>
     /// Clears any queued Play2 request so it cannot replace this sound later.
     /// </summary>
-    public void Play(string resName, bool loop)
+    public void Play(string resName, bool loop = false)
     {
         audioResName = string.Empty;
         if (string.IsNullOrEmpty(resName))

@@ -94,6 +94,14 @@ public class EventSystem
         eventData.data = data;
         messages.Add(eventData);
     }
+
+    /// <summary>
+    /// Several values are queued together as one object[] payload.
+    /// </summary>
+    public static void DispatchEvent(string type, params object[] data)
+    {
+        DispatchEvent(type, (object)data);
+    }
 }
 
 public class DelegateEvent

@@ -110,7 +110,7 @@ public class LevelResultDetailView : MonoBehaviour
             rewardDiamondValue.text = "0";
         }
 
-        if (result == LevelResultEnum.Win)
+        if (result == LevelResultEnum.Victory)
         {
             killObj.SetActive(failedTxt);
 

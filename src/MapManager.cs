@@ -17,7 +17,7 @@ public class MapManager : Singleton<MapManager> {
 	public MapRoom currRoom = null;
 	public bool levelOver = false;
 	public bool isAppearBoss = false;
-	public SceneType sceneType = SceneType.Home; // 0主   1小关
+	public SceneType sceneType = SceneType.Login; // 0主   1小关
 	public LevelType currLevelType;
 	public List<MapRoom> allRoomList = new List<MapRoom>();
 

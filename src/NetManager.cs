@@ -63,7 +63,7 @@ public class NetManager : Singleton<NetManager>
         }
         else
         {
-            if (Singleton<MapManager>.Instance.sceneType != SceneType.Main && !NetProxy.isMultPlayer) Singleton<WindowManager>.Instance.OpenWindow("DisConnectView", null);
+            if (Singleton<MapManager>.Instance.sceneType != SceneType.Login && !NetProxy.isMultPlayer) Singleton<WindowManager>.Instance.OpenWindow("DisConnectView", null);
         }
     }
 

@@ -8,7 +8,7 @@ using UnityEngine;
 public class UIManager : Singleton<UIManager>
 {
     public delegate void CallBack();
-    private Dictionary<string, GameObject> viewDic = new Dictionary<string, GameObject>();
+    public Dictionary<string, GameObject> viewDic = new Dictionary<string, GameObject>();
     
     public UIManager() {}
 
