@@ -26,11 +26,16 @@ namespace UnityEngine
         {
         }
 
-        internal GameObject(string name, bool inScene)
+        internal GameObject(string name, bool inScene) : this(name, inScene, typeof(Transform))
+        {
+        }
+
+        /// <summary>A UI object is made with a RectTransform.</summary>
+        internal GameObject(string name, bool inScene, Type transformType)
         {
             this.name = name;
             this.inScene = inScene;
-            transformValue = (Transform)AttachComponent(typeof(Transform));
+            transformValue = (Transform)AttachComponent(transformType);
             if (inScene) all.Add(this);
         }
 

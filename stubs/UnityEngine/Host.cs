@@ -29,6 +29,9 @@ namespace UnityEngine
         /// <summary>Run after LateUpdate (tweens).</summary>
         internal static Action LateStep;
 
+        /// <summary>Run by Reset after the scene is cleared (state kept by the subsystems).</summary>
+        internal static Action Cleared;
+
         /// <summary>Seconds of one frame when stepping on the fixed clock.</summary>
         public const float FrameTime = 1f / 60f;
 
@@ -102,7 +105,9 @@ namespace UnityEngine
             GameObject.all.Clear();
             invocations.Clear();
             destroys.Clear();
+            lock (mainThread) mainThread.Clear();
             Time.Reset();
+            Cleared?.Invoke();
         }
 
         private static MonoBehaviour[] Behaviours()

@@ -129,7 +129,7 @@ namespace UnityEngine
 
         private static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
-            GameObject copy = new GameObject(source.name, false);
+            GameObject copy = new GameObject(source.name, false, source.transform.GetType());
             copy.activeSelfValue = source.activeSelf;
             copy.layer = source.layer;
             copy.tag = source.tag;
@@ -139,6 +139,7 @@ namespace UnityEngine
             copy.transform.localPosition = st.localPosition;
             copy.transform.localEulerAngles = st.localEulerAngles;
             copy.transform.localScale = st.localScale;
+            if (st is RectTransform rect) ((RectTransform)copy.transform).sizeDelta = rect.sizeDelta;
             foreach (Component c in source.components)
             {
                 if (c is Transform) continue;
