@@ -53,7 +53,7 @@ namespace UnityEngine
             AnimatorState state = states.Find(s => s.name == stateName);
             if (state == null)
             {
-                Debug.LogWarning("Animator.GotoState: State could not be found: " + stateName);
+                if (states.Count > 0) Debug.LogWarning("Animator: no state " + stateName + " on " + name);
                 return;
             }
             if (state == current) return;

@@ -101,9 +101,9 @@ namespace UnityEngine
         private static Type ComponentType(string name)
         {
             if (types.TryGetValue(name, out Type found)) return found;
-            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (string space in new[] { "", "UnityEngine.", "UnityEngine.UI.", "UnityStandardAssets.ImageEffects." })
             {
-                foreach (string space in new[] { "", "UnityEngine.", "UnityEngine.UI.", "UnityStandardAssets.ImageEffects." })
+                foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
                 {
                     Type type = assembly.GetType(space + name);
                     if (type != null && typeof(Component).IsAssignableFrom(type)) return types[name] = type;
