@@ -37,14 +37,20 @@ namespace UnityEngine
         /// <summary>The states, filled from the prefab data.</summary>
         public List<AnimatorState> states = new List<AnimatorState>();
         public float speed = 1f;
-        private AnimatorState current;
-        private float stateTime;
-        private bool begun;
+        [NonSerialized] private AnimatorState current;
+        [NonSerialized] private float stateTime;
+        [NonSerialized] private bool begun;
 
         [ModuleInitializer]
         internal static void Register()
         {
             Host.LateStep += StepAll;
+        }
+
+        /// <summary>The state playing: the first one (the default state) until Play names another.</summary>
+        private AnimatorState Current
+        {
+            get { return current ?? (current = states.Count > 0 ? states[0] : null); }
         }
 
         /// <summary>Goes to the state; one already playing goes on from where it is.</summary>
@@ -56,7 +62,7 @@ namespace UnityEngine
                 if (states.Count > 0) Debug.LogWarning("Animator: no state " + stateName + " on " + name);
                 return;
             }
-            if (state == current) return;
+            if (state == Current) return;
             current = state;
             stateTime = 0f;
             begun = false;
@@ -69,7 +75,8 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            float length = current == null ? 0f : speed == 0f ? float.PositiveInfinity : current.length / Math.Abs(speed);
+            AnimatorState state = Current;
+            float length = state == null ? 0f : speed == 0f ? float.PositiveInfinity : state.length / Math.Abs(speed);
             return new AnimatorStateInfo { length = length };
         }
 
@@ -94,7 +101,7 @@ namespace UnityEngine
         /// <summary>Moves the state's clock on and fires the events it passes (those at 0 when the clip starts or loops).</summary>
         private void Advance(float dt)
         {
-            AnimatorState state = current;
+            AnimatorState state = Current;
             if (state == null || dt <= 0f) return;
             bool loop = state.loop && state.length > 0f;
             while (dt > 0f && current == state && !destroyed)

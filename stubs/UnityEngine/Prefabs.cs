@@ -11,7 +11,7 @@
 // for structs in field order ([1, 2] is a Vector2), objects for classes and structs by field name. For a field of a
 // UnityEngine.Object type the value is a reference: "/" the prefab's root, "/Panel/Title" the object at that path
 // (its component of the field's type), or the name of another prefab under data/prefabs; for art and sound types a
-// name gives a blank asset of that name. An Animator lists its states:
+// name gives a blank asset of that name. An Animator lists its states, the first playing until Play names another:
 //   "states": [ { "name": "Attack1", "length": 0.8, "loop": false,
 //                 "events": [ { "time": 0.3, "functionName": "ExecuteAttack", "intParameter": 1 } ] } ]
 // A game component's serialized fields (public or [SerializeField], not [HideInInspector]) of a UnityEngine.Object
