@@ -17,10 +17,10 @@ namespace UnityEngine
             name = Path.GetFileName(folder);
         }
 
-        /// <summary>A bundle over a folder; a relative path is taken inside Application.streamingAssetsPath.</summary>
+        /// <summary>A bundle over a folder; a relative path not found as given is taken inside Application.streamingAssetsPath.</summary>
         public static AssetBundle LoadFromFile(string path)
         {
-            string full = Path.IsPathRooted(path) ? path : Path.Combine(Application.streamingAssetsPath, path);
+            string full = Path.IsPathRooted(path) || Directory.Exists(path) ? path : Path.Combine(Application.streamingAssetsPath, path);
             return new AssetBundle(full);
         }
 
