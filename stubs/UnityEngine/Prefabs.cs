@@ -221,7 +221,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(Members | BindingFlags.DeclaredOnly))
                 {
-                    if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.IsInitOnly || f.IsDefined(typeof(HideInInspector))) continue;
+                    if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType.Assembly != engine || f.IsInitOnly || f.IsDefined(typeof(HideInInspector))) continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     if (ReferenceEquals(f.GetValue(c), null)) f.SetValue(c, Placeholder(f.FieldType, f.Name));
                 }
