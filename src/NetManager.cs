@@ -35,7 +35,7 @@ public class NetManager : Singleton<NetManager>
             rakPeerInterface.SetOccasionalPing(true);
         }
 
-        rakPeerInterface.Connect("203.0.113.10", 9000, string.Empty, 0);
+        rakPeerInterface.Connect(Define.ServerHost, Define.ServerPort, string.Empty, 0);
     }
 
     public void SendMessage(MsgHead msgType, Google.Protobuf.IMessage msg)

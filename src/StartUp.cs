@@ -34,7 +34,7 @@ public class StartUp : Singleton<StartUp>
 	private IEnumerator RequestVersion()
 	{
 		Singleton<Loading>.Instance.loginTxt.text = "检查资源版本...";
-		string url = "https://elemental.example/version.txt";
+		string url = Define.VersionUrl;
 		WWW www = new WWW(url);
 		yield return www;
 		Debug.Log(www.text);
