@@ -28,7 +28,7 @@ namespace MiniJSON
                 case JsonValueKind.String:
                     return element.GetString();
                 case JsonValueKind.Number:
-                    return element.TryGetInt64(out long number) ? number : element.GetDouble();
+                    return element.TryGetInt64(out long number) ? (object)number : element.GetDouble();
                 case JsonValueKind.True:
                     return true;
                 case JsonValueKind.False:

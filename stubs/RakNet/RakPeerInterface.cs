@@ -147,7 +147,8 @@ namespace RakNet
         private Connection NewConnection(TcpClient client)
         {
             client.NoDelay = true;
-            return new Connection { client = client, address = new SystemAddress(client.Client.RemoteEndPoint.ToString().Replace(':', '|')) };
+            IPEndPoint remote = (IPEndPoint)client.Client.RemoteEndPoint;
+            return new Connection { client = client, address = new SystemAddress(remote.Address.MapToIPv4() + "|" + remote.Port) };
         }
 
         private List<Connection> Snapshot()
