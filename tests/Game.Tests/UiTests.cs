@@ -7,11 +7,12 @@ using System.Net.Sockets;
 using System.Threading.Tasks;
 using UnityEngine;
 
-public class UiTests : Frames
+/// <summary>A fresh data folder (Application.streamingAssetsPath) and persistent folder for each test.</summary>
+public abstract class DataFrames : Frames
 {
-    private readonly string data = Path.Combine(Path.GetTempPath(), "uitests-" + Guid.NewGuid().ToString("N"));
+    protected readonly string data = Path.Combine(Path.GetTempPath(), "uitests-" + Guid.NewGuid().ToString("N"));
 
-    public UiTests()
+    protected DataFrames()
     {
         Application.streamingAssetsPath = data;
         Application.persistentDataPath = Path.Combine(data, "persistent");
@@ -23,12 +24,15 @@ public class UiTests : Frames
         if (Directory.Exists(data)) Directory.Delete(data, true);
     }
 
-    private void Write(string file, string text)
+    protected void Write(string file, string text)
     {
         Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(data, file)));
         File.WriteAllText(Path.Combine(data, file), text);
     }
+}
 
+public class UiTests : DataFrames
+{
     [Fact]
     public void WindowsOpenWithArgumentsHideOnCloseAndCloseAllKeepsTheRoot()
     {
@@ -92,32 +96,6 @@ public class UiTests : Frames
         ResourceManager.Instance.LoadEffect((label, go) => labels.Add(label + ":" + go.name), () => labels.Add("done"), new List<string> { "HitEffect", "Hit", "MissEffect", "" });
         Assert.Equal(new[] { "HitEffect:Hit", "done" }, labels);
         ResourceManager.Instance.LoadMagic("Fire", null);
-    }
-
-    [Fact]
-    public void TheActionButtonFollowsBothActionPayloads()
-    {
-        Write("prefabs/gui/MainUI.json", "{ \"components\": [ { \"type\": \"MainUI\" } ] }");
-        NetProxy.gameInfo = new GameInfo();
-        NetProxy.shortInfo = new ShortInfo();
-        NetProxy.mailList = new List<MailTitle>();
-        ActorCFG.items["1_1"] = new ActorVo { Id = 1, Level = 1, Skills = "" };
-        GameData.myData = new ActorData(1);
-        WindowManager.Instance.OpenWindow("MainUI");
-        MainUI main = MainUI.Instance;
-
-        EventSystem.DispatchEvent(EventType.ActionEvent, new object[] { SceneEventType.NpcEvent, null, (uint)NpcEventType.Shop, "" });
-        EventSystem.Update();
-        Assert.True(main.actionBtn.activeSelf);
-        main.Action();
-        Assert.True(WindowManager.Instance.HasWindow("ShopView"));
-
-        WindowManager.Instance.CloseWindow("ShopView");
-        EventSystem.DispatchEvent(EventType.ActionEvent, SceneEventType.None);
-        EventSystem.Update();
-        Assert.False(main.actionBtn.activeSelf);
-        main.Action();
-        Assert.False(WindowManager.Instance.HasWindow("ShopView"));
     }
 
     [Fact]

@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+
+public class MainUITests : DataFrames
+{
+    [Fact]
+    public void TheActionButtonFollowsBothActionPayloads()
+    {
+        Write("prefabs/gui/MainUI.json", "{ \"components\": [ { \"type\": \"MainUI\" } ] }");
+        NetProxy.gameInfo = new GameInfo();
+        NetProxy.shortInfo = new ShortInfo();
+        NetProxy.mailList = new List<MailTitle>();
+        ActorCFG.items["1_1"] = new ActorVo { Id = 1, Level = 1, Skills = "" };
+        GameData.myData = new ActorData(1);
+        WindowManager.Instance.OpenWindow("MainUI");
+        MainUI main = MainUI.Instance;
+
+        EventSystem.DispatchEvent(EventType.ActionEvent, new object[] { SceneEventType.NpcEvent, null, (uint)NpcEventType.Shop, "" });
+        EventSystem.Update();
+        Assert.True(main.actionBtn.activeSelf);
+        main.Action();
+        Assert.True(WindowManager.Instance.HasWindow("ShopView"));
+
+        WindowManager.Instance.CloseWindow("ShopView");
+        EventSystem.DispatchEvent(EventType.ActionEvent, SceneEventType.None);
+        EventSystem.Update();
+        Assert.False(main.actionBtn.activeSelf);
+        main.Action();
+        Assert.False(WindowManager.Instance.HasWindow("ShopView"));
+    }
+}
