@@ -13,6 +13,7 @@ public class MainUI : Singleton<MainUI>
     public GameObject TopLeft;
     public GameObject TopRight;
     public GameObject attackJoystick;
+    // The HUD panel under the window, hidden while HideUI asks.
     public GameObject main;
     public GameObject actionBtn;
     public GameObject msg;
@@ -23,6 +24,7 @@ public class MainUI : Singleton<MainUI>
     public Text levelTxt;
     public Text keyTxt;
     public GameObject mailTip;
+    // The owned elements' icons, and in their place while the player is a ghost, its two skills.
     public GameObject elements;
     public List<Image> elementIcons = new List<Image>();
     public GameObject ghostSkills;
@@ -127,7 +129,7 @@ public class MainUI : Singleton<MainUI>
     /// <summary>
     /// The action button.
     /// </summary>
-    public void Action()
+    public void DoAction()
     {
         if (action == null) return;
         switch ((SceneEventType)action[0])

@@ -17,14 +17,14 @@ public class MainUITests : DataFrames
         EventSystem.DispatchEvent(EventType.ActionEvent, new object[] { SceneEventType.NpcEvent, null, (uint)NpcEventType.Shop, "" });
         EventSystem.Update();
         Assert.True(main.actionBtn.activeSelf);
-        main.Action();
+        main.DoAction();
         Assert.True(WindowManager.Instance.HasWindow("ShopView"));
 
         WindowManager.Instance.CloseWindow("ShopView");
         EventSystem.DispatchEvent(EventType.ActionEvent, SceneEventType.None);
         EventSystem.Update();
         Assert.False(main.actionBtn.activeSelf);
-        main.Action();
+        main.DoAction();
         Assert.False(WindowManager.Instance.HasWindow("ShopView"));
     }
 }
