@@ -174,11 +174,11 @@ public class MainUI : Singleton<MainUI>
 
     /// <summary>
     /// An owned element goes up one level in its first type that can (then AltarSuccessView shows it); any
-    /// other element is added. Paid in fencheng; the altar is then used up.
+    /// other element is added. Paid in gold, the money a run collects; the altar is then used up.
     /// </summary>
     private void BuyAltar(AltarItem altar)
     {
-        if (NetProxy.shortInfo.Fencheng < altar.costMoney)
+        if (NetProxy.shortInfo.GoldCoin < altar.costMoney)
         {
             EventSystem.DispatchEvent(EventType.ShowMsg, LanguageManager.GetText("210185"));
             return;
@@ -192,13 +192,13 @@ public class MainUI : Singleton<MainUI>
                 type++;
             }
             if (type == 4) return;
-            DataManager.ReduceFenCheng(altar.costMoney);
+            DataManager.ReduceGoldCoin(altar.costMoney);
             DataManager.SetElementLevel(element, type, DataManager.GetElementLevel(element, type) + 1);
             Singleton<WindowManager>.Instance.OpenWindow(WindowKey.AltarSuccessView, element, type);
         }
         else
         {
-            DataManager.ReduceFenCheng(altar.costMoney);
+            DataManager.ReduceGoldCoin(altar.costMoney);
             GameData.myData.elements.Add(element);
             DataManager.SetElements(GameData.myData.elements);
             EventSystem.DispatchEvent(EventType.UpdateElement);

@@ -2,6 +2,12 @@ using System.Collections.Generic;
 
 public class MainUITests : DataFrames
 {
+    public override void Dispose()
+    {
+        base.Dispose();
+        ActorCFG.items.Remove("77_1");
+    }
+
     [Fact]
     public void TheActionButtonFollowsBothActionPayloads()
     {
@@ -9,8 +15,8 @@ public class MainUITests : DataFrames
         NetProxy.gameInfo = new GameInfo();
         NetProxy.shortInfo = new ShortInfo();
         NetProxy.mailList = new List<MailTitle>();
-        ActorCFG.items["1_1"] = new ActorVo { Id = 1, Level = 1, Skills = "" };
-        GameData.myData = new ActorData(1);
+        ActorCFG.items["77_1"] = new ActorVo { Id = 77, Level = 1, Skills = "" };
+        GameData.myData = new ActorData(77);
         WindowManager.Instance.OpenWindow("MainUI");
         MainUI main = MainUI.Instance;
 

@@ -11,6 +11,7 @@ using UnityEngine;
 public abstract class DataFrames : Frames
 {
     protected readonly string data = Path.Combine(Path.GetTempPath(), "uitests-" + Guid.NewGuid().ToString("N"));
+    private readonly string[] settings = { Application.streamingAssetsPath, Application.persistentDataPath };
 
     protected DataFrames()
     {
@@ -21,6 +22,8 @@ public abstract class DataFrames : Frames
     public override void Dispose()
     {
         base.Dispose();
+        Application.streamingAssetsPath = settings[0];
+        Application.persistentDataPath = settings[1];
         if (Directory.Exists(data)) Directory.Delete(data, true);
     }
 
