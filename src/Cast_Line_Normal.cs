@@ -5,5 +5,5 @@ using UnityEngine;
 /// </summary>
 public class Cast_Line_Normal : Cast_Base
 {
-
+    public Actor myActor;
 }

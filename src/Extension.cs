@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 public static class Extension
 {
@@ -12,5 +13,14 @@ public static class Extension
         {
             action(t);
         }
+    }
+
+    /// <summary>
+    /// A vector as long as this one pointing angle degrees counter-clockwise from the right, the
+    /// angle MagicBase.GetAttackAngle gives.
+    /// </summary>
+    public static Vector2 GetRotateVecByAngle(this Vector2 vec, float angle)
+    {
+        return new Vector2(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad)) * vec.magnitude;
     }
 }

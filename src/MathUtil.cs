@@ -36,7 +36,7 @@ public class MathUtil
     /// <summary>
     /// max is exclusive, as in System.Random.Next.
     /// </summary>
-    public static int Range(int min, int max, MathRandomEnum randomEnum) {
+    public static int Range(int min, int max, MathRandomEnum randomEnum = MathRandomEnum.Magic) {
         return randoms[randomEnum].Next(min, max);
     }
 

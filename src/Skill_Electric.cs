@@ -258,7 +258,7 @@ public class Skill_Electric : MagicBase
 				continue;
 			}
 
-			Vector2 direct = list[index].currPos - srcPos;
+			Vector2 direct = (Vector2)list[index].currPos - srcPos;
 			float distance = direct.magnitude;
 			if (distance < range)
 			{

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using static SkillCFG;
-using static SoundCFG;
 /// <summary>
 /// Teleport slash. When the magic is destroyed, the caster vanishes, reappears beside the closest
 /// enemy in ShotRange and hits it once. With no enemy in range it only blinks to a spot near

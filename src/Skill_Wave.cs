@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using static SkillCFG;
-using static SoundCFG;
 
 /// <summary>
 /// Shockwave trail. Spawns SkillValue1 Wave objects one after another along the aim direction,
