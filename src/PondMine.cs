@@ -82,8 +82,8 @@ public class PondMine : MagicEffectBase
                     polygonCollider2D.radius = 0.12f;
                     polygonCollider2D.isTrigger = true;
 
-                    // SkillSubType picks the terrain: 1 for fire, 2 for water, 3 for mud; any
-                    // other value leaves a bare visual with a collider.
+                    // SkillSubType picks the terrain: 1 for fire, 2 for water, 3 for mud, 4 for an
+                    // element pond; any other value leaves a bare visual with a collider.
                     if (skillVo.SkillSubType == 1)
                     {
                         go.AddComponent<PondFire>().SetData(skillVo);
@@ -96,7 +96,7 @@ public class PondMine : MagicEffectBase
                     {
                         go.AddComponent<PondTerrain>().SetData(skillVo, MapEditorItemType.Mud);
                     }
-                    else if (skillVo.SkillSubType == 3)
+                    else if (skillVo.SkillSubType == 4)
                     {
                         go.AddComponent<PondArea>().SetData(skillVo);
                     }
