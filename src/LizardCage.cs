@@ -9,8 +9,8 @@ public class LizardCage : Cast_Base
 {
     protected override void Dispose(bool bol = false)
     {
+        base.Dispose(bol);
         Vector2 pos = MapManager.GetPos(MapManager.GetGrid(transform.position));
         Singleton<MapManager>.Instance.CreateActor((uint)skillVo.SkillValue1, pos, caster.campType, caster.mapRoom.roomId, caster.ownerId, caster.uid, skillVo.Duration, true);
-        base.Dispose(bol);
     }
 }

@@ -8,7 +8,7 @@ public class MagicTests : Frames
     public MagicTests()
     {
         MathUtil.SetSeed(1);
-        ActorCFG.items["9901_1"] = new ActorVo { Id = 9901, Level = 1, Type = 2, MaxHp = 100, Skills = "" };
+        ActorCFG.items["9901_1"] = new ActorVo { Id = 9901, Level = 1, Type = 2, MaxHp = 100, MoveSpeed = 1, Skills = "", DeadSkill = "", Drop = "", WeaknessAttribute = "", ImmuneAttribute = "", ImmuneBuff = "" };
         room = new MapRoom(RoomType.None);
     }
 
@@ -23,11 +23,9 @@ public class MagicTests : Frames
         actor.actorData = new ActorData(9901, 1);
         actor.actorData.actor = actor;
         actor.campType = camp;
-        actor.mapRoom = room;
         actor.obstacleCollider = body;
-        actor.attackPos = go.transform;
         actor.attackDirect = Vector2.right;
-        room.allUnits.Add(actor);
+        actor.EnterRoom(room);
         return actor;
     }
 
