@@ -12,6 +12,12 @@ public class MagicTests : Frames
         room = new MapRoom(RoomType.None);
     }
 
+    public override void Dispose()
+    {
+        base.Dispose();
+        ActorCFG.items.Remove("9901_1");
+    }
+
     private Actor Unit(CampType camp, float x)
     {
         GameObject go = new GameObject("unit");
