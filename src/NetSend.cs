@@ -799,7 +799,7 @@ public class NetSend
     /// <param name="actor"></param>
     /// <param name="skillLevelVo"></param>
     /// <param name="instant"></param>
-    public static void UseMagic(Actor actor, SkillLevelVo skillLevelVo, bool instant)
+    public static void UseMagic(Actor actor, SkillLevelVo skillLevelVo, bool instant = false)
     {
         if (NetProxy.isMultPlayer)
         {

@@ -1,0 +1,101 @@
+using UnityEngine;
+
+/// <summary>
+/// Something lying on the ground: a chest (dropVo) that opens when the hero reaches it, or an item
+/// (itemVo, dropNum of it) that the hero picks up by walking onto it.
+/// </summary>
+public class DropItem : SceneBase
+{
+    [HideInInspector]
+    public DropVo dropVo;
+    [HideInInspector]
+    public ItemVo itemVo;
+    [HideInInspector]
+    public uint dropNum;
+
+    private bool isOpen;
+
+    protected override void Update()
+    {
+        if (GameData.frameCount % 8 != 0 || GameData.myself == null || GameData.myself.isDead || isOpen)
+        {
+            return;
+        }
+        if (Vector2.Distance(transform.position, GameData.myself.currPos) > size + 0.1f)
+        {
+            return;
+        }
+        if (dropVo != null)
+        {
+            // Single player opens it here; in a room every client opens it when the request comes back.
+            if (NetProxy.isMultPlayer)
+            {
+                isOpen = true;
+                NetSend.OpenDropBox(uid);
+            }
+            else
+            {
+                OpenBox();
+            }
+        }
+        else if (itemVo != null)
+        {
+            PickUp();
+        }
+    }
+
+    /// <summary>
+    /// Opens the chest: its effect plays, the drop is rolled (by the host in a room) and the chest goes.
+    /// </summary>
+    public void OpenBox()
+    {
+        isOpen = true;
+        if (!string.IsNullOrEmpty(dropVo.BoxOpenEffect))
+        {
+            SkillManager.ShowEffect(transform.position, dropVo.BoxOpenEffect, 2);
+        }
+        if (!NetProxy.isMultPlayer || NetProxy.isHosting)
+        {
+            Singleton<MapManager>.Instance.RandomDrop(dropVo.Id, transform.position, true, true, true);
+        }
+        Destroy(gameObject);
+    }
+
+    /// <summary>
+    /// Money goes to the purse, an element to the hero's elements (the oldest of three makes room), any
+    /// other item through ItemUtil.GetItem.
+    /// </summary>
+    private void PickUp()
+    {
+        isOpen = true;
+        if (itemVo.Type == (uint)ItemType.Money)
+        {
+            DataManager.AddGoldCoin(dropNum);
+        }
+        else if (itemVo.Type == (uint)ItemType.Element)
+        {
+            if (GameData.myData.elements.Contains(itemVo.SubType))
+            {
+                isOpen = false;
+                return;
+            }
+            if (GameData.myData.elements.Count >= 3)
+            {
+                GameData.myData.elements.RemoveAt(0);
+            }
+            GameData.myData.elements.Add(itemVo.SubType);
+            DataManager.SetElements(GameData.myData.elements);
+            SkillManager.LoadAllSkill(GameData.myData.cfgId, GameData.myData.elements);
+            EventSystem.DispatchEvent(EventType.UpdateElement);
+        }
+        else
+        {
+            ItemUtil.GetItem(itemVo, dropNum);
+        }
+        if (NetProxy.isMultPlayer)
+        {
+            NetSend.DestroyItem(uid);
+        }
+        Destroy(gameObject);
+    }
+}
