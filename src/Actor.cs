@@ -283,7 +283,7 @@ public class Actor : SceneBase
         {
             return;
         }
-        actorData.currHp = (uint)Mathf.Min((float)actorData.currHp + value, actorData.maxHp);
+        actorData.currHp = (uint)System.Math.Min((ulong)actorData.currHp + value, actorData.maxHp);
         UpdateHp();
         NetSend.UpdateAddHp(uid, actorData.currHp);
     }
@@ -303,7 +303,7 @@ public class Actor : SceneBase
         {
             return;
         }
-        actorData.currSpValue = (uint)Mathf.Min((float)actorData.currSpValue + value, actorData.maxSpValue);
+        actorData.currSpValue = (uint)System.Math.Min((ulong)actorData.currSpValue + value, actorData.maxSpValue);
         UpdateEnergy();
         NetSend.UpdateEnergy(uid, actorData.currSpValue);
     }
@@ -655,9 +655,9 @@ public class Actor : SceneBase
         string key = type.ToString();
         uint sum;
         actorData.buffFigures.TryGetValue(key, out sum);
-        sum = (uint)Mathf.Min((float)sum + figure, uint.MaxValue);
-        actorData.buffFigures[key] = sum >= resist[0] ? 0 : sum;
-        return sum >= resist[0];
+        bool reach = (ulong)sum + figure >= resist[0];
+        actorData.buffFigures[key] = reach ? 0 : sum + figure;
+        return reach;
     }
 
     private uint[] Resist(uint type)

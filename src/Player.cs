@@ -50,7 +50,10 @@ public class Player : Actor
         if (uid != NetProxy.userId)
         {
             // Remote heroes ease toward the last synced position.
-            transform.position = Vector3.Lerp(destination, pos, 0.85f);
+            if (NetProxy.isMultPlayer)
+            {
+                transform.position = Vector3.Lerp(destination, pos, 0.85f);
+            }
             return;
         }
         if (moveStatus)
