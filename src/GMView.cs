@@ -72,7 +72,7 @@ public class GMView : MonoBehaviour {
         // three methods repeat this for the other item types.
         foreach (var itemCfg in ItemCFG.items)
         {
-            if (itemCfg.Value.Type == (uint)ItemType.ELEMENT)
+            if (itemCfg.Value.Type == (uint)ItemType.Element)
             {
                 Singleton<MapManager>.Instance.CreateDropItem(itemCfg.Value.Id, 1, GameData.myself.transform.position);
             }
@@ -84,7 +84,7 @@ public class GMView : MonoBehaviour {
         Singleton<AudioManager>.Instance.Play(AudioCFG.items["2001"].Value);
         foreach (var itemCfg in ItemCFG.items)
         {
-            if (itemCfg.Value.Type == (uint)ItemType.ITEM)
+            if (itemCfg.Value.Type == (uint)ItemType.Item)
             {
                 Singleton<MapManager>.Instance.CreateDropItem(itemCfg.Value.Id, 1, GameData.myself.transform.position);
             }
@@ -96,7 +96,7 @@ public class GMView : MonoBehaviour {
         Singleton<AudioManager>.Instance.Play(AudioCFG.items["2001"].Value);
         foreach (var itemCfg in ItemCFG.items)
         {
-            if (itemCfg.Value.Type == (uint)ItemType.DECORATION)
+            if (itemCfg.Value.Type == (uint)ItemType.Accessory)
             {
                 Singleton<MapManager>.Instance.CreateDropItem(itemCfg.Value.Id, 1, GameData.myself.transform.position);
             }
@@ -108,7 +108,7 @@ public class GMView : MonoBehaviour {
         Singleton<AudioManager>.Instance.Play(AudioCFG.items["2001"].Value);
         foreach (var itemCfg in ItemCFG.items)
         {
-            if (itemCfg.Value.Type == (uint)ItemType.KEY)
+            if (itemCfg.Value.Type == (uint)ItemType.Key)
             {
                 Singleton<MapManager>.Instance.CreateDropItem(itemCfg.Value.Id, 1, GameData.myself.transform.position);
             }
@@ -195,7 +195,7 @@ public class GMView : MonoBehaviour {
                                     {
                                         Debug.LogError("地图资源--" + WorldMapResCFG.items[i].ResName + "--陷阱触发器怪物组Id:"+ trap.trapId+ "不存在");
                                     }
-                                }else if(trap.trapType == SwitchTrapType.BOX)
+                                }else if(trap.trapType == SwitchTrapType.Gift)
                                 {
                                     if(trap.trapId > (uint)BoxType.GRID_3X3)
                                     {

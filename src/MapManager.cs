@@ -945,7 +945,7 @@ public class MapManager : Singleton<MapManager> {
 	}
 
 	public uint GetGiftId (GiftType giftType) {
-		return giftType == GiftType.Poor ? Singleton<MapManager>.Instance.currWorldLevelVo.ChestPoor : giftType == GiftType.Middle ? Singleton<MapManager>.Instance.currWorldLevelVo.ChestNormal : Singleton<MapManager>.Instance.currWorldLevelVo.ChestRare;
+		return giftType == GiftType.Little ? Singleton<MapManager>.Instance.currWorldLevelVo.ChestPoor : giftType == GiftType.Middle ? Singleton<MapManager>.Instance.currWorldLevelVo.ChestNormal : Singleton<MapManager>.Instance.currWorldLevelVo.ChestRare;
 	}
 
 	public bool TerrainIsWater (Vector2 pos, bool isGrid = false) {
@@ -1025,7 +1025,7 @@ public class MapManager : Singleton<MapManager> {
 		});
 	}
 
-	public void RandomDrop(uint cfgId, Vector2 originPos, bool open, bool needSyn, bool needHosting) {
+	public void RandomDrop(uint cfgId, Vector2 originPos, bool open, bool needSyn = false, bool needHosting = false) {
 		if (cfgId == 0) {
 			return;
 		}
@@ -1130,7 +1130,7 @@ public class MapManager : Singleton<MapManager> {
 	}
 
 	//创建箱子打开后，掉落在箱子因为出
-	public void CreateDropItem (uint cfgId, uint num, Vector2 originPos, bool needSyn, bool needHosting) {
+	public void CreateDropItem (uint cfgId, uint num, Vector2 originPos, bool needSyn = false, bool needHosting = false) {
 		uint uid = SceneBase.RandUniqueId ();
 		if (needSyn && NetProxy.isMultPlayer) {
 			//有主的情况下，地图片有宝箱掉落，只有主机会创建掉落物品

@@ -153,6 +153,12 @@ namespace UnityEngine
             layerNames[2] = "Ignore Raycast";
             layerNames[4] = "Water";
             layerNames[5] = "UI";
+            layerNames[8] = "Player";
+            layerNames[9] = "Actor";
+            layerNames[10] = "Wall";
+            layerNames[11] = "Obstacle";
+            layerNames[12] = "Lava";
+            layerNames[13] = "Mud";
         }
 
         public static int NameToLayer(string layerName)
