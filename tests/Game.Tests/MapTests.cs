@@ -62,6 +62,8 @@ public class MapTests : Frames
         }
 
         List<uint> worlds = CommonUtil.GetRandWorlds(new List<WorldLevel>(), new List<uint>()).ToList();
+        LevelCFG.items.Clear();
+        WorldCFG.items.Clear();
 
         Assert.Equal(5, worlds.Count);
         Assert.Equal(1u, worlds[0]);
