@@ -112,7 +112,12 @@ public class GameServer
         lock (gate)
         {
             Packet packet;
-            while ((packet = peer.Receive()) != null) Handle(packet);
+            while ((packet = peer.Receive()) != null)
+            {
+                // A request the rules can't take is logged, not fatal.
+                try { Handle(packet); }
+                catch (Exception e) { Console.Error.WriteLine(e); }
+            }
             DateTime now = DateTime.UtcNow;
             foreach (Room room in rooms.Values.Where(r => r.StartAt <= now).ToList())
             {
@@ -177,8 +182,7 @@ public class GameServer
         }
         // Everything else needs a login first.
         if (s.Account == null) return;
-        Account a = s.Account;
-        GameInfo g = a.Info;
+        GameInfo g = s.Account.Info;
         dirty |= msg != MsgHead.MsgIdC2SHeartBeat && msg != MsgHead.MsgIdC2SSynmsg;
         switch (msg)
         {
