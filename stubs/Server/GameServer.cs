@@ -270,7 +270,7 @@ public class GameServer
             case MsgHead.MsgIdC2SSetshortinfo:
                 // A saved run is a live one. The level's kills join the totals, as the client's own copy does.
                 g.ShortInfo = SetShortInfoRequest.Parser.ParseFrom(body).ShortInfo;
-                g.IsDead = false;
+                g.IsDead = g.ShortInfo == null;
                 foreach (MonsterKill kill in g.ShortInfo?.MonsterKillsLevel.ToList() ?? new List<MonsterKill>())
                 {
                     MonsterKill total = g.MonsterKillsTotal.FirstOrDefault(k => k.ActorId == kill.ActorId);
@@ -472,19 +472,20 @@ public class GameServer
     private void Revive(Session s, ReviveRequest request)
     {
         GameInfo g = s.Account.Info;
-        g.ShortInfo ??= new ShortInfo();
+        ShortInfo run = g.ShortInfo ?? new ShortInfo();
         uint cost = 0;
         if (request.ReviveType == ReviveType.Diamond)
         {
             string[] ladder = (tables.Find("Parameter", "Id", 2)?["Value"] ?? "0").Split('|');
-            cost = uint.Parse(ladder[Math.Min((int)g.ShortInfo.ReviveByDiamond, ladder.Length - 1)]);
+            cost = uint.Parse(ladder[Math.Min((int)run.ReviveByDiamond, ladder.Length - 1)]);
         }
         bool ok = Spend(g, cost);
-        if (ok)
+        if (ok && g.ShortInfo != null)
         {
+            // Alive again in the saved run, whose revive counts the client raises as well.
             g.IsDead = false;
-            if (request.ReviveType == ReviveType.Diamond) g.ShortInfo.ReviveByDiamond++;
-            else g.ShortInfo.ReviveByAds++;
+            if (request.ReviveType == ReviveType.Diamond) run.ReviveByDiamond++;
+            else run.ReviveByAds++;
         }
         Send(s, MsgHead.MsgIdS2CRevive, new ReviveResponse { RetCode = ok ? 0u : 1, ReviveType = request.ReviveType, Uid = request.Uid });
         if (ok && cost > 0) NotifyDiamond(s);
