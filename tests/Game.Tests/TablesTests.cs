@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 
 /// <summary>The sample tables in data/config, as the build writes them, read through the game's own readers.</summary>
-public class TablesTests
+public class TablesTests : Frames
 {
     [Fact]
     public void EveryTableFileIsReadWholeByItsReader()
