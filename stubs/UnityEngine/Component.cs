@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Component, Behaviour, MonoBehaviour): components, enabling, coroutines and Invoke.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -160,7 +161,20 @@ namespace UnityEngine
                     waitingOn = null;
                 }
                 IEnumerator top = stack.Peek();
-                if (!top.MoveNext())
+                bool more;
+                try
+                {
+                    more = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    // As in Unity: the error is logged and ends this coroutine only.
+                    Debug.LogException(e);
+                    done = true;
+                    owner.coroutines.Remove(this);
+                    return;
+                }
+                if (!more)
                 {
                     stack.Pop();
                     if (stack.Count == 0)

@@ -1,0 +1,146 @@
+// The start: sets the settings, creates the boot scene's objects as the scene held them, and runs the frame loop in
+// real time. It also stands in for the screen and the touch input, reading typed lines:
+//   tap <Component>.<Method> [args]   a button tap: the public handler on the active component
+//   wait <seconds>                    let the game run
+//   screen                            the active windows and their texts, the latest toasts, the player
+//   quit
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+    private static readonly List<string> toasts = new List<string>();
+
+    public static int Main(string[] args)
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+        Configure(args);
+        Boot();
+        BlockingCollection<string> lines = new BlockingCollection<string>();
+        new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) lines.Add(line);
+            lines.Add("quit");
+        }) { IsBackground = true }.Start();
+        float resumeAt = 0f;
+        bool running = true;
+        Host.Run(() =>
+        {
+            while (running && Time.unscaledTime >= resumeAt && lines.TryTake(out string line))
+            {
+                running = Command(line.Trim(), ref resumeAt);
+            }
+            return !running || Application.quitRequested;
+        });
+        return 0;
+    }
+
+    /// <summary>Settings from --name value arguments or GAME_NAME environment variables, defaulting to this machine.</summary>
+    private static void Configure(string[] args)
+    {
+        string Setting(string name, string fallback)
+        {
+            int i = Array.IndexOf(args, "--" + name);
+            if (i >= 0 && i + 1 < args.Length) return args[i + 1];
+            return Environment.GetEnvironmentVariable("GAME_" + name.ToUpperInvariant().Replace('-', '_')) ?? fallback;
+        }
+        string data = Path.GetFullPath(Setting("data", "data"));
+        Define.ServerHost = Setting("server-host", "127.0.0.1");
+        Define.ServerPort = ushort.Parse(Setting("server-port", "9000"));
+        Define.VersionUrl = Setting("version-url", "http://127.0.0.1:9080/version.txt");
+        Application.streamingAssetsPath = data;
+        Application.persistentDataPath = Path.GetFullPath(Setting("persistent", Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game")));
+        Msdk.WGPlatform.OpenId = Setting("open-id", Msdk.WGPlatform.OpenId);
+        Msdk.WGPlatform.NoticeFile = Path.Combine(data, "notices.json");
+        Directory.CreateDirectory(Application.persistentDataPath);
+    }
+
+    /// <summary>The boot scene: its objects come from the prefab data/prefabs/Boot.json; StartUp's Awake starts the game.</summary>
+    private static void Boot()
+    {
+        EventSystem.AddEvent(EventType.ShowMsg, e => toasts.Add(e.data + ""));
+        GameObject boot = AssetBundle.LoadFromFile(Path.Combine(Application.streamingAssetsPath, "prefabs")).LoadAsset<GameObject>("Boot");
+        UnityEngine.Object.Instantiate(boot).name = "Boot";
+    }
+
+    private static bool Command(string line, ref float resumeAt)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return true;
+        try
+        {
+            switch (words[0])
+            {
+                case "quit":
+                    return false;
+                case "wait":
+                    resumeAt = Time.unscaledTime + float.Parse(words[1]);
+                    break;
+                case "tap":
+                    Tap(words[1], words.Skip(2).ToArray());
+                    break;
+                case "screen":
+                    Screen();
+                    break;
+                default:
+                    Console.WriteLine("? tap <Component>.<Method> [args] | wait <seconds> | screen | quit");
+                    break;
+            }
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("! " + (e is TargetInvocationException ? e.InnerException : e).Message);
+        }
+        return true;
+    }
+
+    private static void Tap(string target, string[] args)
+    {
+        string[] parts = target.Split('.');
+        MonoBehaviour component = Resources.FindObjectsOfTypeAll<MonoBehaviour>()
+            .FirstOrDefault(m => m.GetType().Name == parts[0] && m.isActiveAndEnabled);
+        if (component == null)
+        {
+            Console.WriteLine("! no active " + parts[0]);
+            return;
+        }
+        MethodInfo method = component.GetType().GetMethods().First(m => m.Name == parts[1] && m.GetParameters().Length == args.Length);
+        object[] values = method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        method.Invoke(component, values);
+        Console.WriteLine("tapped " + target);
+    }
+
+    private static void Screen()
+    {
+        foreach (KeyValuePair<string, GameObject> window in Singleton<UIManager>.Instance.viewDic.Where(w => w.Value != null && w.Value.activeInHierarchy))
+        {
+            Console.WriteLine("window " + window.Key);
+        }
+        foreach (Text text in Resources.FindObjectsOfTypeAll<Text>().Where(t => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)))
+        {
+            Console.WriteLine("text " + ObjectPath(text.transform) + ": " + text.text);
+        }
+        foreach (string toast in toasts.Skip(Math.Max(0, toasts.Count - 5))) Console.WriteLine("toast " + toast);
+        Player player = GameData.myself;
+        if (player != null)
+        {
+            Console.WriteLine("player " + player.name + " hp " + player.actorData.currHp + "/" + player.actorData.maxHp
+                + " energy " + player.actorData.currSpValue + "/" + player.actorData.maxSpValue + " at " + player.transform.position + " room " + player.mapRoom?.roomId);
+        }
+    }
+
+    private static string ObjectPath(Transform t)
+    {
+        return t.parent == null ? t.name : ObjectPath(t.parent) + "/" + t.name;
+    }
+}
