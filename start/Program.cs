@@ -1,6 +1,7 @@
 // The start: sets the settings, creates the boot scene's objects as the scene held them, and runs the frame loop in
 // real time. It also stands in for the screen and the touch input, reading typed lines:
 //   tap <Component>.<Method> [args]   a button tap: the public handler on the active component
+//   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); elements: tap PlayerInput.SelectElement <n>
 //   wait <seconds>                    let the game run
 //   screen                            the active windows and their texts, the latest toasts, the player
 //   quit
@@ -89,11 +90,15 @@ public static class Program
                 case "tap":
                     Tap(words[1], words.Skip(2).ToArray());
                     break;
+                case "move":
+                case "attack":
+                    Stick(words[0] == "move", new Vector2(float.Parse(words[1]), float.Parse(words[2])));
+                    break;
                 case "screen":
                     Screen();
                     break;
                 default:
-                    Console.WriteLine("? tap <Component>.<Method> [args] | wait <seconds> | screen | quit");
+                    Console.WriteLine("? tap <Component>.<Method> [args] | move <x> <y> | attack <x> <y> | wait <seconds> | screen | quit");
                     break;
             }
         }
@@ -118,6 +123,18 @@ public static class Program
         object[] values = method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
         method.Invoke(component, values);
         Console.WriteLine("tapped " + target);
+    }
+
+    private static void Stick(bool move, Vector2 drag)
+    {
+        PlayerInput input = GameData.myself == null ? null : GameData.myself.GetComponent<PlayerInput>();
+        if (input == null)
+        {
+            Console.WriteLine("! no player to steer");
+            return;
+        }
+        if (move) input.MoveJoystick(drag);
+        else input.AttackJoystick(drag);
     }
 
     private static void Screen()
