@@ -147,6 +147,7 @@ public class MapScene : MonoBehaviour
                 if (item.isPrefab)
                 {
                     GameObject go = Instantiate(item.gameObject, MapManager.GetPos(Cell(layerItem.posList[j]) + new Vector2(offsetX, offsetY)), Quaternion.identity);
+                    go.name = item.name;
                     go.GetComponent<MapResourceItem>().mapRoom = mapRoom;
                 }
                 else if (layers[i] != MapEditorSortLayer.Floor1)
