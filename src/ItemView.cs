@@ -210,7 +210,7 @@ public class ItemView : MonoBehaviour
 
         for (int i = 0; i < NetProxy.gameInfo.UnlockingItems.Count; i++)
         {
-            if (i >= itemUnlockList.Count) continue;
+            if (NetProxy.gameInfo.UnlockingItems[i].Slot >= itemUnlockList.Count) continue;
 
             // Entries land in the cell given by their Slot value, not by their list position.
             itemUnlockList[(int)NetProxy.gameInfo.UnlockingItems[i].Slot].SetData(NetProxy.gameInfo.UnlockingItems[i]);

@@ -63,8 +63,8 @@ public class MailView : MonoBehaviour {
         }
         rectTransform.sizeDelta = new Vector2(1, NetProxy.mailList.Count * mailGrid.width);
         mailGrid.ResetPosition();
-        scrollRect.horizontalNormalizedPosition = 0;
-        scrollRect.vertical = mailItemList.Count > 7;
+        scrollRect.verticalNormalizedPosition = 1;
+        scrollRect.vertical = NetProxy.mailList.Count > 7;
     }
 
     //查看邮件

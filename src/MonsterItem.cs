@@ -27,6 +27,7 @@ public class MonsterItem : MonoBehaviour
         if (killCount > 0)
         {
             nullObj.SetActive(false);
+            icon.gameObject.SetActive(true);
             ResourceManager.Instance.LoadHeadIcon(actorVo.MonsterIcon, (sprite) =>
                 {
 					icon.sprite = sprite;

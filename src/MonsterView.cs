@@ -60,9 +60,9 @@ public class MonsterView : MonoBehaviour
 		}
 		bossGrid.ResetPosition();
 
-		// Rows times row size; e.g. 10 monsters, 4 per line, width 120: ceil(10 / 4 * 120) = 300.
-		int monsterH = Mathf.CeilToInt((float)monsterVos.Count / monsterGird.lineCount * monsterGird.width);
-		int bossH = Mathf.CeilToInt((float)bossVos.Count / bossGrid.lineCount * bossGrid.width);
+		// Rows times row size; e.g. 10 monsters, 4 per line, width 120: 3 rows, 360.
+		int monsterH = (int)(Mathf.CeilToInt((float)monsterVos.Count / monsterGird.lineCount) * monsterGird.width);
+		int bossH = (int)(Mathf.CeilToInt((float)bossVos.Count / bossGrid.lineCount) * bossGrid.width);
 		monsterGird.transform.localPosition = new Vector3(-595, -13, 0);
 
         // The divider and boss grid are placed below the monster grid's computed height, so both
