@@ -2,6 +2,7 @@ extern alias server;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -109,5 +110,144 @@ public class HomeTests : Frames
         Until(() => view.subView2.activeSelf);
         Frames(30);
         Assert.Equal(100u, DataManager.Diamond);
+    }
+
+    private void Refused(string id)
+    {
+        Frames(3);
+        Assert.Equal(LanguageManager.GetText(id), toasts[toasts.Count - 1]);
+    }
+
+    [Fact]
+    public void AHeroIsUnlockedWithEnoughDiamondsThenTakenAndTheViewCloses()
+    {
+        LogIn();
+        PlayerView view = Open<PlayerView>("PlayerView", "2");
+        view.Unlock();
+        Refused("210185");
+
+        NetSend.ReadMail(1);
+        Until(() => DataManager.Diamond == 100);
+        view.Unlock();
+        Until(() => NetProxy.gameInfo.UnlockActors.Contains(2));
+        Until(() => DataManager.Diamond == 0);
+        Assert.Equal(LanguageManager.GetText("210009"), view.unlockBtnTxt.text);
+
+        view.Unlock();
+        Until(() => !WindowManager.Instance.HasWindow("PlayerView"));
+        Assert.Equal(2u, NetProxy.gameInfo.RoleId);
+    }
+
+    [Fact]
+    public void AccessoriesAreUnlockedByTimerOrDiamondsAndEquippedIntoFreeSlots()
+    {
+        LogIn(100);
+        ItemView view = Open<ItemView>("ItemView");
+        view.OpenEquipView();
+        Assert.True(view.subView1.activeSelf);
+
+        view.OpenUnlockView();
+        Assert.True(view.guide.activeSelf);
+        Assert.Contains((uint)Flag.GuideAccessoryViewUnlock, NetProxy.gameInfo.Flags);
+        // A find with no unlock time is ready at once; the one of an hour is rushed with diamonds.
+        foreach (string id in new[] { "40001", "40004" })
+        {
+            view.SelectItem(ItemCFG.items[id], Vector3.zero);
+            view.UnlockingItem();
+            Until(() => NetProxy.gameInfo.UnlockingItems.Any(u => u.ItemId == uint.Parse(id)));
+        }
+        Frames(2);
+        Assert.Equal(LanguageManager.GetText("1140001"), view.itemUnlockList[0].itemName.text);
+        Until(() => view.itemUnlockList[0].canGetEffects.activeSelf);
+        view.itemUnlockList[0].Unlock();
+        Until(() => NetProxy.gameInfo.UnlockItems.Count == 1);
+        view.itemUnlockList[1].Unlock();
+        UIManager.Instance.viewDic["ItemUnlockView"].GetComponent<ItemUnlockView>().Sure();
+        Until(() => NetProxy.gameInfo.UnlockItems.Count == 2);
+        Until(() => DataManager.Diamond == 70);
+        Refused("210211");
+
+        view.OpenEquipView();
+        view.SelectItem(ItemCFG.items["40004"], Vector3.zero);
+        view.EquipItem();
+        Until(() => DataManager.GetEquipItem(0) == 40004);
+        view.SelectItem(ItemCFG.items["40001"], Vector3.zero);
+        view.EquipItem();
+        Refused("210214");
+
+        // Slot 1 opens for 20 diamonds while fewer than 10 monsters are killed.
+        view.itemEquipList[1].Unlock();
+        UIManager.Instance.viewDic["ItemUnlockView"].GetComponent<ItemUnlockView>().Sure();
+        Until(() => DataManager.HasUnlockEquipSlot(1));
+        view.EquipItem();
+        Until(() => DataManager.GetEquipItem(1) == 40001);
+        Assert.Contains(LanguageManager.GetText("1140001"), view.itemEquipList[1].itemName.text);
+    }
+
+    [Fact]
+    public void GoodsOnSaleAreBoughtWithDiamondsAndRealMoneyGoodsStayUnpaid()
+    {
+        LogIn();
+        ShopView view = Open<ShopView>("ShopView");
+        Assert.Equal(3, view.shopItemList.Count);
+        ShopItem accessory = view.shopItemList[2];
+        accessory.Buy();
+        MakeSureView sure = UIManager.Instance.viewDic["MakeSureView"].GetComponent<MakeSureView>();
+        sure.Sure();
+        Refused("210185");
+
+        NetSend.ReadMail(1);
+        Until(() => DataManager.Diamond == 100);
+        accessory.Buy();
+        sure.Sure();
+        Until(() => NetProxy.gameInfo.UnlockItems.Contains(40004));
+        Until(() => DataManager.Diamond == 50);
+        Refused("210048");
+
+        view.shopItemList[0].Buy();
+        sure.Sure();
+        Refused("210023");
+        Assert.Equal(0u, NetProxy.gameInfo.DiamondCharge);
+    }
+
+    [Fact]
+    public void AMonsterKilledSinceTheLastVisitShowsAndOpensItsDetail()
+    {
+        LogIn();
+        MonsterView view = Open<MonsterView>("MonsterView");
+        MonsterItem slime = view.monsterList[0];
+        Assert.False(slime.icon.gameObject.activeSelf);
+        slime.SelectActor();
+        Assert.False(WindowManager.Instance.HasWindow("MonsterShowView"));
+
+        view.Close();
+        NetProxy.gameInfo.MonsterKillsTotal.Add(new MonsterKill { ActorId = 1001, KillNum = 3 });
+        WindowManager.Instance.OpenWindow("MonsterView");
+        Assert.True(slime.icon.gameObject.activeSelf);
+        slime.SelectActor();
+        MonsterShowView show = UIManager.Instance.viewDic["MonsterShowView"].GetComponent<MonsterShowView>();
+        Assert.Equal(LanguageManager.GetText("800201"), show.actorName.text);
+        Assert.StartsWith("3/", show.killNum.text);
+        Assert.True(show.weaknessList[0].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheDaysPaperIsKeptAndTheNoticeBoardFallsBackWithoutNotices()
+    {
+        LogIn();
+        NewspaperView paper = Open<NewspaperView>("NewspaperView");
+        string today = paper.paper.text;
+        Assert.Contains(today, new[] { LanguageManager.GetText("803001"), LanguageManager.GetText("803002") });
+        paper.Close();
+        WindowManager.Instance.OpenWindow("NewspaperView");
+        Assert.Equal(today, paper.paper.text);
+        Assert.NotEqual(0, LocalManager.Newspaper);
+
+        BoardCastView board = Open<BoardCastView>("BoardCastView");
+        Assert.Equal("Notice", board.title.text);
+        board.Close();
+        Msdk.WGPlatform.NoticeFile = Path.Combine(folder, "none.json");
+        WindowManager.Instance.OpenWindow("BoardCastView");
+        Assert.Equal(LanguageManager.GetText("210219"), board.title.text);
     }
 }
