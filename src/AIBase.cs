@@ -175,9 +175,7 @@ public class AIBase : MonoBehaviour
             {
                 float distance = Vector2.Distance(this.transform.position, actor.targetObject.transform.position);
                 distance = actor.master == null ? distance : Mathf.Min(distance, Vector2.Distance(actor.master.transform.position, actor.targetObject.transform.position));
-                // The current target is dropped using the target's own FindRange, while new
-                // targets below are searched with this actor's FindRange.
-                if (distance > actor.targetObject.actorData.cfgVo.FindRange * MapManager.textSize)
+                if (distance > actor.actorData.cfgVo.FindRange * MapManager.textSize)
                 {
                     actor.targetObject = null;
                 }
@@ -327,7 +325,7 @@ public class AIBase : MonoBehaviour
         if (Time.time > avoidTime)
         {
             avoidTime = Time.time + 1f;
-            float castInterval = Mathf.Min(actor.currSkillData.skillVo.Distance, shotRangge * 0.9f);
+            float castInterval = Mathf.Min(actor.currSkillData.skillVo.Distance * MapManager.textSize, shotRangge * 0.9f);
             if (distance < castInterval)
             {
                 float interval = Mathf.Max(castInterval, shotRangge * 0.7f);
@@ -385,9 +383,9 @@ public class AIBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns true at most once a second, with the position to teleport to. If a path exists but
-    /// is not longer than ParameterValue - 1 nodes, pos stays at zero. ParameterValue must parse as
-    /// an integer.
+    /// Returns true at most once a second, with the position to teleport to; false when a path
+    /// exists but is not longer than ParameterValue - 1 nodes. ParameterValue must parse as an
+    /// integer.
     /// </summary>
     protected bool MoveTeleport(out Vector3 pos)
     {
@@ -401,7 +399,7 @@ public class AIBase : MonoBehaviour
             {
                 if (actor.mapRoom == actor.targetObject.mapRoom)
                 {
-                    List<Vector3> findPath = MapManager.FindPath(this.transform.position, actor.targetObject.transform.position, false);
+                    List<Vector3> findPath = MapManager.FindPath(MapManager.GetGrid(transform.position), MapManager.GetGrid(actor.targetObject.transform.position), false);
                     if (findPath == null)
                     {
                         Vector2 roomPos = MapManager.FindGridByRange(actor.targetObject.transform.position, 2, 1, random);
@@ -409,7 +407,11 @@ public class AIBase : MonoBehaviour
                     }
                     else if (findPath.Count > int.Parse(actor.actorData.cfgVo.ParameterValue) - 1)
                     {
-                        telePos = MapManager.GetPos(findPath[int.Parse(actor.actorData.cfgVo.ParameterValue) - 1]);
+                        telePos = findPath[int.Parse(actor.actorData.cfgVo.ParameterValue) - 1];
+                    }
+                    else
+                    {
+                        return false;
                     }
                 }
                 else

@@ -782,11 +782,9 @@ public class MapManager : Singleton<MapManager> {
 		// Spawning stops at whichever runs out first, monsters or positions, and both lists are
 		// consumed. The caller's monsterPos list is emptied.
 		while (monsters.Count > 0 && monsterPos.Count > 0) {
-			// Random.Range with ints is upper-exclusive, so Count - 1 never picks the last element
-			// unless only one remains. The first monster created is replaced by worldBossId when
-			// one is given.
-			int random = UnityEngine.Random.Range (0, monsters.Count - 1);
-			int posRandom = UnityEngine.Random.Range (0, monsterPos.Count - 1);
+			// The first monster created is replaced by worldBossId when one is given.
+			int random = UnityEngine.Random.Range (0, monsters.Count);
+			int posRandom = UnityEngine.Random.Range (0, monsterPos.Count);
 			CreateActor (worldBossId > 0 ? worldBossId : uint.Parse (monsters [random]), GetPos (monsterPos [posRandom] + new Vector2 (offsetX, offsetY)), CampType.Enemy, roomId, NetProxy.roomInfo != null ? NetProxy.roomInfo.HostId : 0, 0, 0, true);
 			monsters.RemoveAt (random);
 			monsterPos.RemoveAt (posRandom);
@@ -800,7 +798,7 @@ public class MapManager : Singleton<MapManager> {
 		List<string> monsters = MonsterGroupCFG.items [groupId.ToString ()].Monsters.Split (',').ToList ();
 		// Every monster in the group spawns on the same position.
 		while (monsters.Count > 0) {
-			int random = UnityEngine.Random.Range (0, monsters.Count - 1);
+			int random = UnityEngine.Random.Range (0, monsters.Count);
 			CreateActor (worldBossId > 0 ? worldBossId : uint.Parse (monsters [random]), GetPos (monsterPos + new Vector2 (offsetX, offsetY)), CampType.Enemy, roomId, NetProxy.roomInfo != null ? NetProxy.roomInfo.HostId : 0, 0, 0, true);
 			monsters.RemoveAt (random);
 			worldBossId = 0;

@@ -3,7 +3,7 @@
 //   tap <Component>.<Method> [args]   a button tap: the public handler on the active component
 //   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); elements: tap PlayerInput.SelectElement <n>
 //   wait <seconds>                    let the game run
-//   screen                            the active windows and their texts, the latest toasts, the player
+//   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the drops
 //   quit
 using System;
 using System.Collections.Concurrent;
@@ -152,7 +152,16 @@ public static class Program
         if (player != null)
         {
             Console.WriteLine("player " + player.name + " hp " + player.actorData.currHp + "/" + player.actorData.maxHp
-                + " energy " + player.actorData.currSpValue + "/" + player.actorData.maxSpValue + " at " + player.transform.position + " room " + player.mapRoom?.roomId);
+                + " energy " + player.actorData.currSpValue + "/" + player.actorData.maxSpValue + " at " + player.transform.position + " room " + player.mapRoom?.roomId
+                + " elements " + string.Join(",", player.actorData.elements) + " selected " + string.Join(",", GameData.elements) + " skill " + player.currSkillData?.skillVo.ResName);
+            foreach (Actor unit in player.mapRoom?.allUnits.Where(u => u != player) ?? Enumerable.Empty<Actor>())
+            {
+                Console.WriteLine("unit " + unit.name + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : ""));
+            }
+            foreach (DropItem drop in UnityEngine.Object.FindObjectsOfType<DropItem>())
+            {
+                Console.WriteLine("drop " + (drop.itemVo != null ? "item " + drop.itemVo.Id + " x" + drop.dropNum : "chest " + drop.dropVo.Id) + " at " + drop.transform.position);
+            }
         }
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's 2D physics (UnityEngine.Collider2D, CircleCollider2D, BoxCollider2D, Rigidbody2D,
 // Collision2D, Physics2D, RaycastHit2D): trigger and collision messages from overlaps each fixed step, bodies moved by
-// their velocity, and ray casts. Shapes are circles and axis-aligned boxes; no collision matrix, no contact response.
+// their velocity, dynamic bodies pushed out of solid colliders that no dynamic body carries (walls), and ray casts.
+// Shapes are circles and axis-aligned boxes; no collision matrix.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -158,6 +159,7 @@ namespace UnityEngine
                 }
             }
             List<Collider2D> live = Live();
+            Separate(live);
             HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
             Rigidbody2D[] bodies = new Rigidbody2D[live.Count];
             for (int i = 0; i < live.Count; i++) bodies[i] = live[i].Body;
@@ -187,6 +189,44 @@ namespace UnityEngine
                 contacts[pair] = trigger;
                 Notify(pair, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D");
             }
+        }
+
+        /// <summary>Moves each dynamic body's solid colliders out of the solid colliders of static or body-less objects.</summary>
+        private static void Separate(List<Collider2D> live)
+        {
+            foreach (Collider2D a in live)
+            {
+                Rigidbody2D body = a.Body;
+                if (a.isTrigger || body == null || body.bodyType != RigidbodyType2D.Dynamic) continue;
+                foreach (Collider2D b in live)
+                {
+                    Rigidbody2D other = b.Body;
+                    if (b.isTrigger || other != null && other.bodyType == RigidbodyType2D.Dynamic || !Overlap(a, b)) continue;
+                    body.transform.position += (Vector3)Push(a, b);
+                }
+            }
+        }
+
+        /// <summary>The shortest move that takes a out of b.</summary>
+        private static Vector2 Push(Collider2D a, Collider2D b)
+        {
+            Vector2 d = a.Center - b.Center;
+            if (a is CircleCollider2D ca && b is CircleCollider2D cb)
+            {
+                float r = ca.WorldRadius + cb.WorldRadius;
+                return d == Vector2.zero ? new Vector2(r, 0f) : d.normalized * (r - d.magnitude);
+            }
+            if (a is CircleCollider2D circle)
+            {
+                Vector2 e = b.Extents;
+                Vector2 closest = new Vector2(Mathf.Clamp(d.x, -e.x, e.x), Mathf.Clamp(d.y, -e.y, e.y));
+                Vector2 out_ = d - closest;
+                if (out_ != Vector2.zero) return out_.normalized * (circle.WorldRadius - out_.magnitude);
+            }
+            Vector2 sum = a.Extents + b.Extents;
+            float x = sum.x - Math.Abs(d.x);
+            float y = sum.y - Math.Abs(d.y);
+            return x < y ? new Vector2(d.x < 0 ? -x : x, 0f) : new Vector2(0f, d.y < 0 ? -y : y);
         }
 
         private static void Notify((Collider2D a, Collider2D b) pair, string message)

@@ -1,0 +1,214 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>Combat in a room on the sample tables and the skill prefabs of data/: the hero driven by PlayerInput, monsters with their AI.</summary>
+public class CombatTests : Frames
+{
+    private readonly string dataFolder = Application.streamingAssetsPath;
+    private readonly MapRoom room;
+    private readonly Player hero;
+
+    public CombatTests()
+    {
+        string dir = System.AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(dir, "Game.sln"))) dir = Path.GetDirectoryName(dir);
+        Application.streamingAssetsPath = Path.Combine(dir, "data");
+        CfgFiles.Init();
+        foreach (KeyValuePair<string, BaseCFG> table in CfgFiles.files)
+        {
+            table.Value.Read(new BinaryReader(File.OpenRead(Path.Combine(dir, "data", "config", table.Key + ".bytes"))));
+        }
+        MathUtil.SetSeed(1);
+        NetProxy.gameInfo = new GameInfo();
+        NetProxy.shortInfo = new ShortInfo();
+        room = new MapRoom(RoomType.Normal);
+
+        GameObject go = new GameObject("hero");
+        go.layer = LayerUtil.LayerToPlayer();
+        go.AddComponent<Rigidbody2D>();
+        CircleCollider2D body = go.AddComponent<CircleCollider2D>();
+        body.radius = 0.05f;
+        go.AddComponent<AnimationManager>();
+        go.AddComponent<Movement>();
+        hero = go.AddComponent<Player>();
+        hero.obstacleCollider = body;
+        hero.actorData = GameData.myData = new ActorData(1, 1);
+        hero.actorData.actor = hero;
+        hero.actorData.elements.AddRange(new uint[] { 1, 2, 3 });
+        hero.uid = NetProxy.userId;
+        hero.campType = CampType.Friend;
+        hero.attackDirect = Vector2.right;
+        hero.Register();
+        hero.EnterRoom(room);
+        GameData.myself = hero;
+        GameData.elements.Clear();
+        go.AddComponent<PlayerInput>();
+        Host.Step();
+    }
+
+    public override void Dispose()
+    {
+        base.Dispose();
+        Application.streamingAssetsPath = dataFolder;
+        GameData.myself = null;
+        GameData.elements.Clear();
+    }
+
+    /// <summary>A monster as its prefab holds it: body collider, AI of its AIRes, and an animator whose attack states call ExecuteAttack.</summary>
+    private Monster Spawn(uint id, CampType camp, float x)
+    {
+        GameObject go = new GameObject("monster" + id);
+        go.layer = LayerUtil.LayerToActor();
+        go.transform.position = new Vector3(x, 0, 0);
+        CircleCollider2D body = go.AddComponent<CircleCollider2D>();
+        body.radius = 0.05f;
+        go.AddComponent<AnimationManager>();
+        go.AddComponent<Movement>();
+        Monster monster = go.AddComponent<Monster>();
+        monster.obstacleCollider = body;
+        monster.actorData = new ActorData(id, 1);
+        monster.actorData.actor = monster;
+        monster.campType = camp;
+        monster.uid = SceneBase.RandUniqueId();
+        monster.Register();
+        monster.EnterRoom(room);
+        GameObject model = new GameObject("Body");
+        model.transform.SetParent(go.transform, false);
+        Animator animator = model.AddComponent<Animator>();
+        animator.states.Add(new AnimatorState { name = AnimationName.Idle, loop = true });
+        animator.states.Add(new AnimatorState { name = AnimationName.Normal_Attack1, length = 0.5f, events = { new AnimationEvent { time = 0.2f, functionName = "ExecuteAttack" } } });
+        model.AddComponent<AnimationAttack>();
+        if (camp == CampType.Enemy) go.AddComponent(typeof(AIBase).Assembly.GetType(monster.actorData.cfgVo.AIRes));
+        return monster;
+    }
+
+    [Fact]
+    public void TheMoveStickMovesTheHeroAtItsSpeedUntilAWall()
+    {
+        GameObject wall = new GameObject("wall");
+        wall.layer = 10;
+        wall.transform.position = new Vector3(1, 0, 0);
+        wall.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 2);
+        PlayerInput input = hero.GetComponent<PlayerInput>();
+
+        input.MoveJoystick(new Vector2(50, 0));
+        Host.Step();
+        Assert.Equal(0.018f, hero.transform.position.x, 4);
+        Host.Wait(3);
+        input.MoveJoystick(Vector2.zero);
+        Host.Step();
+
+        Assert.Equal(0.85f, hero.transform.position.x, 2);
+        Assert.False(hero.moveStatus);
+    }
+
+    [Fact]
+    public void ElementButtonsPickTheComboAndThePressPaysItsEnergy()
+    {
+        PlayerInput input = hero.GetComponent<PlayerInput>();
+        input.SelectElement(2);
+        input.SelectElement(1);
+        Assert.Equal(3012u, hero.currSkillData.skillVo.Id);
+        input.SelectElement(6);
+        Assert.Equal(2, GameData.elements.Count);
+
+        input.AttackJoystick(new Vector2(50, 0));
+        Assert.Equal(hero.actorData.maxSpValue - hero.actorData.spEnergy[0] - hero.actorData.spEnergy[1], hero.actorData.currSpValue);
+        Assert.True(hero.hasCreateMagic);
+        Assert.Empty(GameData.elements);
+    }
+
+    /// <summary>Charge and release, hold for a series, release, and the element's instant trigger on the press.</summary>
+    [Theory]
+    [InlineData(new uint[] { 1 }, 1001u)]
+    [InlineData(new uint[] { 1, 2 }, 3012u)]
+    [InlineData(new uint[] { 1, 3 }, 3013u)]
+    [InlineData(new uint[0], 4001u)]
+    public void EachSkillFamilyHurtsTheEnemyInReachAndNotTheFriend(uint[] elements, uint skillId)
+    {
+        Monster friend = Spawn(1002, CampType.Friend, 0.25f);
+        Monster enemy = Spawn(1002, CampType.Enemy, 0.35f);
+        Object.Destroy(enemy.GetComponent<AIBase>());
+        if (elements.Length == 0) NetProxy.shortInfo.ElementLevels.Add(new ElementLevel { Id = 1, Type = (uint)TriggerSkillType.Press, Level = 1 });
+        PlayerInput input = hero.GetComponent<PlayerInput>();
+        foreach (uint element in elements) input.SelectElement(element);
+        if (elements.Length > 0) Assert.Equal(skillId, hero.currSkillData.skillVo.Id);
+
+        input.AttackJoystick(new Vector2(50, 0));
+        Host.Wait(0.5f);
+        input.AttackJoystick(Vector2.zero);
+        Host.Wait(1);
+
+        Assert.True(enemy.actorData.currHp < enemy.actorData.maxHp, "enemy unhurt");
+        Assert.Equal(friend.actorData.maxHp, friend.actorData.currHp);
+    }
+
+    [Fact]
+    public void TheMonstersAIAttackLandsThroughItsAnimationEvent()
+    {
+        Monster goblin = Spawn(1002, CampType.Enemy, 0.2f);
+        uint full = hero.actorData.currHp;
+
+        Host.Wait(1.5f);
+        Assert.Same(hero, goblin.targetObject);
+        Assert.Equal(AnimationName.Normal_Attack1, goblin.animationManager.currName);
+        Host.Wait(1);
+
+        Assert.Equal(full - 8, hero.actorData.currHp);
+    }
+
+    [Fact]
+    public void AColdHitSlowsTheMonsterUntilTheBuffEnds()
+    {
+        Monster slime = Spawn(1001, CampType.Enemy, 0.5f);
+        slime.ReduceHp(hero, SkillLevelCFG.items["1005_1"]);
+        Assert.True(slime.HasBuffType(BuffType.Cold));
+        Assert.Equal(0.7f, slime.speed, 3);
+
+        Host.Wait(3.1f);
+        Assert.False(slime.HasBuffType(BuffType.Cold));
+        Assert.Equal(1f, slime.speed);
+    }
+
+    [Fact]
+    public void AKillDropsFromItsDropRowCastsItsDeathSkillAndThePickupReachesTheElements()
+    {
+        DropCFG.items["1"].Weights = "0,0,0,100";
+        hero.actorData.elements.Clear();
+        hero.transform.position = new Vector3(-2, 0, 0);
+        Monster slime = Spawn(1001, CampType.Enemy, 0.3f);
+        Monster friend = Spawn(1002, CampType.Friend, 0.5f);
+
+        slime.ReduceHp(hero, new SkillLevelVo { BaseDamage = "100", Buff = "", BuffFigure = "" });
+        Host.Wait(0.5f);
+        Assert.Equal(friend.actorData.maxHp - 5, friend.actorData.currHp);
+        DropItem drop = Object.FindObjectsOfType<DropItem>().Single();
+        Assert.Equal(20003u, drop.itemVo.Id);
+
+        hero.transform.position = drop.transform.position;
+        Host.Wait(0.5f);
+        Assert.Equal(new List<uint> { 3 }, hero.actorData.elements);
+        Assert.True(drop == null);
+    }
+
+    [Fact]
+    public void ACarriedItemsCooldownRefusesASecondUse()
+    {
+        MainUI main = new GameObject("MainUI").AddComponent<MainUI>();
+        NetProxy.shortInfo.ItemId = 30001;
+        NetProxy.shortInfo.ItemNum = 2;
+        hero.actorData.currSpValue = 0;
+
+        main.UseItem();
+        uint energy = hero.actorData.currSpValue;
+        Assert.True(energy > 0);
+        main.UseItem();
+        Assert.Equal(energy, hero.actorData.currSpValue);
+
+        Host.Wait(5.1f);
+        main.UseItem();
+        Assert.True(hero.actorData.currSpValue > energy);
+    }
+}
