@@ -54,6 +54,7 @@ public class CombatTests : Frames
         Application.streamingAssetsPath = dataFolder;
         GameData.myself = null;
         GameData.elements.Clear();
+        ItemUtil.itemCD.Clear();
     }
 
     /// <summary>A monster as its prefab holds it: body collider, AI of its AIRes, and an animator whose attack states call ExecuteAttack.</summary>
