@@ -250,4 +250,66 @@ public class HomeTests : Frames
         WindowManager.Instance.OpenWindow("BoardCastView");
         Assert.Equal(LanguageManager.GetText("210219"), board.title.text);
     }
+
+    [Fact]
+    public void AWorldKeyIsShownWhenFoundAndUsedAtTheShrineToRaiseItsWorld()
+    {
+        LogIn();
+        List<object> dialogues = new List<object>();
+        DelegateEvent.EventHandler said = e => dialogues.Add((e.data as object[])[1]);
+        EventSystem.AddEvent(EventType.ShowDialogue, said);
+        GameObject shrine = new GameObject("WorldKey");
+        shrine.SetActive(false);
+        WorldKey key = shrine.AddComponent<WorldKey>();
+        key.keyHole = new GameObject("KeyHole");
+        key.keys = new List<GameObject> { new GameObject("Key1") };
+        shrine.SetActive(true);
+        key.enabled = false;
+        key.OpenWorld();
+        Frames(2);
+        EventSystem.RemoveEvent(EventType.ShowDialogue, said);
+        Assert.Equal(LanguageManager.GetText("210189"), dialogues[0]);
+
+        ItemUtil.GetKey(50001);
+        Until(() => WindowManager.Instance.HasWindow("WorldKeyView"));
+        Host.Wait(2.1f);
+        Assert.Contains(LanguageManager.GetText("1150001"), UIManager.Instance.viewDic["WorldKeyView"].GetComponent<WorldKeyView>().keyDesc.text);
+        Host.Wait(3);
+        Assert.False(WindowManager.Instance.HasWindow("WorldKeyView"));
+
+        key.OpenWorld();
+        Until(() => NetProxy.gameInfo.UsedWorldKeys.Contains(50001));
+        Assert.Equal(2u, NetProxy.gameInfo.WorldLevels.First(w => w.Id == 1).Level);
+        Host.Wait(3.1f);
+        Assert.True(WindowManager.Instance.HasWindow("WorldKeyShowView"));
+        Assert.True(key.keys[0].activeSelf);
+    }
+
+    [Fact]
+    public void PauseKeepsTheSettingsListsTheCombosAndTheTwentySecondLanguageTapOpensTheGMTools()
+    {
+        LogIn();
+        Language language = LanguageManager.language;
+        bool sound = LocalManager.isSound, autoMagic = LocalManager.isAutoMagic;
+        GameData.myData.elements.AddRange(new uint[] { 1, 2 });
+        PauseView view = Open<PauseView>("PauseView");
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(view.pauseSkills[0].gameObject.activeSelf);
+        Assert.False(view.pauseSkills[1].gameObject.activeSelf);
+        view.OnSoundHandle();
+        view.OnAutoMagicHandle();
+        Assert.Equal(!sound, LocalManager.isSound);
+        Assert.Equal(!autoMagic, LocalManager.isAutoMagic);
+        for (int i = 0; i < 21; i++) view.OnChangeLanguage();
+        Assert.False(WindowManager.Instance.HasWindow("GMView"));
+        view.OnChangeLanguage();
+        Assert.True(WindowManager.Instance.HasWindow("GMView"));
+        LanguageManager.language = language;
+
+        UIManager.Instance.viewDic["GMView"].GetComponent<GMView>().AddCoin();
+        Until(() => DataManager.Diamond == 1000);
+        Assert.Equal(1000u, NetProxy.shortInfo.GoldCoin);
+        view.Close();
+        Assert.Equal(1, Time.timeScale);
+    }
 }
