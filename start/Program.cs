@@ -1,9 +1,9 @@
 // The start: sets the settings, creates the boot scene's objects as the scene held them, and runs the frame loop in
 // real time. It also stands in for the screen and the touch input, reading typed lines:
-//   tap <Component>.<Method> [args]   a button tap: the public handler on the active component
+//   tap [<object>:]<Component>.<Method> [args]   a button tap: the public handler on the active component
 //   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); elements: tap PlayerInput.SelectElement <n>
 //   wait <seconds>                    let the game run
-//   screen                            the active windows and their texts, the latest toasts, the player
+//   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the drops
 //   quit
 using System;
 using System.Collections.Concurrent;
@@ -111,9 +111,11 @@ public static class Program
 
     private static void Tap(string target, string[] args)
     {
+        // <Component>.<Method>, or <object name>:<Component>.<Method> for one of several copies (a list's items).
         string[] parts = target.Split('.');
+        string[] named = parts[0].Split(':');
         MonoBehaviour component = Resources.FindObjectsOfTypeAll<MonoBehaviour>()
-            .FirstOrDefault(m => m.GetType().Name == parts[0] && m.isActiveAndEnabled);
+            .FirstOrDefault(m => m.GetType().Name == named[named.Length - 1] && m.isActiveAndEnabled && (named.Length == 1 || m.name == named[0]));
         if (component == null)
         {
             Console.WriteLine("! no active " + parts[0]);
@@ -152,7 +154,16 @@ public static class Program
         if (player != null)
         {
             Console.WriteLine("player " + player.name + " hp " + player.actorData.currHp + "/" + player.actorData.maxHp
-                + " energy " + player.actorData.currSpValue + "/" + player.actorData.maxSpValue + " at " + player.transform.position + " room " + player.mapRoom?.roomId);
+                + " energy " + player.actorData.currSpValue + "/" + player.actorData.maxSpValue + " at " + player.transform.position + " room " + player.mapRoom?.roomId
+                + " elements " + string.Join(",", player.actorData.elements) + " selected " + string.Join(",", GameData.elements) + " skill " + player.currSkillData?.skillVo.ResName);
+            foreach (Actor unit in player.mapRoom?.allUnits.Where(u => u != player) ?? Enumerable.Empty<Actor>())
+            {
+                Console.WriteLine("unit " + unit.name + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : ""));
+            }
+            foreach (DropItem drop in UnityEngine.Object.FindObjectsOfType<DropItem>())
+            {
+                Console.WriteLine("drop " + (drop.itemVo != null ? "item " + drop.itemVo.Id + " x" + drop.dropNum : "chest " + drop.dropVo.Id) + " at " + drop.transform.position);
+            }
         }
     }
 
