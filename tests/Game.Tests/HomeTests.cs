@@ -291,6 +291,7 @@ public class HomeTests : Frames
         LogIn();
         Language language = LanguageManager.language;
         bool sound = LocalManager.isSound, autoMagic = LocalManager.isAutoMagic;
+        GameData.myData.elements.Clear();
         GameData.myData.elements.AddRange(new uint[] { 1, 2 });
         PauseView view = Open<PauseView>("PauseView");
         Assert.Equal(0, Time.timeScale);
