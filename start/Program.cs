@@ -3,7 +3,7 @@
 //   tap [<object>:]<Component>.<Method> [args]   a button tap: the public handler on the active component
 //   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); elements: tap PlayerInput.SelectElement <n>
 //   wait <seconds>                    let the game run
-//   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the drops
+//   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the doors, the drops
 //   quit
 using System;
 using System.Collections.Concurrent;
@@ -160,6 +160,7 @@ public static class Program
             {
                 Console.WriteLine("unit " + unit.name + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : ""));
             }
+            foreach (Door door in UnityEngine.Object.FindObjectsOfType<Door>()) Console.WriteLine("door at " + door.transform.position);
             foreach (DropItem drop in UnityEngine.Object.FindObjectsOfType<DropItem>())
             {
                 Console.WriteLine("drop " + (drop.itemVo != null ? "item " + drop.itemVo.Id + " x" + drop.dropNum : "chest " + drop.dropVo.Id) + " at " + drop.transform.position);
