@@ -1,0 +1,185 @@
+extern alias server;
+using System;
+using System.Buffers.Binary;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Google.Protobuf;
+using RakNet;
+using UnityEngine;
+
+/// <summary>
+/// The lobby and a match start, the game logged in from the boot scene against the server stand-in in the same
+/// process, the other member a plain protocol client (the game keeps one player's state in statics).
+/// </summary>
+public class MultiplayerTests : Frames
+{
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "mult-" + Guid.NewGuid().ToString("N"));
+    private readonly string[] settings = { Application.streamingAssetsPath, Application.persistentDataPath, Define.VersionUrl, Define.ServerHost };
+    private readonly ushort port = Define.ServerPort;
+    private readonly server::Http http = new server::Http();
+    private readonly server::GameServer game = new server::GameServer { HeartbeatSeconds = 0, CountdownSeconds = 0.5 };
+    private readonly List<string> toasts = new List<string>();
+
+    /// <summary>The other player: the wire format spoken through the RakNet replacement.</summary>
+    private class Other
+    {
+        private readonly RakPeerInterface peer = RakPeerInterface.GetInstance();
+        public readonly uint UserId;
+
+        public Other(int port)
+        {
+            peer.Startup(1, new SocketDescriptor(), 1);
+            peer.Connect("127.0.0.1", (ushort)port, string.Empty, 0);
+            Next();
+            Send(MsgHead.MsgIdC2SLogin, new LoginRequest { LoginPlatform = Platform.Wechat, LoginId = "other" });
+            UserId = LoginResponse.Parser.ParseFrom(Expect(MsgHead.MsgIdS2CLogin)).GameInfo.UserId;
+        }
+
+        public void Send(MsgHead msg, IMessage body)
+        {
+            byte[] head = new Head { MsgType = (uint)msg }.ToByteArray(), bytes = body.ToByteArray();
+            BitStream stream = new BitStream();
+            stream.Write((byte)134);
+            stream.Write((ushort)head.Length);
+            stream.Write(head, (uint)head.Length);
+            stream.Write((ushort)bytes.Length);
+            stream.Write(bytes, (uint)bytes.Length);
+            peer.Send(stream, PacketPriority.HIGH_PRIORITY, PacketReliability.RELIABLE_ORDERED, (char)0, RakNet.RakNet.UNASSIGNED_SYSTEM_ADDRESS, true);
+        }
+
+        private byte[] Next()
+        {
+            for (DateTime end = DateTime.UtcNow.AddSeconds(5); DateTime.UtcNow < end; Thread.Sleep(2))
+            {
+                Packet packet = peer.Receive();
+                if (packet != null) return packet.data;
+            }
+            throw new TimeoutException();
+        }
+
+        /// <summary>The body of the next message with this id; others before it are skipped.</summary>
+        public byte[] Expect(MsgHead msg)
+        {
+            byte[] data;
+            do data = Next();
+            while (data[0] != 134 || BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(1)) != (int)msg);
+            return data.Skip(9).ToArray();
+        }
+    }
+
+    private void Toast(EventData e)
+    {
+        toasts.Add(e.data as string);
+    }
+
+    private void LogIn()
+    {
+        string repo = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(repo, "Game.sln"))) repo = Path.GetDirectoryName(repo);
+        string data = Path.Combine(repo, "data");
+        game.TablesFolder = Path.Combine(data, "tables");
+        game.Start(0, Path.Combine(folder, "accounts.json"));
+        http.Start(0, Path.Combine(data, "server"));
+        Application.streamingAssetsPath = data;
+        Application.persistentDataPath = Path.Combine(folder, "persistent");
+        Define.VersionUrl = "http://127.0.0.1:" + http.Port + "/version.txt";
+        Define.ServerHost = "127.0.0.1";
+        Define.ServerPort = (ushort)game.Port;
+        EventSystem.AddEvent(EventType.ShowMsg, Toast);
+        UnityEngine.Object.Instantiate(AssetBundle.LoadFromFile(Path.Combine(data, "prefabs")).LoadAsset<GameObject>("Boot"));
+        Until(() => Loading.Instance.platform.activeSelf);
+        NetProxy.userId = 0;
+        Loading.Instance.LoginWX();
+        Until(() => NetProxy.userId != 0);
+        Until(() => WindowManager.Instance.HasWindow("MainUI"));
+    }
+
+    private static void Until(Func<bool> condition)
+    {
+        for (int i = 0; i < 600 && !condition(); i++)
+        {
+            Host.Step();
+            Thread.Sleep(5);
+        }
+        Assert.True(condition());
+    }
+
+    private static T View<T>(string key) where T : Component
+    {
+        Until(() => WindowManager.Instance.HasWindow(key) && UIManager.Instance.viewDic[key].activeInHierarchy);
+        return UIManager.Instance.viewDic[key].GetComponent<T>();
+    }
+
+    /// <summary>The lobby as the home's guard opens it.</summary>
+    private static MultRoomView Lobby()
+    {
+        EventSystem.DispatchEvent(EventType.ActionEvent, new object[] { SceneEventType.NpcEvent, null, (uint)NpcEventType.MultPlayer, "" });
+        Host.Step();
+        MainUI.Instance.DoAction();
+        return View<MultRoomView>("MultRoomView");
+    }
+
+    public override void Dispose()
+    {
+        EventSystem.RemoveEvent(EventType.ShowMsg, Toast);
+        game.Stop();
+        http.Stop();
+        base.Dispose();
+        Application.streamingAssetsPath = settings[0];
+        Application.persistentDataPath = settings[1];
+        Define.VersionUrl = settings[2];
+        Define.ServerHost = settings[3];
+        Define.ServerPort = port;
+        Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public void AHostStartsAStoryMatchWithAGuestBothGetOneSeedAndTheGuestsMoveArrives()
+    {
+        LogIn();
+        Other guest = new Other(game.Port);
+        MultRoomView lobby = Lobby();
+        lobby.CreateRoom();
+        MultRoomWaitingView waiting = View<MultRoomWaitingView>("MultRoomWaitingView");
+        Assert.False(WindowManager.Instance.HasWindow("MultRoomView") && lobby.gameObject.activeInHierarchy);
+        Assert.Equal(LanguageManager.GetText("210084"), waiting.titleTxt.text);
+        Assert.Contains(NetProxy.roomInfo.RoomCode, waiting.waitingTxt.text);
+
+        waiting.StartGame();
+        Until(() => toasts.Count > 0);
+        Assert.Equal(LanguageManager.GetText("玩家人数不足"), toasts.Last());
+
+        guest.Send(MsgHead.MsgIdC2SEnterroom, new EnterRoomRequest { RoomId = NetProxy.roomInfo.RoomId });
+        Assert.Equal(2, GetRoomInfoResponse.Parser.ParseFrom(guest.Expect(MsgHead.MsgIdS2CEnterroom)).RoomInfo.UserInfos.Count);
+        Until(() => waiting.multRoomPlayers[1].playerName.gameObject.activeSelf);
+        Assert.False(waiting.multRoomPlayers[2].playerName.gameObject.activeSelf);
+
+        waiting.StartGame();
+        guest.Expect(MsgHead.MsgIdS2CNotifyGamestartReady);
+        Until(() => !waiting.startBtn.activeSelf && waiting.waitingTxt.text.EndsWith(LanguageManager.GetText("210105")));
+        uint seed = GameStartNotify.Parser.ParseFrom(guest.Expect(MsgHead.MsgIdS2CNotifyGamestart)).RandomCode;
+        Until(() => NetProxy.isMultPlayer && GameData.myself != null && SceneBase.Find(guest.UserId) is Player);
+        Assert.Equal(new[] { NetProxy.userId, guest.UserId }.OrderBy(u => u), NetProxy.actorDatas.Keys.OrderBy(u => u));
+        // The map was drawn from the server's seed: the same draws give the same rooms.
+        int[] rooms = MapRoom.roomDic.Keys.ToArray();
+        MathUtil.SetSeed((int)seed);
+        CommonUtil.GetRandWorlds(NetProxy.worldLevels, NetProxy.usedWorldKeys).ToList();
+        Singleton<MapManager>.Instance.EnterScene(1, 1, 1, 1);
+        Until(() => MapRoom.roomDic.Count == rooms.Length && SceneBase.Find(guest.UserId) is Player);
+        Assert.Equal(rooms, MapRoom.roomDic.Keys.ToArray());
+
+        Actor other = (Actor)SceneBase.Find(guest.UserId);
+        ByteBuffer move = new ByteBuffer(false);
+        move.WriteShort(5);
+        move.WriteUInt(guest.UserId);
+        move.WriteUInt(Singleton<MapManager>.Instance.currWorldLevel);
+        Vector2 to = (Vector2)other.transform.position + Vector2.right;
+        move.WriteFloat(to.x);
+        move.WriteFloat(to.y);
+        move.WriteFloat(0);
+        guest.Send(MsgHead.MsgIdC2SSynmsg, new SynRequest { RoomId = NetProxy.roomInfo.RoomId, UserId = guest.UserId, Contents = ByteString.CopyFrom(move.ToBytes()) });
+        Until(() => (Vector2)other.destination == to);
+    }
+}
