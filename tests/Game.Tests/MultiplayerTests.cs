@@ -182,4 +182,37 @@ public class MultiplayerTests : Frames
         guest.Send(MsgHead.MsgIdC2SSynmsg, new SynRequest { RoomId = NetProxy.roomInfo.RoomId, UserId = guest.UserId, Contents = ByteString.CopyFrom(move.ToBytes()) });
         Until(() => (Vector2)other.destination == to);
     }
+
+    [Fact]
+    public void ARoomIsFoundByItsCodeJoinedAndGoneWhenItsHostLeaves()
+    {
+        LogIn();
+        Other host = new Other(game.Port);
+        host.Send(MsgHead.MsgIdC2SCreateroom, new CreateRoomRequest { RoomMode = RoomMode.Arena });
+        RoomInfo room = GetRoomInfoResponse.Parser.ParseFrom(host.Expect(MsgHead.MsgIdS2CCreateroom)).RoomInfo;
+        MultRoomView lobby = Lobby();
+        lobby.SearchRoom();
+        MultSearchView search = View<MultSearchView>("MultSearchView");
+        search.inputField.text = room.RoomCode == "100000" ? "100001" : "100000";
+        search.EnterRoom();
+        Until(() => toasts.Count > 0);
+        Assert.Equal(LanguageManager.GetText("210101"), toasts.Last());
+        Assert.False(search.searchObj.activeSelf);
+
+        search.inputField.text = room.RoomCode;
+        search.EnterRoom();
+        Until(() => search.searchObj.activeSelf);
+        Assert.Equal(room.RoomCode + " " + LanguageManager.GetText("210086") + "    " + LanguageManager.GetText("210096") + ":1/4", search.roomInfo.text);
+        search.EnterRoom();
+        MultRoomWaitingView waiting = View<MultRoomWaitingView>("MultRoomWaitingView");
+        Assert.False(NetProxy.isHosting);
+        Assert.Equal(LanguageManager.GetText("210100"), waiting.startTxt.text);
+        Assert.Equal(NetProxy.userId, EnterRoomNotify.Parser.ParseFrom(host.Expect(MsgHead.MsgIdS2CNotifyEnterroom)).UserInfo.UserId);
+
+        host.Send(MsgHead.MsgIdC2SLeaveroom, new LeaveRoomRequest());
+        View<MultRoomView>("MultRoomView");
+        Assert.Null(NetProxy.roomInfo);
+        Assert.False(waiting.gameObject.activeInHierarchy);
+        Assert.Equal(LanguageManager.GetText("210097"), toasts.Last());
+    }
 }
