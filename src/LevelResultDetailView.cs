@@ -112,7 +112,7 @@ public class LevelResultDetailView : MonoBehaviour
 
         if (result == LevelResultEnum.Victory)
         {
-            killObj.SetActive(failedTxt);
+            killObj.SetActive(false);
 
             winObj.SetActive(true);
             loseObj.SetActive(false);

@@ -104,6 +104,7 @@ public class LevelResultView : MonoBehaviour {
         if (DataManager.Diamond >= costNum)
         {
             Singleton<AudioManager>.Instance.Play(AudioCFG.items["2005"].Value);
+            ReportManager.ReportRevive(costNum);
             RevieActor(ReviveType.Diamond);
         }
         else
