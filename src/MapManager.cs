@@ -91,6 +91,7 @@ public class MapManager : Singleton<MapManager> {
 				NetProxy.shortInfo.World = currWorld;
 				NetProxy.shortInfo.WorldLevel = currWorldLevel;
 				ReportManager.ReportWorldTime (NetProxy.shortInfo.SurviveTime);
+				GameData.surviveTime = NetProxy.shortInfo.SurviveTime;
 				Singleton<WindowManager>.Instance.OpenWindow ("LevelResultDetailView", LevelResultEnum.Victory);
 			}
 		}

@@ -179,12 +179,15 @@ public class ResultTests : DataFrames
         map.sceneType = SceneType.Boss;
         map.currWorldLevel = 3;
         map.currWorldLevelVo = WorldLevelCFG.items["1_3"];
+        NetProxy.shortInfo.SurviveTime = 3725;
+        GameData.surviveStartTime = (uint)Time.time;
         map.Enter(1);
         LevelResultDetailView summary = Singleton<UIManager>.Instance.viewDic["LevelResultDetailView"].GetComponent<LevelResultDetailView>();
         Assert.True(Singleton<WindowManager>.Instance.HasWindow("LevelResultDetailView"));
         Assert.Equal(LanguageManager.GetText("210032"), summary.titleTxt.text);
         Assert.True(summary.winObj.activeSelf && !summary.loseObj.activeSelf && !summary.killObj.activeSelf);
         Assert.Equal("10", summary.rewardDiamondValue.text);
+        Assert.Equal("01:02:05", summary.surviveTimeValue.text);
         Until(() => NetProxy.gameInfo.DiamondReward == 10 && NetProxy.gameInfo.LevelRewardDiamond == 20);
 
         // The boss stage's reward waits on the server for the essence pickup.
