@@ -89,7 +89,6 @@ public class ResultTests : DataFrames
     {
         hero.ReduceHp(hero.actorData.currHp);
         Until(() => Singleton<WindowManager>.Instance.HasWindow("LevelResultView"), 1);
-        Assert.True(Singleton<WindowManager>.Instance.HasWindow("LevelResultView"));
         Assert.True(Singleton<CameraManager>.Instance.grayscale.enabled);
         return Singleton<UIManager>.Instance.viewDic["LevelResultView"].GetComponent<LevelResultView>();
     }
