@@ -39,6 +39,8 @@ public class ResultTests : DataFrames
     public override void Dispose()
     {
         game.Stop();
+        // The death view turns the camera back while the camera is still there.
+        Singleton<WindowManager>.Instance.CloseAllWindow();
         base.Dispose();
         Define.ServerHost = settings[0];
         Define.ServerPort = port;
