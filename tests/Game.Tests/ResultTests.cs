@@ -20,8 +20,10 @@ public class ResultTests : DataFrames
         while (!File.Exists(Path.Combine(repo, "Game.sln"))) repo = Path.GetDirectoryName(repo);
         Directory.CreateDirectory(Path.Combine(data, "config"));
         foreach (string file in Directory.GetFiles(Path.Combine(repo, "data", "config"))) File.Copy(file, Path.Combine(data, "config", Path.GetFileName(file)));
-        Write("prefabs/gui/LevelResultView.json", File.ReadAllText(Path.Combine(repo, "data", "prefabs", "gui", "LevelResultView.json")));
-        Write("prefabs/gui/LevelResultDetailView.json", "{ \"components\": [ { \"type\": \"LevelResultDetailView\", \"accessoryGrid\": \"/\" }, { \"type\": \"Grid\" } ] }");
+        foreach (string view in new[] { "LevelResultView", "LevelResultDetailView" })
+        {
+            Write("prefabs/gui/" + view + ".json", File.ReadAllText(Path.Combine(repo, "data", "prefabs", "gui", view + ".json")));
+        }
         Write("prefabs/gui/MainUI.json", "{ \"components\": [ { \"type\": \"MainUI\" } ] }");
         Write("prefabs/Scene.json", "{ \"children\": [ { \"components\": [ { \"type\": \"CameraManager\" } ] }, { \"components\": [ { \"type\": \"Loading\" }, { \"type\": \"CanvasGroup\" } ] } ] }");
         Write("prefabs/gui/HeadSkill.json", "{ \"components\": [ { \"type\": \"HeadSkill\" } ] }");
