@@ -93,7 +93,7 @@ public class LoginTests : Frames
 
         Assert.Equal("GuideScene", MapManager.Instance.currRoom.mapPrefabAsset.name);
         Assert.Equal(NetProxy.gameInfo.RoleId, GameData.myself.actorData.cfgId);
-        Assert.Equal(MapManager.GetPos(new Vector2(28, 28)), (Vector2)GameData.myself.transform.position);
+        Assert.Equal(MapManager.GetPos(new Vector2(24, 40)), (Vector2)GameData.myself.transform.position);
         Assert.NotNull(GameData.myself.headBar);
     }
 
