@@ -74,9 +74,9 @@ public class GuideTests : Frames
     public void TheFirstDialoguesLetThePlayerWalkToTheFireElement()
     {
         Talked();
-        GameData.myself.GetComponent<PlayerInput>().MoveJoystick(Vector2.up);
+        GameData.myself.GetComponent<PlayerInput>().MoveJoystick(Vector2.up * 50);
         Vector3 from = GameData.myself.transform.position;
         Host.Wait(0.5f);
-        Assert.True(GameData.myself.transform.position.y > from.y);
+        Assert.True(GameData.myself.transform.position.y > from.y + 0.2f, from + " " + GameData.myself.transform.position);
     }
 }
