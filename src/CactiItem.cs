@@ -100,6 +100,7 @@ public class CactiItem : BurnItem
 		if (component != null && actorCanBeEffect)
 		{
 			component.ReduceHp(damageValue, 0u, 0f, string.Empty, string.Empty);
+			actorCanBeEffect = false;
 			Invoke("ChangeToCannotEffect", float.Parse(ParameterCFG.items["55"].Value));
 		}
 	}

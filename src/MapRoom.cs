@@ -13,7 +13,7 @@ public class MapRoom
     public int mapSizeX;
     public int mapSizeY;
 
-    public int mirrorType; //角色镜像：0正常 1左右镜像 2上下镜像 3左右上下镜像 20180831
+    public int mirrorType; //角色镜像：0正常 1 x、y互换 2左右镜像 3上下镜像 (MapSceneAsset.MirrorMap)
 
     public RoomType type; //地图房间类型
     public MapScene mapScene; //场景脚本

@@ -179,8 +179,8 @@ public class MoveGridTrap : TrapBase
         {
             for (int i = 0; i < offsetPosList.Count; i++)
             {
-                // Type 1 turns (x, y) into (y, -x), a quarter turn: (1, 0) becomes (0, -1).
-                offsetPosList[i] = new Vector2(offsetPosList[i].y, -offsetPosList[i].x);
+                // Type 1 swaps x and y, as the room's mirroring does: (1, 0) becomes (0, 1).
+                offsetPosList[i] = new Vector2(offsetPosList[i].y, offsetPosList[i].x);
             }
         }
         else if (mapRoom.mirrorType == 2)

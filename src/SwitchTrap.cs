@@ -95,8 +95,7 @@ public class SwitchTrap : TrapBase
         {
             for (int i = 0; i < offsetPosList.Count; i++)
             {
-                // Unlike MoveGridTrap, type 1 here swaps x and y without negating: (1, 2) becomes
-                // (2, 1).
+                // Type 1 swaps x and y: (1, 2) becomes (2, 1).
                 offsetPosList[i] = new Vector2(offsetPosList[i].y, offsetPosList[i].x);
             }
         }

@@ -18,20 +18,20 @@ public class Thrower : Monster
         // The config parameter holds the direction as an enum integer.
         directType = (DirectType)int.Parse(actorData.cfgVo.ParameterValue);
 
-        // Adjusts the direction for the room's mirroring: type 1 rotates clockwise (up to right,
-        // right to down, down to left, left to up), and types 2 and 3 both invert it.
+        // Adjusts the direction for the room's mirroring (MapSceneAsset.MirrorMap): type 1 swaps the axes (up and
+        // right trade, down and left trade), type 2 flips x (left and right trade), type 3 flips y (up and down trade).
         if (mapRoom.mirrorType == 1)
             directType = directType == DirectType.Up ? DirectType.Right : directType == DirectType.Right
-                ? DirectType.Down
-                : directType == DirectType.Down ? DirectType.Left : DirectType.Up;
-        else if (mapRoom.mirrorType == 2)
-            directType = directType == DirectType.Up ? DirectType.Down : directType == DirectType.Down
                 ? DirectType.Up
-                : directType == DirectType.Left ? DirectType.Right : DirectType.Left;
+                : directType == DirectType.Down ? DirectType.Left : DirectType.Down;
+        else if (mapRoom.mirrorType == 2)
+            directType = directType == DirectType.Left ? DirectType.Right : directType == DirectType.Right
+                ? DirectType.Left
+                : directType;
         else if (mapRoom.mirrorType == 3)
             directType = directType == DirectType.Up ? DirectType.Down : directType == DirectType.Down
                 ? DirectType.Up
-                : directType == DirectType.Left ? DirectType.Right : DirectType.Left;
+                : directType;
 
         // Only the sprite for the resolved direction is shown.
         up.SetActive(directType == DirectType.Up);
