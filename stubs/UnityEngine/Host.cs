@@ -220,7 +220,8 @@ namespace UnityEngine
                 if (go.activeInHierarchy) go.Sleep();
                 foreach (Transform t in go.transform.SelfAndDescendants().Reverse())
                 {
-                    foreach (Component c in t.gameObject.components.ToArray()) DestroyComponent(c);
+                    // The transform goes last, so OnDestroy still finds the object's place (GetComponentInParent).
+                    foreach (Component c in t.gameObject.components.OrderBy(c => c is Transform).ToArray()) DestroyComponent(c);
                     t.gameObject.destroyed = true;
                     GameObject.all.Remove(t.gameObject);
                 }

@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The map objects from their prefabs in data/ with the real tables, on a room whose grid each test lays out; the
+/// parts other jobs own (MainUI, the room locks, the frozen tile, the monsters) are the plainest stand-in files.
+/// </summary>
+public class MapObjectTests : DataFrames
+{
+    private readonly MapRoom room;
+
+    public MapObjectTests()
+    {
+        string repo = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(repo, "Game.sln"))) repo = Path.GetDirectoryName(repo);
+        foreach (string folder in new[] { "config", "prefabs/mapitem", "prefabs/gui" })
+        {
+            Directory.CreateDirectory(Path.Combine(data, folder));
+            foreach (string file in Directory.GetFiles(Path.Combine(repo, "data", folder))) File.Copy(file, Path.Combine(data, folder, Path.GetFileName(file)), true);
+        }
+        Write("prefabs/gui/MainUI.json", "{ \"components\": [ { \"type\": \"MainUI\" } ] }");
+        Write("prefabs/mapitem/MapWaterFrezon.json", "{ \"components\": [ { \"type\": \"MapWaterFrezon\" } ] }");
+        Write("prefabs/mapitem/RoomLock_V.json", "{ \"components\": [ { \"type\": \"DoorLock\", \"animator\": \"/\" }, { \"type\": \"Animator\" }, { \"type\": \"BoxCollider2D\" } ] }");
+        foreach (string monster in new[] { "Slime", "Goblin", "GoblinArcher" })
+        {
+            Write("prefabs/avatar/" + monster + ".json", "{ \"components\": [ { \"type\": \"Rigidbody2D\", \"bodyType\": \"Kinematic\" }, { \"type\": \"CircleCollider2D\", \"radius\": 0.05 }, { \"type\": \"AnimationManager\" }, { \"type\": \"Monster\" } ] }");
+        }
+        Singleton<ResourceManager>.Instance.LoadConfig(ab =>
+        {
+            CfgFiles.Init();
+            foreach (KeyValuePair<string, BaseCFG> table in CfgFiles.files)
+            {
+                table.Value.Read(new BinaryReader(new MemoryStream(ab.LoadAsset<TextAsset>(table.Key + ".bytes").bytes)));
+            }
+        });
+        MathUtil.SetSeed(1);
+        MapRoom.roomDic.Clear();
+        NetProxy.gameInfo = new GameInfo();
+        NetProxy.shortInfo = new ShortInfo();
+        NetProxy.mailList = new List<MailTitle>();
+        GameData.myData = new ActorData(1);
+        room = new MapRoom(RoomType.Normal, 100, 100);
+        Singleton<MapManager>.Instance.currRoom = room;
+        Singleton<MapManager>.Instance.currWorld = 1;
+    }
+
+    [Fact]
+    public void AFallTrapCarriesWalkersUntilItBreaksThenDropsThemButNotFliers()
+    {
+        Vector2 cell = new Vector2(101, 101);
+        Tile(cell, "Hole");
+        Place("FallTrap", cell);
+        Monster walker = Unit<Monster>(1001, cell);
+        Monster flier = Unit<Monster>(1001, cell);
+        Host.Step();
+        flier.isFly = true;
+
+        Run(1.5f);
+        Assert.False(walker.isDead);
+        Run(2.5f);
+        Assert.True(walker.isDead);
+        Assert.Contains(walker, room.allDeadUnits);
+        Assert.False(flier.isDead);
+    }
+
+    [Fact]
+    public void FireSpreadsToTheBurnableNextDoorAndWaterPutsItOut()
+    {
+        Vector2 cell = new Vector2(101, 101);
+        WoodenItem wood = Place("WoodenItem", cell).GetComponent<WoodenItem>();
+        BurnItem crate = Place("BurnItem", cell + Vector2.right).GetComponent<BurnItem>();
+        Host.Step();
+
+        SceneManager.EnvirProcess(MapManager.GetPos(cell), ((int)DisplayType.Fire).ToString());
+        Assert.True(wood.isFire);
+        Assert.False(crate.isFire);
+        Run(2f);
+        Assert.True(crate.isFire);
+
+        SceneManager.EnvirProcess(MapManager.GetPos(cell + Vector2.right), ((int)DisplayType.Water).ToString());
+        Assert.False(crate.isFire);
+        Assert.False(BurnItem.burningPos.ContainsKey(cell + Vector2.right));
+        Run(2f);
+        Assert.True(wood == null);
+        Assert.False(crate == null);
+    }
+
+    [Fact]
+    public void ColdFreezesDeepWaterIntoIceThatCarriesWalkersUntilItMelts()
+    {
+        Vector2 cell = new Vector2(101, 101);
+        Tile(cell, "DeepWater");
+        SceneManager.EnvirProcess(MapManager.GetPos(cell), ((int)DisplayType.Cold).ToString());
+        Host.Step();
+        Assert.True(MapWaterFrezon.IsFrezon(cell));
+        Monster walker = Unit<Monster>(1001, cell);
+
+        Run(3f);
+        Assert.False(walker.isDead);
+        Run(3f);
+        Assert.False(MapWaterFrezon.IsFrezon(cell));
+        Assert.True(walker.isDead);
+    }
+
+    [Fact]
+    public void TheAltarRaisesAnOwnedElementForItsPriceAndRefusesWithoutTheCoins()
+    {
+        GameData.myData.elements.Add(2);
+        Altar altar = Place("Altar", new Vector2(104, 104)).GetComponent<Altar>();
+        AltarItem upgrade = altar.altarItems[0];
+        Assert.Equal(20002u, upgrade.itemVo.Id);
+        MainUI main = OpenMainUI();
+        Player player = Unit<Player>(1, MapManager.GetGrid(upgrade.transform.position));
+        player.uid = NetProxy.userId;
+        GameData.myself = player;
+        Run(0.1f);
+        Assert.True(main.actionBtn.activeSelf);
+
+        NetProxy.shortInfo.GoldCoin = upgrade.costMoney - 1;
+        main.DoAction();
+        Assert.Equal(0u, DataManager.GetElementLevel(2, 1));
+        Assert.True(altar.gameObject.activeSelf);
+
+        NetProxy.shortInfo.GoldCoin = upgrade.costMoney + 5;
+        main.DoAction();
+        Assert.Equal(1u, DataManager.GetElementLevel(2, 1));
+        Assert.Equal(5u, NetProxy.shortInfo.GoldCoin);
+        Assert.True(WindowManager.Instance.HasWindow("AltarSuccessView"));
+        Assert.False(altar.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheBlackMarketSellsForCoinsAndRefusesWithout()
+    {
+        BlackMarket market = Place("BlackMarket", new Vector2(104, 104)).GetComponent<BlackMarket>();
+        BlackMarketItem slot = market.blackMarketList[0];
+        MainUI main = OpenMainUI();
+        Player player = Unit<Player>(1, MapManager.GetGrid(slot.transform.position));
+        player.uid = NetProxy.userId;
+        GameData.myself = player;
+        Run(0.1f);
+
+        NetProxy.shortInfo.GoldCoin = slot.itemVo.Price - 1;
+        main.DoAction();
+        Assert.Equal(0u, NetProxy.shortInfo.ItemId);
+        Assert.Equal(slot.itemVo.Price - 1, NetProxy.shortInfo.GoldCoin);
+
+        NetProxy.shortInfo.GoldCoin = slot.itemVo.Price;
+        main.DoAction();
+        Host.Step();
+        Assert.Equal(slot.itemVo.Id, NetProxy.shortInfo.ItemId);
+        Assert.Equal(0u, NetProxy.shortInfo.GoldCoin);
+        Assert.Equal(2, market.blackMarketList.Count);
+    }
+
+    [Fact]
+    public void ACageRoomReleasesItsWavesInOrderAndLiftsItsLocksAfterTheLast()
+    {
+        MapRoom cage = new MapRoom(RoomType.Cage, 110, 100);
+        cage.mapSizeX = 6;
+        cage.mapSizeY = 6;
+        cage.cageMonsterGroup = new List<string> { "1101", "1102" };
+        cage.mapScene = new GameObject("Terrain").AddComponent<MapScene>();
+        cage.mapScene.mapRoom = cage;
+        cage.mapScene.offsetX = 110;
+        cage.mapScene.offsetY = 100;
+        cage.mapScene.monsterPos = new List<Vector2> { new Vector2(2, 2), new Vector2(3, 3) };
+        cage.mapScene.appointMonsters = new List<MapAppointItem>();
+        cage.mapScene.appointGifts = new List<MapAppointItem>();
+        cage.mapRoomDoor.Add(new MapRoomDoor(3, new Vector2(-0.5f, 2), cage, room));
+        Player player = Unit<Player>(1, new Vector2(111, 102));
+        Singleton<MapManager>.Instance.currRoom = cage;
+
+        cage.EnterCreate(player);
+        Host.Step();
+        DoorLock doorLock = UnityEngine.Object.FindObjectsOfType<DoorLock>().FirstOrDefault();
+        Assert.NotNull(doorLock);
+        Assert.Equal(new uint[] { 1001, 1001 }, cage.enemys.ConvertAll(e => e.actorData.cfgVo.Id));
+
+        foreach (Actor enemy in cage.enemys.ToArray()) enemy.ReduceHp(1000u);
+        Run(1.5f);
+        Assert.Equal(new uint[] { 1002, 1003 }, cage.enemys.ConvertAll(e => e.actorData.cfgVo.Id).OrderBy(id => id));
+        Assert.True(doorLock.GetComponent<Collider2D>().enabled);
+
+        foreach (Actor enemy in cage.enemys.ToArray()) enemy.ReduceHp(1000u);
+        Run(1f);
+        Assert.Empty(cage.enemys);
+        Assert.False(doorLock.GetComponent<Collider2D>().enabled);
+        Run(1f);
+        Assert.True(doorLock == null);
+    }
+
+    private MainUI OpenMainUI()
+    {
+        WindowManager.Instance.OpenWindow("MainUI");
+        return MainUI.Instance;
+    }
+
+    /// <summary>
+    /// Frames as the boot scene runs them: StartUp hands out the events each frame.
+    /// </summary>
+    private static void Run(float seconds)
+    {
+        for (int i = 0; i < seconds * 60; i++)
+        {
+            Host.Step();
+            EventSystem.Update();
+        }
+    }
+
+    private static void Tile(Vector2 cell, string name)
+    {
+        Singleton<ResourceManager>.Instance.LoadMapItem(name, tile => Singleton<MapManager>.Instance.mapGird[(int)cell.x * 1000 + (int)cell.y] = tile.GetComponent<MapResourceItem>());
+    }
+
+    /// <summary>
+    /// The map prefab on that cell of the room, as MapScene places it.
+    /// </summary>
+    private GameObject Place(string name, Vector2 cell)
+    {
+        GameObject go = null;
+        Singleton<ResourceManager>.Instance.LoadMapItem(name, prefab =>
+        {
+            go = UnityEngine.Object.Instantiate(prefab, MapManager.GetPos(cell), Quaternion.identity);
+            go.GetComponent<MapResourceItem>().mapRoom = room;
+        });
+        return go;
+    }
+
+    private T Unit<T>(uint id, Vector2 cell) where T : Actor
+    {
+        GameObject go = new GameObject(typeof(T).Name);
+        go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+        go.AddComponent<CircleCollider2D>().radius = 0.05f;
+        go.AddComponent<AnimationManager>();
+        go.transform.position = MapManager.GetPos(cell);
+        T unit = go.AddComponent<T>();
+        unit.actorData = new ActorData(id);
+        unit.campType = typeof(T) == typeof(Player) ? CampType.Friend : CampType.Enemy;
+        unit.EnterRoom(room);
+        return unit;
+    }
+}
