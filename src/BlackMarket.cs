@@ -91,6 +91,7 @@ public class BlackMarket : SceneItem {
         });
         // Cheapest first; the comparer never returns 0, so equal prices have no set order.
         itemLists.Sort(Sort);
+        num = itemLists.ConvertAll(vo => num[itemIds.IndexOf(vo.Id.ToString())]);
 
         for(int i = 0; i < blackMarketList.Count; i++) {
             if(i >= itemLists.Count) {
@@ -98,8 +99,6 @@ public class BlackMarket : SceneItem {
             }
             else { 
                 blackMarketList[i].gameObject.SetActive(true);
-                // num holds counts in pick order, but itemLists is sorted by price, so counts can
-                // be shown beside the wrong item.
                 blackMarketList[i].SetData(itemLists[i], num[i]);
             }
         }

@@ -218,6 +218,10 @@ public class MapRoom
             CreateAppoint();
             if (type == RoomType.Normal) //野怪房间
             {
+                if (worldBossId > 0)
+                {
+                    Singleton<UIManager>.Instance.OpenView("World" + Singleton<MapManager>.Instance.currWorld + "BossAppear");
+                }
                 Singleton<MapManager>.Instance.CreateMonster(normalMonsterGroup, mapScene.monsterPos, offsetX, offsetY,
                     roomId, worldBossId);
             }

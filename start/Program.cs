@@ -162,6 +162,14 @@ public static class Program
             {
                 Console.WriteLine("drop " + (drop.itemVo != null ? "item " + drop.itemVo.Id + " x" + drop.dropNum : "chest " + drop.dropVo.Id) + " at " + drop.transform.position);
             }
+            // The map objects within a unit of the player, and the frozen water cells.
+            foreach (MapResourceItem item in UnityEngine.Object.FindObjectsOfType<MapResourceItem>().Where(i => i.isPrefab && Vector2.Distance(i.transform.position, player.transform.position) < 1f))
+            {
+                BurnItem burn = item.GetComponent<BurnItem>();
+                Console.WriteLine("object " + item.name + " at " + MapManager.GetGrid(item.transform.position) + (burn != null && BurnItem.burningPos.ContainsValue(burn) ? " burning" : "")
+                    + (item.GetComponent<FallTrap>()?.currStatus.ToString() ?? item.GetComponent<FloatIceTrap>()?.currStatus.ToString() ?? item.GetComponent<LurkerTrap>()?.currStatus.ToString() ?? "").Insert(0, " ").TrimEnd());
+            }
+            foreach (Vector2 cell in MapWaterFrezon.frezonPos.Keys) Console.WriteLine("ice at " + cell);
         }
     }
 

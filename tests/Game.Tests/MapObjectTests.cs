@@ -16,10 +16,11 @@ public class MapObjectTests : DataFrames
     {
         string repo = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(repo, "Game.sln"))) repo = Path.GetDirectoryName(repo);
-        foreach (string folder in new[] { "config", "prefabs/mapitem", "prefabs/gui" })
+        foreach (string file in new[] { "config", "prefabs" }.SelectMany(folder => Directory.GetFiles(Path.Combine(repo, "data", folder), "*", SearchOption.AllDirectories)))
         {
-            Directory.CreateDirectory(Path.Combine(data, folder));
-            foreach (string file in Directory.GetFiles(Path.Combine(repo, "data", folder))) File.Copy(file, Path.Combine(data, folder, Path.GetFileName(file)), true);
+            string copy = Path.Combine(data, Path.GetRelativePath(Path.Combine(repo, "data"), file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
         }
         Write("prefabs/gui/MainUI.json", "{ \"components\": [ { \"type\": \"MainUI\" } ] }");
         Write("prefabs/mapitem/MapWaterFrezon.json", "{ \"components\": [ { \"type\": \"MapWaterFrezon\" } ] }");
