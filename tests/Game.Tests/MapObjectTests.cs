@@ -5,8 +5,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The map objects from their prefabs in data/ with the real tables, on a room whose grid each test lays out; the
-/// parts other jobs own (MainUI, the room locks, the frozen tile, the monsters) are the plainest stand-in files.
+/// The map objects from their prefabs in data/ with the real tables, on a room whose grid each test lays out; MainUI
+/// is the plainest stand-in file.
 /// </summary>
 public class MapObjectTests : DataFrames
 {
@@ -23,12 +23,6 @@ public class MapObjectTests : DataFrames
             File.Copy(file, copy);
         }
         Write("prefabs/gui/MainUI.json", "{ \"components\": [ { \"type\": \"MainUI\" } ] }");
-        Write("prefabs/mapitem/MapWaterFrezon.json", "{ \"components\": [ { \"type\": \"MapWaterFrezon\" } ] }");
-        Write("prefabs/mapitem/RoomLock_V.json", "{ \"components\": [ { \"type\": \"DoorLock\", \"animator\": \"/\" }, { \"type\": \"Animator\" }, { \"type\": \"BoxCollider2D\" } ] }");
-        foreach (string monster in new[] { "Slime", "Goblin", "GoblinArcher" })
-        {
-            Write("prefabs/avatar/" + monster + ".json", "{ \"components\": [ { \"type\": \"Rigidbody2D\", \"bodyType\": \"Kinematic\" }, { \"type\": \"CircleCollider2D\", \"radius\": 0.05 }, { \"type\": \"AnimationManager\" }, { \"type\": \"Monster\" } ] }");
-        }
         Singleton<ResourceManager>.Instance.LoadConfig(ab =>
         {
             CfgFiles.Init();
