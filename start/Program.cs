@@ -172,6 +172,12 @@ public static class Program
                     + (item.GetComponent<FallTrap>()?.currStatus.ToString() ?? item.GetComponent<FloatIceTrap>()?.currStatus.ToString() ?? item.GetComponent<LurkerTrap>()?.currStatus.ToString() ?? "").Insert(0, " ").TrimEnd());
             }
             foreach (Vector2 cell in MapWaterFrezon.frezonPos.Keys) Console.WriteLine("ice at " + cell);
+            // The rooms of the level: where each lies on the grid and where its doors are.
+            foreach (MapRoom room in MapRoom.roomDic.Values.Where(r => r.worldMapResVo != null))
+            {
+                Console.WriteLine("room " + room.roomId + " " + room.type + " " + room.worldMapResVo.ResName + " cells (" + room.offsetX + ", " + room.offsetY + ") to ("
+                    + (room.offsetX + room.mapSizeX - 1) + ", " + (room.offsetY + room.mapSizeY - 1) + ") doors " + string.Join(" ", room.mapRoomDoor.Select(d => d.pos)));
+            }
         }
     }
 
