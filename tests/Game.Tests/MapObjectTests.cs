@@ -36,6 +36,7 @@ public class MapObjectTests : DataFrames
         NetProxy.gameInfo = new GameInfo();
         NetProxy.shortInfo = new ShortInfo();
         NetProxy.mailList = new List<MailTitle>();
+        NetProxy.isConnected = false;
         GameData.myData = new ActorData(1);
         room = new MapRoom(RoomType.Normal, 100, 100);
         Singleton<MapManager>.Instance.currRoom = room;
