@@ -359,11 +359,16 @@ public class Actor : SceneBase
     }
 
     /// <summary>
-    /// Leaves the room's living lists for its dead, stops casting and lets the level check its end.
+    /// Leaves the room's living lists for its dead, stops casting, counts an enemy's kill and lets the
+    /// level check its end.
     /// </summary>
     protected virtual void Die()
     {
         isDead = true;
+        if (campType == CampType.Enemy)
+        {
+            DataManager.KillMonster(actorData.cfgVo.Id);
+        }
         if (movement != null)
         {
             movement.Stop();
