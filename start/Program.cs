@@ -1,6 +1,6 @@
 // The start: sets the settings, creates the boot scene's objects as the scene held them, and runs the frame loop in
 // real time. It also stands in for the screen and the touch input, reading typed lines:
-//   tap [<object>:]<Component>.<Method> [args]   a button tap: the public handler on the active component
+//   tap [<object>[#n]:]<Component>.<Method> [args]   a button tap: the public handler on the active component
 //   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); elements: tap PlayerInput.SelectElement <n>
 //   wait <seconds>                    let the game run
 //   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the drops
@@ -111,11 +111,14 @@ public static class Program
 
     private static void Tap(string target, string[] args)
     {
-        // <Component>.<Method>, or <object name>:<Component>.<Method> for one of several copies (a list's items).
+        // <Component>.<Method>, or <object name>[#n]:<Component>.<Method> for one of several copies (a list's items;
+        // #n: the n-th of the copies of that name, as a list's clones share one).
         string[] parts = target.Split('.');
         string[] named = parts[0].Split(':');
+        string[] nth = named[0].Split('#');
         MonoBehaviour component = Resources.FindObjectsOfTypeAll<MonoBehaviour>()
-            .FirstOrDefault(m => m.GetType().Name == named[named.Length - 1] && m.isActiveAndEnabled && (named.Length == 1 || m.name == named[0]));
+            .Where(m => m.GetType().Name == named[named.Length - 1] && m.isActiveAndEnabled && (named.Length == 1 || m.name == nth[0]))
+            .Skip(nth.Length > 1 ? int.Parse(nth[1]) - 1 : 0).FirstOrDefault();
         if (component == null)
         {
             Console.WriteLine("! no active " + parts[0]);
