@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public class ActorTests : Frames
@@ -49,6 +50,7 @@ public class ActorTests : Frames
         Assert.Equal(0u, monster.actorData.currHp);
         Assert.DoesNotContain(monster, room.enemys);
         Assert.Contains(monster, room.allDeadUnits);
+        Assert.Equal(1u, NetProxy.shortInfo.MonsterKillsLevel.Single(k => k.ActorId == 9101).KillNum);
     }
 
     [Fact]

@@ -3,12 +3,13 @@ using UnityEngine;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts on a fresh scene and clock, with empty config tables; the game keeps static state.</summary>
+/// <summary>Each test starts on a fresh scene and clock, with empty config tables and a blank run; the game keeps static state.</summary>
 public abstract class Frames : System.IDisposable
 {
     protected Frames()
     {
         Host.Reset();
+        NetProxy.shortInfo = new ShortInfo();
         foreach (System.Type table in typeof(BaseCFG).Assembly.GetTypes())
         {
             if (!table.IsSubclassOf(typeof(BaseCFG))) continue;
