@@ -10,5 +10,6 @@ public class Skill_Bomb : MagicBase
         // The bomb snaps to its cell centre and handles its own damage. This skill only places it.
         go.transform.position = MapManager.GetPos(MapManager.GetGrid(caster.transform.position));
         go.AddComponent<CrossBomb>().SetData(caster, skillVo, Vector2.zero, magicRes);
+        if (caster.isAI) Destroy(gameObject, skillVo.Duration);
     }
 }

@@ -14,6 +14,7 @@ public class Skill_Immediate_Range_DOT : MagicBase
         {
             mainEffect = GameObject.Instantiate(magicRes["MainEffect"], caster.transform);
         }
+        if (caster.isAI) Destroy(gameObject, skillVo.Duration);
     }
 
     /// <summary>

@@ -12,6 +12,7 @@ public class Skill_Immediate_Range_Health : MagicBase
 
         transform.position = caster.transform.position;
         GameObject.Instantiate(magicRes["MainEffect"], transform);
+        if (caster.isAI) Destroy(gameObject, skillVo.Duration);
     }
 
     /// <summary>

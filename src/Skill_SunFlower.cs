@@ -6,6 +6,7 @@ public class Skill_SunFlower : MagicBase
     {
         base.StartMagic();
         transform.position = this.position;
+        if (caster.isAI) Destroy(gameObject, skillVo.Duration);
     }
 
     protected override void UpdateMagic()

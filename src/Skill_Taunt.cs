@@ -10,6 +10,7 @@ public class Skill_Taunt : MagicBase
             Destroy(Instantiate(this.magicRes["MainEffect"], caster.transform), 2.0f);
         }
         DoDamage();
+        if (caster.isAI) Destroy(gameObject, skillVo.Duration);
     }
 
     protected void DoDamage()

@@ -7,6 +7,7 @@ public class Skill_Trans : MagicBase
     {
         base.StartMagic();
         ExecuteAttack();
+        if (caster.isAI) Destroy(gameObject, skillVo.Duration);
     }
 
     protected void ExecuteAttack()

@@ -12,6 +12,7 @@ public class World1_BossAwayMagic : MagicBase
         transform.position = caster.transform.position;
         Instantiate(magicRes["MainEffect"], transform);
         DoDamage();
+        if (caster.isAI) Destroy(gameObject, skillVo.Duration);
     }
 
     private void DoDamage()

@@ -11,6 +11,7 @@ public class World3_BossCastMagic : MagicBase
     {
         base.StartMagic();
         ExecuteAttack();
+        if (caster.isAI) Destroy(gameObject, skillVo.Duration);
     }
 
     void ExecuteAttack()
