@@ -1,15 +1,30 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The bosses from their prefabs and sample tables in data/, in a boss stage room with the hero as GameData.myself.
+/// The bosses from their prefabs and the sample tables in data/, each in a 12 x 10 boss stage room (grid x, y at
+/// world 0.2 x, 0.2 y) with the hero as GameData.myself at the room's birth cell (6, 2).
 /// </summary>
 public class BossTests : Frames
 {
+    /// <summary>Other issues' prefabs these fights load, in their plainest form, for as long as data/ lacks them.</summary>
+    private static readonly Dictionary<string, string> standIns = new Dictionary<string, string>
+    {
+        ["gui/ActorHeadBar"] = "{ \"components\": [ { \"type\": \"HeadBar\", \"hpBar\": \"/Hp\" } ], \"children\": [ { \"name\": \"Hp\", \"components\": [ { \"type\": \"HpBar\" } ] } ] }",
+        ["avatar/Slime"] = "{ \"layer\": 9, \"components\": [ { \"type\": \"CircleCollider2D\", \"radius\": 0.06 }, { \"type\": \"Movement\" }, { \"type\": \"AnimationManager\" }, { \"type\": \"Monster\", \"obstacleCollider\": \"/\" } ] }",
+        ["magic/Skill_Attack"] = "{ \"components\": [ { \"type\": \"Skill_Attack\" } ] }",
+        ["magic/Skill_Cast_Line"] = "{ \"components\": [ { \"type\": \"Skill_Cast_Line\" } ] }",
+        ["magic/Skill_Immediate_Range_DOT"] = "{ \"components\": [ { \"type\": \"Skill_Immediate_Range_DOT\" } ] }",
+        ["magic/Skill_Immediate_ThunderStorm"] = "{ \"components\": [ { \"type\": \"Skill_Immediate_ThunderStorm\" } ] }",
+        ["magic/Skill_Stab"] = "{ \"components\": [ { \"type\": \"CircleCollider2D\", \"isTrigger\": true }, { \"type\": \"Rigidbody2D\", \"bodyType\": \"Kinematic\" }, { \"type\": \"Skill_Stab\", \"circleCollider2D\": \"/\" } ] }",
+    };
+
     private readonly string dataFolder = Application.streamingAssetsPath;
     private readonly MapRoom room;
     private readonly MapManager map;
+    private readonly Player hero;
 
     public BossTests()
     {
@@ -23,12 +38,15 @@ public class BossTests : Frames
             {
                 string copy = Path.Combine(data, Path.GetRelativePath(Path.Combine(dir, "data"), file));
                 Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy, true);
+                File.Copy(file, copy);
             }
         }
-        // The head bar is issue 13's prefab; a plain one stands in here until it is in main.
-        Directory.CreateDirectory(Path.Combine(data, "prefabs", "gui"));
-        if (!File.Exists(Path.Combine(data, "prefabs", "gui", "ActorHeadBar.json"))) File.WriteAllText(Path.Combine(data, "prefabs", "gui", "ActorHeadBar.json"), "{ \"components\": [ { \"type\": \"HeadBar\", \"hpBar\": \"/Hp\" } ], \"children\": [ { \"name\": \"Hp\", \"components\": [ { \"type\": \"HpBar\" } ] } ] }");
+        foreach (var standIn in standIns)
+        {
+            string file = Path.Combine(data, "prefabs", standIn.Key + ".json");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            if (!File.Exists(file)) File.WriteAllText(file, standIn.Value);
+        }
         Application.streamingAssetsPath = data;
         CfgFiles.Init();
         foreach (var table in CfgFiles.files)
@@ -38,23 +56,43 @@ public class BossTests : Frames
         }
         MathUtil.SetSeed(1);
         MapRoom.roomDic.Clear();
+        MapManager.mapPathData.Clear();
         NetProxy.isMultPlayer = false;
         NetProxy.gameInfo = new GameInfo();
-        room = new MapRoom(RoomType.Boss);
+
+        room = new MapRoom(RoomType.Boss, 0, 0) { mapSizeX = 12, mapSizeY = 10 };
         room.mapScene = new GameObject("map").AddComponent<MapScene>();
-        room.mapScene.transPos = new System.Collections.Generic.List<Vector2> { new Vector2(5, 5) };
+        room.mapScene.birthPos = new List<Vector2> { new Vector2(6, 2) };
+        room.mapScene.monsterPos = new List<Vector2> { new Vector2(3, 5), new Vector2(9, 5), new Vector2(6, 5) };
+        room.mapScene.transPos = new List<Vector2> { new Vector2(6, 4) };
+        for (int i = 0; i < 120; i++) MapManager.SetPathData(new Vector2(i / 10, i % 10));
         map = Singleton<MapManager>.Instance;
+        Singleton<CameraManager>.Instance.mainCamera = new GameObject("camera").AddComponent<Camera>();
+        Singleton<CameraManager>.Instance.cameraEffect = new GameObject("cameraEffect");
         map.currRoom = room;
         map.sceneType = SceneType.Boss;
         map.currLevel = 1;
         map.currWorldVo = WorldCFG.items["1"];
-        GameData.myself = new GameObject("hero").AddComponent<Player>();
-        GameData.myself.actorData = new ActorData(1, 1);
-        GameData.myself.actorData.actor = GameData.myself;
-        GameData.myself.obstacleCollider = GameData.myself.gameObject.AddComponent<CircleCollider2D>();
-        GameData.myself.campType = CampType.Friend;
-        GameData.myself.gameObject.layer = LayerUtil.LayerToPlayer();
-        GameData.myself.EnterRoom(room);
+
+        GameObject body = new GameObject("hero");
+        body.layer = LayerUtil.LayerToPlayer();
+        body.transform.position = new Vector3(1.2f, 0.4f, 0);
+        body.AddComponent<Rigidbody2D>();
+        body.AddComponent<Movement>();
+        body.AddComponent<AnimationManager>();
+        new GameObject("Body").AddComponent<Animator>().transform.SetParent(body.transform);
+        CircleCollider2D circle = body.AddComponent<CircleCollider2D>();
+        circle.radius = 0.08f;
+        hero = body.AddComponent<Player>();
+        hero.obstacleCollider = hero.circleCollider2D = circle;
+        hero.actorData = new ActorData(1, 1) { actor = hero };
+        hero.actorData.elements.Add(2);
+        hero.campType = CampType.Friend;
+        hero.uid = SceneBase.RandUniqueId();
+        hero.Register();
+        hero.EnterRoom(room);
+        GameData.myself = hero;
+        GameData.myData = hero.actorData;
     }
 
     public override void Dispose()
@@ -62,38 +100,60 @@ public class BossTests : Frames
         base.Dispose();
         Application.streamingAssetsPath = dataFolder;
         MapRoom.roomDic.Clear();
+        MapManager.mapPathData.Clear();
         CfgFiles.files.Clear();
+        Time.timeScale = 1;
     }
 
-    /// <summary>The boss of the world's boss stage, as MapManager creates it from its ActorCFG row and prefab.</summary>
-    private T Boss<T>(uint id, Vector2 pos) where T : Monster
+    /// <summary>The boss as MapManager creates it from its ActorCFG row and prefab.</summary>
+    private T Boss<T>(uint id, float x, float y) where T : Monster
     {
-        map.CreateActor(id, pos, CampType.Enemy, room.roomId);
+        map.CreateActor(id, new Vector2(x, y), CampType.Enemy, room.roomId);
         Host.Step();
         return Object.FindObjectsOfType<T>().Single();
     }
 
-    private static SkillLevelVo Hit(uint damage)
+    /// <summary>Brings the boss down to the given share of its max hp with one hit from the hero.</summary>
+    private void HurtTo(Actor boss, float share)
     {
-        return new SkillLevelVo { BaseDamage = damage.ToString(), Buff = "", BuffFigure = "" };
+        uint damage = boss.actorData.currHp - (uint)(boss.actorData.maxHp * share);
+        boss.ReduceHp(hero, new SkillLevelVo { BaseDamage = damage.ToString(), Buff = "", BuffFigure = "" });
+    }
+
+    private static bool Within(float seconds, System.Func<bool> condition)
+    {
+        for (float t = 0; t < seconds; t += 1 / 60f)
+        {
+            if (condition()) return true;
+            Host.Step();
+        }
+        return condition();
+    }
+
+    private void AssertTheStageEnded()
+    {
+        Assert.Empty(room.boss);
+        Assert.True(map.levelOver);
+        Host.Step();
+        Assert.NotNull(GameObject.Find("NextStageDoor(Clone)"));
     }
 
     [Fact]
     public void YetiSlamsThenFightsOnAndRevivesOnceBeforeItsDeathEndsTheStage()
     {
         ActorCFG.items["1099_1"].Skills = "5098_1";
-        Yeti yeti = Boss<Yeti>(1099, new Vector2(0.3f, 0));
-        uint heroHp = GameData.myself.actorData.currHp;
+        Yeti yeti = Boss<Yeti>(1099, 1.2f, 0.7f);
+        uint heroHp = hero.actorData.currHp;
 
-        Host.Wait(1.5f);
-        Assert.True(GameData.myself.actorData.currHp < heroHp);
+        Assert.True(Within(3, () => hero.actorData.currHp < heroHp));
+        Host.Step();
         Assert.Null(yeti.magicBase);
         Assert.False(yeti.hasCreateMagic);
-        heroHp = GameData.myself.actorData.currHp;
+        heroHp = hero.actorData.currHp;
         Host.Wait(7f);
-        Assert.True(GameData.myself.actorData.currHp < heroHp);
+        Assert.True(hero.actorData.currHp < heroHp);
 
-        yeti.ReduceHp(GameData.myself, Hit(10000));
+        HurtTo(yeti, 0);
         Assert.False(yeti.isDead);
         Assert.True(yeti.isImmune);
         Assert.Equal(AnimationName.Broken, yeti.animationManager.currName);
@@ -101,10 +161,95 @@ public class BossTests : Frames
         Assert.Equal(yeti.actorData.maxHp, yeti.actorData.currHp);
         Assert.False(yeti.isImmune);
 
-        yeti.ReduceHp(GameData.myself, Hit(10000));
+        HurtTo(yeti, 0);
         Assert.True(yeti.isDead);
-        Assert.Empty(room.boss);
-        Host.Step();
-        Assert.NotNull(GameObject.Find("NextStageDoor(Clone)"));
+        AssertTheStageEnded();
     }
+
+    [Fact]
+    public void World2BossWindPushesTheHeroItsStagesFollowItsHpAndAHandBreaksItsShell()
+    {
+        World2Boss boss = Boss<World2Boss>(2099, 1.2f, 1.6f);
+        Host.Wait(3.6f);
+        Assert.Equal(-0.25f, hero.rigidbody2d.velocity.y, 3);
+        Assert.Equal(4, room.enemys.Count);
+
+        hero.transform.position = new Vector3(2, 1, 0);
+        HurtTo(boss, 0.6f);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(hero.isForbid && hero.isImmune);
+        Assert.True(Within(5, () => !hero.isForbid));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(new Vector2(1.2f, 0.4f), (Vector2)hero.transform.position, new Vector2Comparer(0.45f));
+
+        HurtTo(boss, 0.2f);
+        Assert.True(boss.isImmune);
+        Assert.True(Within(5, () => !hero.isForbid));
+        Assert.True(Within(10, () =>
+        {
+            hero.transform.position = new Vector3(0.6f, 1.05f, 0);
+            return !boss.isImmune;
+        }));
+
+        HurtTo(boss, 0);
+        Assert.True(boss.isDead);
+        Assert.Empty(room.enemys);
+        AssertTheStageEnded();
+    }
+
+    [Fact]
+    public void World3BossTakesAnElementBelowHalfHpWhichOnlyABigEnoughHitBreaks()
+    {
+        World3Boss boss = Boss<World3Boss>(3099, 1.2f, 1.2f);
+        uint heroHp = hero.actorData.currHp;
+        Assert.True(Within(8, () => hero.actorData.currHp < heroHp));
+
+        HurtTo(boss, 0.4f);
+        Assert.True(Within(40, () => boss.bossElementId == 2));
+        Assert.True(boss.isImmune);
+        Assert.True(Within(8, () => room.enemys.Count(e => e is World3BossBomb) == 4));
+        Assert.True(Within(60, () => boss.bossKernel.activeSelf && !boss.isImmune));
+        uint hp = boss.actorData.currHp;
+        boss.ReduceHp(hero, new SkillLevelVo { BaseDamage = "59", Buff = "", BuffFigure = "" });
+        Assert.Equal(hp, boss.actorData.currHp);
+        Assert.Equal(2u, boss.bossElementId);
+        boss.ReduceHp(hero, new SkillLevelVo { BaseDamage = "2", Buff = "", BuffFigure = "" });
+        Assert.Equal(0u, boss.bossElementId);
+        Assert.False(boss.bossKernel.activeSelf);
+
+        HurtTo(boss, 0);
+        Assert.True(boss.isDead);
+        Host.Step();
+        Assert.Empty(Object.FindObjectsOfType<World3BossBomb>());
+        AssertTheStageEnded();
+    }
+
+    [Fact]
+    public void World4BossCastsInItsHpUpPhaseAndTurnsToItsHpDownPhaseBelowHalf()
+    {
+        World4Boss boss = Boss<World4Boss>(4099, 1.2f, 1.2f);
+        Host.Wait(1.6f);
+        Assert.True(boss.HasBuffType(BuffType.ImmuneBuff));
+        Assert.True(Within(8, () => boss.magicBase != null));
+
+        HurtTo(boss, 0.4f);
+        Assert.True(Within(30, () => boss.animationManager.currName == "Weak"));
+        Assert.True(boss.HasBuffType((BuffType)401));
+
+        map.CreateActor(1001, new Vector2(0.4f, 0.4f), CampType.Enemy, room.roomId);
+        Host.Step();
+        HurtTo(boss, 0);
+        Assert.True(boss.isDead);
+        Host.Step();
+        Assert.All(room.enemys, e => Assert.True(e == null));
+        AssertTheStageEnded();
+    }
+}
+
+internal class Vector2Comparer : IEqualityComparer<Vector2>
+{
+    private readonly float tolerance;
+    public Vector2Comparer(float tolerance) { this.tolerance = tolerance; }
+    public bool Equals(Vector2 a, Vector2 b) => Vector2.Distance(a, b) <= tolerance;
+    public int GetHashCode(Vector2 v) => 0;
 }
