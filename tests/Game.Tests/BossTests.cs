@@ -244,6 +244,76 @@ public class BossTests : Frames
         Assert.All(room.enemys, e => Assert.True(e == null));
         AssertTheStageEnded();
     }
+
+    [Fact]
+    public void HiddenBossCastsItsStageSkillsThenBelowItsThresholdCallsHelpAndTheWeather()
+    {
+        HiddenBoss boss = Boss<HiddenBoss>(9099, 1.2f, 1.2f);
+        Assert.True(Within(4, () => boss.magicBase != null));
+
+        HurtTo(boss, 0.4f);
+        Assert.True(Within(3, () => boss.pets.Count == 2));
+        Assert.True(Within(6, () => hero.HasBuffType(BuffType.Wet) || hero.HasBuffType(BuffType.Blind) || hero.rigidbody2d.velocity != Vector2.zero));
+
+        HurtTo(boss, 0);
+        Host.Step();
+        Assert.All(boss.pets, pet => Assert.True(pet == null));
+        AssertTheStageEnded();
+    }
+
+    [Fact]
+    public void YetiMadmanAngersAfterAQuarterOfItsHpAndThenSlams()
+    {
+        YetiMadman boss = Boss<YetiMadman>(1098, 1.2f, 0.65f);
+        Assert.True(Within(4, () => boss.magicBase is Skill_Attack));
+        Host.Wait(3);
+        Assert.Empty(Object.FindObjectsOfType<World1_BossAwayMagic>());
+
+        HurtTo(boss, 0.8f);
+        Assert.False(boss.isAnger);
+        HurtTo(boss, 0.7f);
+        Assert.True(boss.isAnger);
+        Assert.True(Within(8, () => boss.magicBase is World1_BossAwayMagic));
+    }
+
+    [Fact]
+    public void VolcanoEruptsTwiceThenSleepsAndWakesAgain()
+    {
+        Volcano volcano = Boss<Volcano>(1097, 1.2f, 0.6f);
+        uint heroHp = hero.actorData.currHp;
+        Assert.True(volcano.isImmune);
+        Assert.True(Within(1, () => volcano.magicBase is Skill_Immediate_Range_DOT));
+        Assert.True(Within(3, () => volcano.magicBase is Skill_Immediate_ThunderStorm));
+        Assert.True(Within(3, () => volcano.animationManager.currName == AnimationName.Sleep));
+        Assert.True(hero.actorData.currHp < heroHp);
+        Host.Wait(12);
+        Assert.Equal(AnimationName.Sleep, volcano.animationManager.currName);
+        Assert.True(Within(2, () => volcano.magicBase != null));
+    }
+
+    [Fact]
+    public void ThrowerFiresOnlyTheWayItFacesEveryAttackInterval()
+    {
+        Thrower thrower = Boss<Thrower>(1096, 0.4f, 0.4f);
+        uint heroHp = hero.actorData.currHp;
+        Assert.True(thrower.isImmune);
+        Assert.True(Within(3, () => hero.actorData.currHp < heroHp));
+        heroHp = hero.actorData.currHp;
+        hero.transform.position = new Vector3(0.4f, 1.2f, 0);
+        Host.Wait(6);
+        Assert.Equal(heroHp, hero.actorData.currHp);
+    }
+
+    [Fact]
+    public void ShadowShowsItselfOnlyToStabThenHidesAgain()
+    {
+        Shadow shadow = Boss<Shadow>(1095, 1.2f, 0.9f);
+        uint heroHp = hero.actorData.currHp;
+        Assert.True(shadow.isImmune && !shadow.isVisible);
+        Assert.True(Within(4, () => shadow.isVisible && !shadow.isImmune));
+        Assert.True(Within(2, () => hero.actorData.currHp < heroHp));
+        Assert.True(Within(3, () => !shadow.isVisible && shadow.isImmune));
+    }
 }
 
 internal class Vector2Comparer : IEqualityComparer<Vector2>
