@@ -1,6 +1,7 @@
 // The start: sets the settings, creates the boot scene's objects as the scene held them, and runs the frame loop in
 // real time. It also stands in for the screen and the touch input, reading typed lines:
 //   tap [<object>:]<Component>.<Method> [args]   a button tap: the public handler on the active component
+//                                     (or a UI control's setter: tap Dropdown.set_value 3 picks an option)
 //   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); elements: tap PlayerInput.SelectElement <n>
 //   wait <seconds>                    let the game run
 //   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the drops
@@ -114,7 +115,7 @@ public static class Program
         // <Component>.<Method>, or <object name>:<Component>.<Method> for one of several copies (a list's items).
         string[] parts = target.Split('.');
         string[] named = parts[0].Split(':');
-        MonoBehaviour component = Resources.FindObjectsOfTypeAll<MonoBehaviour>()
+        Behaviour component = Resources.FindObjectsOfTypeAll<Behaviour>()
             .FirstOrDefault(m => m.GetType().Name == named[named.Length - 1] && m.isActiveAndEnabled && (named.Length == 1 || m.name == named[0]));
         if (component == null)
         {

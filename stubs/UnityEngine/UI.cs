@@ -54,8 +54,19 @@ namespace UnityEngine.UI
     public class Dropdown : Behaviour
     {
         private Text caption;
-        public int value;
+        private int selected;
         public List<OptionData> options = new List<OptionData>();
+
+        /// <summary>The chosen option; choosing one shows it in the caption, as a pick from the list does.</summary>
+        public int value
+        {
+            get { return selected; }
+            set
+            {
+                selected = value;
+                if (value < options.Count) captionText.text = options[value].text;
+            }
+        }
 
         /// <summary>The label showing the chosen option (a blank one when the prefab names none).</summary>
         public Text captionText

@@ -210,7 +210,8 @@ public class BossTests : Frames
         Assert.True(Within(8, () => room.enemys.Count(e => e is World3BossBomb) == 4));
         Assert.True(Within(60, () => boss.bossKernel.activeSelf && !boss.isImmune));
         uint hp = boss.actorData.currHp;
-        boss.ReduceHp(hero, new SkillLevelVo { BaseDamage = "59", Buff = "", BuffFigure = "" });
+        uint kernelHp = uint.Parse(boss.actorData.cfgVo.ParameterValue);
+        boss.ReduceHp(hero, new SkillLevelVo { BaseDamage = (kernelHp - 1).ToString(), Buff = "", BuffFigure = "" });
         Assert.Equal(hp, boss.actorData.currHp);
         Assert.Equal(2u, boss.bossElementId);
         boss.ReduceHp(hero, new SkillLevelVo { BaseDamage = "2", Buff = "", BuffFigure = "" });
