@@ -153,6 +153,10 @@ public class Actor : SceneBase
         {
             master.pets.Remove(this);
         }
+        if (mapRoom != null)
+        {
+            LeaveRoom(mapRoom);
+        }
     }
 
     #region hp and energy

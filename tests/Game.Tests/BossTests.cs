@@ -57,7 +57,7 @@ public class BossTests : Frames
         MathUtil.SetSeed(1);
         MapRoom.roomDic.Clear();
         MapManager.mapPathData.Clear();
-        NetProxy.isMultPlayer = false;
+        NetProxy.isMultPlayer = NetProxy.isConnected = false;
         NetProxy.gameInfo = new GameInfo();
 
         room = new MapRoom(RoomType.Boss, 0, 0) { mapSizeX = 12, mapSizeY = 10 };
@@ -242,7 +242,7 @@ public class BossTests : Frames
         HurtTo(boss, 0);
         Assert.True(boss.isDead);
         Host.Step();
-        Assert.All(room.enemys, e => Assert.True(e == null));
+        Assert.Empty(room.enemys);
         AssertTheStageEnded();
     }
 
