@@ -9,16 +9,10 @@ using UnityEngine;
 /// </summary>
 public class BossTests : Frames
 {
-    /// <summary>Other issues' prefabs these fights load, in their plainest form, for as long as data/ lacks them.</summary>
+    /// <summary>Issue 12's slime (World2Boss's summons, World4Boss's lizards) in its plainest form, while data/ lacks it.</summary>
     private static readonly Dictionary<string, string> standIns = new Dictionary<string, string>
     {
-        ["gui/ActorHeadBar"] = "{ \"components\": [ { \"type\": \"HeadBar\", \"hpBar\": \"/Hp\" } ], \"children\": [ { \"name\": \"Hp\", \"components\": [ { \"type\": \"HpBar\" } ] } ] }",
         ["avatar/Slime"] = "{ \"layer\": 9, \"components\": [ { \"type\": \"CircleCollider2D\", \"radius\": 0.06 }, { \"type\": \"Movement\" }, { \"type\": \"AnimationManager\" }, { \"type\": \"Monster\", \"obstacleCollider\": \"/\" } ] }",
-        ["magic/Skill_Attack"] = "{ \"components\": [ { \"type\": \"Skill_Attack\" } ] }",
-        ["magic/Skill_Cast_Line"] = "{ \"components\": [ { \"type\": \"Skill_Cast_Line\" } ] }",
-        ["magic/Skill_Immediate_Range_DOT"] = "{ \"components\": [ { \"type\": \"Skill_Immediate_Range_DOT\" } ] }",
-        ["magic/Skill_Immediate_ThunderStorm"] = "{ \"components\": [ { \"type\": \"Skill_Immediate_ThunderStorm\" } ] }",
-        ["magic/Skill_Stab"] = "{ \"components\": [ { \"type\": \"CircleCollider2D\", \"isTrigger\": true }, { \"type\": \"Rigidbody2D\", \"bodyType\": \"Kinematic\" }, { \"type\": \"Skill_Stab\", \"circleCollider2D\": \"/\" } ] }",
     };
 
     private readonly string dataFolder = Application.streamingAssetsPath;
