@@ -189,6 +189,9 @@ public class BossTests : Frames
         Assert.True(boss.isDead);
         Assert.Empty(room.enemys);
         AssertTheStageEnded();
+        // Gone while the camera is still there: its OnDestroy turns the camera's effect back on.
+        Object.Destroy(boss.gameObject);
+        Host.Step();
     }
 
     [Fact]
