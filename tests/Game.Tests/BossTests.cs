@@ -9,12 +9,6 @@ using UnityEngine;
 /// </summary>
 public class BossTests : Frames
 {
-    /// <summary>Issue 12's slime (World2Boss's summons, World4Boss's lizards) in its plainest form, while data/ lacks it.</summary>
-    private static readonly Dictionary<string, string> standIns = new Dictionary<string, string>
-    {
-        ["avatar/Slime"] = "{ \"layer\": 9, \"components\": [ { \"type\": \"CircleCollider2D\", \"radius\": 0.06 }, { \"type\": \"Movement\" }, { \"type\": \"AnimationManager\" }, { \"type\": \"Monster\", \"obstacleCollider\": \"/\" } ] }",
-    };
-
     private readonly string dataFolder = Application.streamingAssetsPath;
     private readonly MapRoom room;
     private readonly MapManager map;
@@ -24,23 +18,7 @@ public class BossTests : Frames
     {
         string dir = System.AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(dir, "Game.sln"))) dir = Path.GetDirectoryName(dir);
-        string data = Path.Combine(Path.GetTempPath(), "boss-tests");
-        if (Directory.Exists(data)) Directory.Delete(data, true);
-        foreach (string folder in new[] { "config", "prefabs" })
-        {
-            foreach (string file in Directory.GetFiles(Path.Combine(dir, "data", folder), "*", SearchOption.AllDirectories))
-            {
-                string copy = Path.Combine(data, Path.GetRelativePath(Path.Combine(dir, "data"), file));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
-        }
-        foreach (var standIn in standIns)
-        {
-            string file = Path.Combine(data, "prefabs", standIn.Key + ".json");
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            if (!File.Exists(file)) File.WriteAllText(file, standIn.Value);
-        }
+        string data = Path.Combine(dir, "data");
         Application.streamingAssetsPath = data;
         CfgFiles.Init();
         foreach (var table in CfgFiles.files)
