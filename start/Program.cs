@@ -1,6 +1,7 @@
 // The start: sets the settings, creates the boot scene's objects as the scene held them, and runs the frame loop in
 // real time. It also stands in for the screen and the touch input, reading typed lines:
 //   tap [<object>[#n]:]<Component>.<Method> [args]   a button tap: the public handler on the active component
+//                                     (or a UI control's setter: tap Dropdown.set_value 3 picks an option)
 //   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); elements: tap PlayerInput.SelectElement <n>
 //   wait <seconds>                    let the game run
 //   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the doors, the drops
@@ -116,7 +117,7 @@ public static class Program
         string[] parts = target.Split('.');
         string[] named = parts[0].Split(':');
         string[] nth = named[0].Split('#');
-        MonoBehaviour component = Resources.FindObjectsOfTypeAll<MonoBehaviour>()
+        Behaviour component = Resources.FindObjectsOfTypeAll<Behaviour>()
             .Where(m => m.GetType().Name == named[named.Length - 1] && m.isActiveAndEnabled && (named.Length == 1 || m.name == nth[0]))
             .Skip(nth.Length > 1 ? int.Parse(nth[1]) - 1 : 0).FirstOrDefault();
         if (component == null)
