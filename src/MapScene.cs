@@ -297,13 +297,14 @@ public class MapScene : MonoBehaviour
     {
         for (int i = 0; i < waves.Count; i++)
         {
-            EventSystem.DispatchEvent(EventType.UpdateChallengeStatus, LanguageManager.GetText(waves[i].Wave));
             string[] groups = waves[i].MonGroup.Split(',');
             for (int j = 0; j < groups.Length; j++)
             {
                 Singleton<MapManager>.Instance.CreateMonster(uint.Parse(groups[j]), new List<Vector2>(monsterPos), offsetX, offsetY, mapRoom.roomId);
             }
             yield return new WaitForSeconds(1f);
+            // Announced after the wave has had time to appear, so the HUD opened after the scene hears the first.
+            EventSystem.DispatchEvent(EventType.UpdateChallengeStatus, LanguageManager.GetText(waves[i].Wave));
             while (mapRoom.enemys.Count > 0)
             {
                 if (NetProxy.actorDatas.Values.All(o => o.currHp == 0))

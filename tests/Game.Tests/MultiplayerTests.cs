@@ -215,4 +215,51 @@ public class MultiplayerTests : Frames
         Assert.False(waiting.gameObject.activeInHierarchy);
         Assert.Equal(LanguageManager.GetText("210097"), toasts.Last());
     }
+    /// <summary>A match of this mode hosted by the game with the other player as its guest, once the game is in it.</summary>
+    private Other Match(RoomMode mode)
+    {
+        LogIn();
+        Other guest = new Other(game.Port);
+        MultRoomView lobby = Lobby();
+        lobby.SelectRoom(mode);
+        lobby.CreateRoom();
+        MultRoomWaitingView waiting = View<MultRoomWaitingView>("MultRoomWaitingView");
+        guest.Send(MsgHead.MsgIdC2SEnterroom, new EnterRoomRequest { RoomId = NetProxy.roomInfo.RoomId });
+        Until(() => waiting.multRoomPlayers[1].playerName.gameObject.activeSelf);
+        waiting.StartGame();
+        Until(() => GameData.myself != null && SceneBase.Find(guest.UserId) is Player && WindowManager.Instance.HasWindow("MainUI"));
+        return guest;
+    }
+
+    [Fact]
+    public void AChallengeCallsItsWavesAndEndsInItsResultOnceTheLastIsCleared()
+    {
+        Match(RoomMode.Challenge);
+        Assert.Equal(SceneType.Challenge, Singleton<MapManager>.Instance.sceneType);
+        ChallengeStatus status = UIManager.Instance.viewDic["MainUI"].GetComponentInChildren<ChallengeStatus>();
+        foreach (ChallengeLevelVo wave in ChallengeLevelCFG.items)
+        {
+            Until(() => status.status.text == LanguageManager.GetText(wave.Wave) && Singleton<MapManager>.Instance.currRoom.enemys.Count > 0);
+            Singleton<MapManager>.Instance.currRoom.enemys.ToList().ForEach(o => o.ReduceHp(100000u));
+        }
+        ChallengeResultView result = View<ChallengeResultView>("ChallengeResultView");
+        Assert.Equal(LanguageManager.GetText("210127"), result.titleTxt.text);
+        Assert.False(NetProxy.isMultPlayer);
+        Host.Wait(2.1f);
+        result.Close();
+        Until(() => Singleton<MapManager>.Instance.sceneType == SceneType.Home);
+    }
+
+    [Fact]
+    public void AnArenaRoundEndsWhenItsTimeRunsOutInTheResultOfItsScores()
+    {
+        Match(RoomMode.Arena);
+        Assert.Equal(SceneType.Arena, Singleton<MapManager>.Instance.sceneType);
+        Assert.True(UIManager.Instance.viewDic["MainUI"].GetComponentInChildren<ArenaStatus>().main.activeSelf);
+        Host.Wait(uint.Parse(Singleton<MapManager>.Instance.currSceneVo.ParamValue2));
+        ArenaResultView result = View<ArenaResultView>("ArenaResultView");
+        Assert.Equal(LanguageManager.GetText("210132"), result.title.text);
+        Assert.True(result.arenaResultItems[0].gameObject.activeSelf);
+        Assert.False(result.arenaResultItems[1].gameObject.activeSelf);
+    }
 }
