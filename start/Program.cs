@@ -1,9 +1,10 @@
 // The start: sets the settings, creates the boot scene's objects as the scene held them, and runs the frame loop in
 // real time. It also stands in for the screen and the touch input, reading typed lines:
-//   tap [<object>:]<Component>.<Method> [args]   a button tap: the public handler on the active component
+//   tap [<object>[#n]:]<Component>.<Method> [args]   a button tap: the public handler on the active component
+//                                     (or a UI control's setter: tap Dropdown.set_value 3 picks an option)
 //   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); elements: tap PlayerInput.SelectElement <n>
 //   wait <seconds>                    let the game run
-//   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the drops
+//   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the doors, the drops
 //   quit
 using System;
 using System.Collections.Concurrent;
@@ -111,11 +112,14 @@ public static class Program
 
     private static void Tap(string target, string[] args)
     {
-        // <Component>.<Method>, or <object name>:<Component>.<Method> for one of several copies (a list's items).
+        // <Component>.<Method>, or <object name>[#n]:<Component>.<Method> for one of several copies (a list's items;
+        // #n: the n-th of the copies of that name, as a list's clones share one).
         string[] parts = target.Split('.');
         string[] named = parts[0].Split(':');
-        MonoBehaviour component = Resources.FindObjectsOfTypeAll<MonoBehaviour>()
-            .FirstOrDefault(m => m.GetType().Name == named[named.Length - 1] && m.isActiveAndEnabled && (named.Length == 1 || m.name == named[0]));
+        string[] nth = named[0].Split('#');
+        Behaviour component = Resources.FindObjectsOfTypeAll<Behaviour>()
+            .Where(m => m.GetType().Name == named[named.Length - 1] && m.isActiveAndEnabled && (named.Length == 1 || m.name == nth[0]))
+            .Skip(nth.Length > 1 ? int.Parse(nth[1]) - 1 : 0).FirstOrDefault();
         if (component == null)
         {
             Console.WriteLine("! no active " + parts[0]);
@@ -160,9 +164,24 @@ public static class Program
             {
                 Console.WriteLine("unit " + unit.name + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : ""));
             }
+            foreach (Door door in UnityEngine.Object.FindObjectsOfType<Door>()) Console.WriteLine("door at " + door.transform.position);
             foreach (DropItem drop in UnityEngine.Object.FindObjectsOfType<DropItem>())
             {
                 Console.WriteLine("drop " + (drop.itemVo != null ? "item " + drop.itemVo.Id + " x" + drop.dropNum : "chest " + drop.dropVo.Id) + " at " + drop.transform.position);
+            }
+            // The map objects within a unit of the player, and the frozen water cells.
+            foreach (MapResourceItem item in UnityEngine.Object.FindObjectsOfType<MapResourceItem>().Where(i => i.isPrefab && Vector2.Distance(i.transform.position, player.transform.position) < 1f))
+            {
+                BurnItem burn = item.GetComponent<BurnItem>();
+                Console.WriteLine("object " + item.name + " at " + MapManager.GetGrid(item.transform.position) + (burn != null && burn.isFire ? " burning" : "")
+                    + (item.GetComponent<FallTrap>()?.currStatus.ToString() ?? item.GetComponent<FloatIceTrap>()?.currStatus.ToString() ?? item.GetComponent<LurkerTrap>()?.currStatus.ToString() ?? "").Insert(0, " ").TrimEnd());
+            }
+            foreach (Vector2 cell in MapWaterFrezon.frezonPos.Keys) Console.WriteLine("ice at " + cell);
+            // The rooms of the level: where each lies on the grid and where its doors are.
+            foreach (MapRoom room in MapRoom.roomDic.Values.Where(r => r.worldMapResVo != null))
+            {
+                Console.WriteLine("room " + room.roomId + " " + room.type + " " + room.worldMapResVo.ResName + " cells (" + room.offsetX + ", " + room.offsetY + ") to ("
+                    + (room.offsetX + room.mapSizeX - 1) + ", " + (room.offsetY + room.mapSizeY - 1) + ") doors " + string.Join(" ", room.mapRoomDoor.Select(d => d.pos)));
             }
         }
     }
