@@ -4,60 +4,21 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>The tutorial of a new account, from the boot scene against the server stand-in in this process.</summary>
-public class GuideTests : Frames
+public class GuideTests : Online
 {
-    private readonly string repo;
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "guide-" + Guid.NewGuid().ToString("N"));
-    private readonly string[] settings = { Application.streamingAssetsPath, Application.persistentDataPath, Define.VersionUrl, Define.ServerHost, Msdk.WGPlatform.OpenId };
-    private readonly ushort port = Define.ServerPort;
-    private readonly server::Http http = new server::Http();
-    private server::GameServer game;
-
-    public GuideTests()
+    public GuideTests() : base("guide")
     {
-        repo = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(repo, "Game.sln"))) repo = Path.GetDirectoryName(repo);
-        Directory.CreateDirectory(folder);
-        NetProxy.isConnected = false;
-        NetProxy.gameInfo = null;
-        GameData.myself = null;
-        game = new server::GameServer { TablesFolder = Path.Combine(repo, "data", "tables") };
-        game.Start(0, Path.Combine(folder, "accounts.json"));
-        http.Start(0, Path.Combine(repo, "data", "server"));
-        Application.streamingAssetsPath = Path.Combine(repo, "data");
-        Application.persistentDataPath = Path.Combine(folder, "persistent");
-        Define.VersionUrl = "http://127.0.0.1:" + http.Port + "/version.txt";
-        Define.ServerHost = "127.0.0.1";
-        Define.ServerPort = (ushort)game.Port;
+        game = Serve(new server::GameServer());
         Msdk.WGPlatform.OpenId = "new";
-        UnityEngine.Object.Instantiate(AssetBundle.LoadFromFile(Path.Combine(Application.streamingAssetsPath, "prefabs")).LoadAsset<GameObject>("Boot"));
+        Launch();
         Until(() => Loading.Instance.platform.activeSelf && NetProxy.isConnected);
         Loading.Instance.LoginWX();
         Until(() => WindowManager.Instance.HasWindow("GuideView") && GameData.myself != null);
     }
 
-    public override void Dispose()
-    {
-        base.Dispose();
-        game.Stop();
-        http.Stop();
-        Application.streamingAssetsPath = settings[0];
-        Application.persistentDataPath = settings[1];
-        Define.VersionUrl = settings[2];
-        Define.ServerHost = settings[3];
-        Msdk.WGPlatform.OpenId = settings[4];
-        Define.ServerPort = port;
-        Directory.Delete(folder, true);
-    }
-
     private static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 3000 && !done(); i++)
-        {
-            Host.Step();
-            System.Threading.Thread.Sleep(1);
-        }
-        Assert.True(done());
+        Until(done, 3000, 1);
     }
 
     /// <summary>Taps the dialogue until the guide lets the player act.</summary>

@@ -9,42 +9,18 @@ using UnityEngine;
 /// The home windows' jobs, logged in from the boot scene against the server stand-in in the same process,
 /// with the checkout's data folder; each window is opened as MainUI opens it and tapped through its handlers.
 /// </summary>
-public class HomeTests : Frames
+public class HomeTests : Online
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "home-" + Guid.NewGuid().ToString("N"));
-    private readonly string[] settings = { Application.streamingAssetsPath, Application.persistentDataPath, Define.VersionUrl, Define.ServerHost };
-    private readonly ushort port = Define.ServerPort;
-    private readonly server::Http http = new server::Http();
-    private readonly server::GameServer game = new server::GameServer { HeartbeatSeconds = 0 };
-    private readonly List<string> toasts = new List<string>();
-
-    private void Toast(EventData e)
+    public HomeTests() : base("home")
     {
-        toasts.Add(e.data as string);
     }
 
     /// <summary>Boots, taps the WeChat login, waits for the login reply, then steps the home's start.</summary>
     private void LogIn(uint diamonds = 0)
     {
-        string repo = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(repo, "Game.sln"))) repo = Path.GetDirectoryName(repo);
-        string data = Path.Combine(repo, "data");
-        game.TablesFolder = Path.Combine(data, "tables");
-        game.StartDiamonds = diamonds;
-        game.Start(0, Path.Combine(folder, "accounts.json"));
-        http.Start(0, Path.Combine(data, "server"));
-        Application.streamingAssetsPath = data;
-        Application.persistentDataPath = Path.Combine(folder, "persistent");
-        Define.VersionUrl = "http://127.0.0.1:" + http.Port + "/version.txt";
-        Define.ServerHost = "127.0.0.1";
-        Define.ServerPort = (ushort)game.Port;
-        Msdk.WGPlatform.NoticeFile = Path.Combine(data, "notices.json");
-        EventSystem.AddEvent(EventType.ShowMsg, Toast);
-        UnityEngine.Object.Instantiate(AssetBundle.LoadFromFile(Path.Combine(data, "prefabs")).LoadAsset<GameObject>("Boot"));
-        Until(() => Loading.Instance.platform.activeSelf);
-        NetProxy.userId = 0;
-        Loading.Instance.LoginWX();
-        Until(() => NetProxy.userId != 0);
+        game = Serve(new server::GameServer { HeartbeatSeconds = 0, StartDiamonds = diamonds });
+        Msdk.WGPlatform.NoticeFile = Path.Combine(repo, "data", "notices.json");
+        LogInWX(400);
         Frames(30);
     }
 
@@ -60,32 +36,13 @@ public class HomeTests : Frames
 
     private static void Until(Func<bool> condition)
     {
-        for (int i = 0; i < 400 && !condition(); i++)
-        {
-            Host.Step();
-            System.Threading.Thread.Sleep(5);
-        }
-        Assert.True(condition());
+        Until(condition, 400);
     }
 
     private static T Open<T>(string key, params object[] args) where T : Component
     {
         WindowManager.Instance.OpenWindow(key, args);
         return UIManager.Instance.viewDic[key].GetComponent<T>();
-    }
-
-    public override void Dispose()
-    {
-        EventSystem.RemoveEvent(EventType.ShowMsg, Toast);
-        game.Stop();
-        http.Stop();
-        base.Dispose();
-        Application.streamingAssetsPath = settings[0];
-        Application.persistentDataPath = settings[1];
-        Define.VersionUrl = settings[2];
-        Define.ServerHost = settings[3];
-        Define.ServerPort = port;
-        Directory.Delete(folder, true);
     }
 
     [Fact]

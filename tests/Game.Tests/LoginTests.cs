@@ -5,38 +5,10 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>Login to the home, from the boot scene as the start creates it, against the server stand-in in this process.</summary>
-public class LoginTests : Frames
+public class LoginTests : Online
 {
-    private readonly string repo;
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "login-" + Guid.NewGuid().ToString("N"));
-    private readonly string[] settings = { Application.streamingAssetsPath, Application.persistentDataPath, Define.VersionUrl, Define.ServerHost, Msdk.WGPlatform.OpenId };
-    private readonly ushort port = Define.ServerPort;
-    private readonly server::Http http = new server::Http();
-    private server::GameServer game;
-
-    public LoginTests()
+    public LoginTests() : base("login")
     {
-        repo = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(repo, "Game.sln"))) repo = Path.GetDirectoryName(repo);
-        Directory.CreateDirectory(folder);
-        NetProxy.isConnected = false;
-        NetProxy.isServerLimit = false;
-        NetProxy.gameInfo = null;
-        GameData.myself = null;
-    }
-
-    public override void Dispose()
-    {
-        base.Dispose();
-        game?.Stop();
-        http.Stop();
-        Application.streamingAssetsPath = settings[0];
-        Application.persistentDataPath = settings[1];
-        Define.VersionUrl = settings[2];
-        Define.ServerHost = settings[3];
-        Msdk.WGPlatform.OpenId = settings[4];
-        Define.ServerPort = port;
-        Directory.Delete(folder, true);
     }
 
     /// <summary>An account already played past the guide, its run at world level worldLevel.</summary>
@@ -49,34 +21,21 @@ public class LoginTests : Frames
 
     private server::GameServer Serve(int at, uint maxConnections = 100)
     {
-        server::GameServer started = new server::GameServer { TablesFolder = Path.Combine(repo, "data", "tables"), MaxConnections = maxConnections };
-        started.Start(at, Path.Combine(folder, "accounts.json"));
-        return started;
+        return Serve(new server::GameServer { MaxConnections = maxConnections }, at);
     }
 
     /// <summary>The server, the boot scene, and the frames until the login buttons show.</summary>
     private void Boot(string openId, uint maxConnections = 100)
     {
         game = Serve(0, maxConnections);
-        http.Start(0, Path.Combine(repo, "data", "server"));
-        Application.streamingAssetsPath = Path.Combine(repo, "data");
-        Application.persistentDataPath = Path.Combine(folder, "persistent");
-        Define.VersionUrl = "http://127.0.0.1:" + http.Port + "/version.txt";
-        Define.ServerHost = "127.0.0.1";
-        Define.ServerPort = (ushort)game.Port;
         Msdk.WGPlatform.OpenId = openId;
-        UnityEngine.Object.Instantiate(AssetBundle.LoadFromFile(Path.Combine(Application.streamingAssetsPath, "prefabs")).LoadAsset<GameObject>("Boot"));
+        Launch();
         Until(() => Loading.Instance.platform.activeSelf && (NetProxy.isConnected || NetProxy.isServerLimit));
     }
 
     private static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 3000 && !done(); i++)
-        {
-            Host.Step();
-            System.Threading.Thread.Sleep(1);
-        }
-        Assert.True(done());
+        Until(done, 3000, 1);
     }
 
     private static bool InHome()

@@ -13,14 +13,11 @@ using UnityEngine;
 /// The lobby and a match start, the game logged in from the boot scene against the server stand-in in the same
 /// process, the other member a plain protocol client (the game keeps one player's state in statics).
 /// </summary>
-public class MultiplayerTests : Frames
+public class MultiplayerTests : Online
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "mult-" + Guid.NewGuid().ToString("N"));
-    private readonly string[] settings = { Application.streamingAssetsPath, Application.persistentDataPath, Define.VersionUrl, Define.ServerHost };
-    private readonly ushort port = Define.ServerPort;
-    private readonly server::Http http = new server::Http();
-    private readonly server::GameServer game = new server::GameServer { HeartbeatSeconds = 0, CountdownSeconds = 0.5 };
-    private readonly List<string> toasts = new List<string>();
+    public MultiplayerTests() : base("mult")
+    {
+    }
 
     /// <summary>The other player: the wire format spoken through the RakNet replacement.</summary>
     private class Other
@@ -69,41 +66,11 @@ public class MultiplayerTests : Frames
         }
     }
 
-    private void Toast(EventData e)
-    {
-        toasts.Add(e.data as string);
-    }
-
     private void LogIn()
     {
-        string repo = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(repo, "Game.sln"))) repo = Path.GetDirectoryName(repo);
-        string data = Path.Combine(repo, "data");
-        game.TablesFolder = Path.Combine(data, "tables");
-        game.Start(0, Path.Combine(folder, "accounts.json"));
-        http.Start(0, Path.Combine(data, "server"));
-        Application.streamingAssetsPath = data;
-        Application.persistentDataPath = Path.Combine(folder, "persistent");
-        Define.VersionUrl = "http://127.0.0.1:" + http.Port + "/version.txt";
-        Define.ServerHost = "127.0.0.1";
-        Define.ServerPort = (ushort)game.Port;
-        EventSystem.AddEvent(EventType.ShowMsg, Toast);
-        UnityEngine.Object.Instantiate(AssetBundle.LoadFromFile(Path.Combine(data, "prefabs")).LoadAsset<GameObject>("Boot"));
-        Until(() => Loading.Instance.platform.activeSelf);
-        NetProxy.userId = 0;
-        Loading.Instance.LoginWX();
-        Until(() => NetProxy.userId != 0);
+        game = Serve(new server::GameServer { HeartbeatSeconds = 0, CountdownSeconds = 0.5 });
+        LogInWX(600);
         Until(() => WindowManager.Instance.HasWindow("MainUI"));
-    }
-
-    private static void Until(Func<bool> condition)
-    {
-        for (int i = 0; i < 600 && !condition(); i++)
-        {
-            Host.Step();
-            Thread.Sleep(5);
-        }
-        Assert.True(condition());
     }
 
     private static T View<T>(string key) where T : Component
@@ -119,20 +86,6 @@ public class MultiplayerTests : Frames
         Host.Step();
         MainUI.Instance.DoAction();
         return View<MultRoomView>("MultRoomView");
-    }
-
-    public override void Dispose()
-    {
-        EventSystem.RemoveEvent(EventType.ShowMsg, Toast);
-        game.Stop();
-        http.Stop();
-        base.Dispose();
-        Application.streamingAssetsPath = settings[0];
-        Application.persistentDataPath = settings[1];
-        Define.VersionUrl = settings[2];
-        Define.ServerHost = settings[3];
-        Define.ServerPort = port;
-        Directory.Delete(folder, true);
     }
 
     [Fact]

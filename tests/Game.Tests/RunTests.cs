@@ -10,20 +10,12 @@ using UnityEngine;
 /// A dungeon run from the hole: logged in against the server stand-in, the player enters the run as MainUI's EnterMap
 /// routing does, on a fixed map seed.
 /// </summary>
-public class RunTests : Frames
+public class RunTests : Online
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "run-" + Guid.NewGuid().ToString("N"));
-    private readonly string[] settings = { Application.streamingAssetsPath, Application.persistentDataPath, Define.VersionUrl, Define.ServerHost };
-    private readonly ushort port = Define.ServerPort;
-    private readonly server::Http http = new server::Http();
-    private readonly server::GameServer game = new server::GameServer();
     private readonly MapManager map;
-    private bool stopped;
 
-    public RunTests()
+    public RunTests() : base("run")
     {
-        string repo = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(repo, "Game.sln"))) repo = Path.GetDirectoryName(repo);
         string data = Path.Combine(folder, "data");
         Copy(Path.Combine(repo, "data", "config"), Path.Combine(data, "config"));
         Copy(Path.Combine(repo, "data", "prefabs"), Path.Combine(data, "prefabs"));
@@ -34,32 +26,12 @@ public class RunTests : Frames
         Missing(data, "prefabs/gui/HeadSkill.json", "{ \"components\": [ { \"type\": \"HeadSkill\" } ] }");
         Directory.CreateDirectory(Path.Combine(folder, "server"));
         File.WriteAllText(Path.Combine(folder, "server", "version.txt"), "{\"is_force\": \"0\", \"android_version\": \"14\", \"apk_url\": \"http://{host}/update.apk\", \"android_res_version\": \"0\", \"android_res_url\": \"http://{host}/res.zip\"}");
-        http.Start(0, Path.Combine(folder, "server"));
-        game.TablesFolder = Path.Combine(repo, "data", "tables");
-        game.Start(0, Path.Combine(folder, "accounts.json"));
-        Application.streamingAssetsPath = data;
-        Application.persistentDataPath = Path.Combine(folder, "persistent");
-        Define.VersionUrl = "http://127.0.0.1:" + http.Port + "/version.txt";
-        Define.ServerHost = "127.0.0.1";
-        Define.ServerPort = (ushort)game.Port;
-        UnityEngine.Object.Instantiate(AssetBundle.LoadFromFile(Path.Combine(data, "prefabs")).LoadAsset<GameObject>("Boot"));
+        game = Serve(new server::GameServer());
+        Launch(data, Path.Combine(folder, "server"));
         Until(() => Loading.Instance.platform.activeSelf);
         Loading.Instance.LoginWX();
         map = MapManager.Instance;
         Until(() => NetProxy.userId != 0 && map.sceneType == SceneType.Home && map.currRoom != null);
-    }
-
-    public override void Dispose()
-    {
-        if (!stopped) game.Stop();
-        http.Stop();
-        base.Dispose();
-        Application.streamingAssetsPath = settings[0];
-        Application.persistentDataPath = settings[1];
-        Define.VersionUrl = settings[2];
-        Define.ServerHost = settings[3];
-        Define.ServerPort = port;
-        Directory.Delete(folder, true);
     }
 
     private static void Copy(string from, string to)
@@ -75,16 +47,6 @@ public class RunTests : Frames
     private static void Missing(string data, string file, string text)
     {
         if (!File.Exists(Path.Combine(data, file))) File.WriteAllText(Path.Combine(data, file), text);
-    }
-
-    private static void Until(Func<bool> done, int frames = 600)
-    {
-        for (int i = 0; i < frames && !done(); i++)
-        {
-            Host.Step();
-            System.Threading.Thread.Sleep(5);
-        }
-        Assert.True(done());
     }
 
     /// <summary>Into the run from the hole, on a fixed map seed, until the level's windows are open.</summary>
@@ -238,7 +200,7 @@ public class RunTests : Frames
         Assert.Equal(new uint[] { 1 }, NetProxy.shortInfo.LevelType);
         Host.Wait(0.5f);
         game.Stop();
-        stopped = true;
+        game = null;
         JsonNode saved = JsonNode.Parse(File.ReadAllText(Path.Combine(folder, "accounts.json")))["accounts"][0]["gameInfo"]["shortInfo"];
         Assert.Equal(2, (int)saved["worldLevel"]);
     }

@@ -5,16 +5,14 @@ using System.IO.Compression;
 using UnityEngine;
 
 /// <summary>The start-up job, from the boot scene as the start creates it, against the server stand-in's HTTP side.</summary>
-public class StartUpTests : Frames
+public class StartUpTests : Online
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "startup-" + Guid.NewGuid().ToString("N"));
-    private readonly string[] settings = { Application.streamingAssetsPath, Application.persistentDataPath, Define.VersionUrl, Define.ServerHost };
-    private readonly server::Http http = new server::Http();
+    public StartUpTests() : base("startup")
+    {
+    }
 
     private void Boot(string version, string resVersion = "0")
     {
-        string repo = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(repo, "Game.sln"))) repo = Path.GetDirectoryName(repo);
         string data = Path.Combine(folder, "data");
         Directory.CreateDirectory(Path.Combine(data, "prefabs"));
         Directory.CreateDirectory(Path.Combine(folder, "server"));
@@ -26,28 +24,12 @@ public class StartUpTests : Frames
         {
             using (StreamWriter w = new StreamWriter(zip.CreateEntry("news.txt").Open())) w.Write("fresh");
         }
-        http.Start(0, Path.Combine(folder, "server"));
-        Application.streamingAssetsPath = data;
-        Application.persistentDataPath = Path.Combine(folder, "persistent");
-        Define.VersionUrl = "http://127.0.0.1:" + http.Port + "/version.txt";
-        Define.ServerHost = "127.0.0.1";
-        UnityEngine.Object.Instantiate(AssetBundle.LoadFromFile(Path.Combine(data, "prefabs")).LoadAsset<GameObject>("Boot"));
+        Launch(data, Path.Combine(folder, "server"));
         for (int i = 0; i < 300 && !Loading.Instance.platform.activeSelf && !Loading.Instance.forceUpdateView.activeSelf; i++)
         {
             Host.Step();
             System.Threading.Thread.Sleep(5);
         }
-    }
-
-    public override void Dispose()
-    {
-        http.Stop();
-        base.Dispose();
-        Application.streamingAssetsPath = settings[0];
-        Application.persistentDataPath = settings[1];
-        Define.VersionUrl = settings[2];
-        Define.ServerHost = settings[3];
-        Directory.Delete(folder, true);
     }
 
     [Fact]
