@@ -95,6 +95,7 @@ namespace UnityEngine
     {
         public RigidbodyType2D bodyType;
         public Vector2 velocity;
+        public float drag;
         public RigidbodySleepMode2D sleepMode = RigidbodySleepMode2D.StartAwake;
     }
 
@@ -156,6 +157,7 @@ namespace UnityEngine
                 if (body != null && go.activeInHierarchy && body.bodyType != RigidbodyType2D.Static && body.velocity != Vector2.zero)
                 {
                     go.transform.position += (Vector3)(body.velocity * Time.deltaTime);
+                    if (body.bodyType == RigidbodyType2D.Dynamic) body.velocity *= 1 / (1 + Time.deltaTime * body.drag);
                 }
             }
             List<Collider2D> live = Live();
