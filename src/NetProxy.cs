@@ -599,7 +599,8 @@ public class NetProxy
                 actorDatas.Clear();
                 for (int i = 0; i < playerList.Count; i++)
                 {
-                    ActorData data = new ActorData(playerList[i].RoleId);
+                    // This client's own entry is its hero's data, the elements rolled at home included.
+                    ActorData data = playerList[i].UserId == userId ? GameData.myData : new ActorData(playerList[i].RoleId);
                     data.index = index++;
                     data.UpdateEquip(playerList[i].ActorEquip);
 

@@ -208,6 +208,8 @@ public class MultiplayerTests : Online
     {
         Match(RoomMode.Arena);
         Assert.Equal(SceneType.Arena, Singleton<MapManager>.Instance.sceneType);
+        // The hero's data is the one element pickups and the home fill.
+        Assert.Same(GameData.myData, GameData.myself.actorData);
         Assert.True(UIManager.Instance.viewDic["MainUI"].GetComponentInChildren<ArenaStatus>().main.activeSelf);
         Host.Wait(uint.Parse(Singleton<MapManager>.Instance.currSceneVo.ParamValue2));
         ArenaResultView result = View<ArenaResultView>("ArenaResultView");
