@@ -599,7 +599,7 @@ public class NetProxy
                 actorDatas.Clear();
                 for (int i = 0; i < playerList.Count; i++)
                 {
-                    // This client's own entry is its hero's data, the elements rolled at home included.
+                    // This client's own entry is GameData.myData, the data that pickups, accessories and the HUD use.
                     ActorData data = playerList[i].UserId == userId ? GameData.myData : new ActorData(playerList[i].RoleId);
                     data.index = index++;
                     data.UpdateEquip(playerList[i].ActorEquip);
