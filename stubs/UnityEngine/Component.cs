@@ -233,9 +233,5 @@ namespace UnityEngine
             Host.AddInvoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke()
-        {
-            Host.CancelInvokes(this);
-        }
     }
 }

@@ -108,26 +108,21 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>()
         {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
             List<T> found = new List<T>();
-            Collect(this, found, includeInactive);
+            Collect(this, found);
             return found.ToArray();
         }
 
-        private static void Collect<T>(GameObject go, List<T> found, bool includeInactive)
+        private static void Collect<T>(GameObject go, List<T> found)
         {
-            if (!includeInactive && !go.activeSelf) return;
+            if (!go.activeSelf) return;
             foreach (Component c in go.components)
             {
                 if (c is T t && !c.destroyed) found.Add(t);
             }
             foreach (Transform child in go.transform.children)
             {
-                Collect(child.gameObject, found, includeInactive);
+                Collect(child.gameObject, found);
             }
         }
 

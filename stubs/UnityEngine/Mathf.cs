@@ -30,16 +30,14 @@ namespace UnityEngine
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
-        public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     }
 
     public static class Random
     {
-        private static System.Random random = new System.Random();
+        private static readonly System.Random random = new System.Random();
 
         /// <summary>An int from min up to, not including, max.</summary>
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
@@ -47,10 +45,6 @@ namespace UnityEngine
         /// <summary>A float from min to max, both included.</summary>
         public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 
-        public static void InitState(int seed)
-        {
-            random = new System.Random(seed);
-        }
     }
 
     public struct Color
@@ -71,7 +65,6 @@ namespace UnityEngine
         public static Color white => new Color(1f, 1f, 1f);
         public static Color black => new Color(0f, 0f, 0f);
         public static Color red => new Color(1f, 0f, 0f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
     }
 
     public struct Color32
@@ -128,7 +121,5 @@ namespace UnityEngine
         }
 
         public Vector3 extents => size * 0.5f;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
     }
 }

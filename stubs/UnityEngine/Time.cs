@@ -11,10 +11,8 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
 
         internal static void Advance(float dt)
         {
@@ -45,7 +43,6 @@ namespace UnityEngine
         }
 
         public static ILogger logger { get; } = new Logger();
-        public static ILogger unityLogger => logger;
 
         public static void Log(object message)
         {
@@ -68,13 +65,6 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform
-    {
-        WindowsEditor = 7,
-        Android = 11,
-        LinuxPlayer = 13
-    }
-
     public static class Application
     {
         /// <summary>Setting: the folder the game writes its files into.</summary>
@@ -83,8 +73,6 @@ namespace UnityEngine
         public static string streamingAssetsPath { get; set; } = "data";
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
-        public static bool isPlaying => true;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static bool quitRequested { get; private set; }
 
         public static void Quit()
@@ -164,11 +152,6 @@ namespace UnityEngine
         public static int NameToLayer(string layerName)
         {
             return Array.IndexOf(layerNames, layerName);
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < 32 ? layerNames[layer] ?? "" : "";
         }
     }
 }
