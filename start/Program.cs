@@ -159,7 +159,7 @@ public static class Program
         {
             Console.WriteLine("player " + player.name + " hp " + player.actorData.currHp + "/" + player.actorData.maxHp
                 + " energy " + player.actorData.currSpValue + "/" + player.actorData.maxSpValue + " at " + player.transform.position + " room " + player.mapRoom?.roomId
-                + " elements " + string.Join(",", player.actorData.elements) + " selected " + string.Join(",", GameData.elements) + " skill " + player.currSkillData?.skillVo.ResName);
+                + " elements " + string.Join(",", player.actorData.elements) + " selected " + string.Join(",", GameData.elements) + " skill " + player.currSkillData?.skillVo.ResName + " buffs " + string.Join(",", player.buffList.Keys));
             foreach (Actor unit in player.mapRoom?.allUnits.Where(u => u != player) ?? Enumerable.Empty<Actor>())
             {
                 Console.WriteLine("unit " + unit.name + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : ""));
@@ -173,7 +173,8 @@ public static class Program
             foreach (MapResourceItem item in UnityEngine.Object.FindObjectsOfType<MapResourceItem>().Where(i => i.isPrefab && Vector2.Distance(i.transform.position, player.transform.position) < 1f))
             {
                 BurnItem burn = item.GetComponent<BurnItem>();
-                Console.WriteLine("object " + item.name + " at " + MapManager.GetGrid(item.transform.position) + (burn != null && burn.isFire ? " burning" : "")
+                BlackMarket market = item.GetComponent<BlackMarket>();
+                Console.WriteLine("object " + item.name + " at " + MapManager.GetGrid(item.transform.position) + (burn != null && burn.isFire ? " burning" : "") + (market != null ? " stock " + string.Join(",", market.blackMarketList.Where(i => i != null).Select(i => i.itemVo.Id)) : "")
                     + (item.GetComponent<FallTrap>()?.currStatus.ToString() ?? item.GetComponent<FloatIceTrap>()?.currStatus.ToString() ?? item.GetComponent<LurkerTrap>()?.currStatus.ToString() ?? "").Insert(0, " ").TrimEnd());
             }
             foreach (Vector2 cell in MapWaterFrezon.frezonPos.Keys) Console.WriteLine("ice at " + cell);
