@@ -189,6 +189,48 @@ public class MapObjectTests : DataFrames
         Assert.True(doorLock == null);
     }
 
+    [Fact]
+    public void AWaterMachineSoaksWhoeverStepsInAndAPureMachineWashesAFriendClean()
+    {
+        Player player = Unit<Player>(1, new Vector2(104, 104));
+        player.uid = NetProxy.userId;
+        GameData.myself = player;
+        Host.Step();
+
+        ItemUtil.UseItem(30008);
+        Run(0.2f);
+        Assert.True(player.HasBuffType(BuffType.Wet));
+
+        ItemUtil.UseItem(30009);
+        Run(0.2f);
+        Assert.Empty(player.buffList);
+    }
+
+    [Fact]
+    public void TheMerchantWarnsThriceThenRobsHisStallAndDropsTheStockWhenKilled()
+    {
+        BlackMarket market = Place("BlackMarket", new Vector2(104, 104)).GetComponent<BlackMarket>();
+        Player player = Unit<Player>(1, new Vector2(101, 101));
+        MapRoom.roomDic[room.roomId] = room;
+        Singleton<MapManager>.Instance.CreateActor(7, new ActorData(1094), MapManager.GetPos(new Vector2(104, 105)), CampType.Enemy, room.roomId);
+        Actor merchant = room.enemys[0];
+        Run(2.5f);
+
+        for (int hit = 0; hit < 3; hit++)
+        {
+            Assert.False(NetProxy.shortInfo.IsEnrageBlack);
+            merchant.ReduceHp(player, SkillLevelCFG.items["1001_1"]);
+            Run(3.5f);
+        }
+        Assert.True(NetProxy.shortInfo.IsEnrageBlack);
+        Assert.All(market.blackMarketList, item => Assert.True(item == null));
+
+        merchant.ReduceHp(1000u);
+        Run(1.5f);
+        Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<DropItem>().Length);
+        Assert.False(NetProxy.shortInfo.IsEnrageBlack);
+    }
+
     private MainUI OpenMainUI()
     {
         WindowManager.Instance.OpenWindow("MainUI");
