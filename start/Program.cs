@@ -165,6 +165,7 @@ public static class Program
                 Console.WriteLine("unit " + unit.name + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : ""));
             }
             foreach (Door door in UnityEngine.Object.FindObjectsOfType<Door>()) Console.WriteLine("door at " + door.transform.position);
+            foreach (DoorLock doorLock in UnityEngine.Object.FindObjectsOfType<DoorLock>()) Console.WriteLine("lock at " + doorLock.transform.position + (doorLock.GetComponent<Collider2D>().enabled ? "" : " down"));
             foreach (DropItem drop in UnityEngine.Object.FindObjectsOfType<DropItem>())
             {
                 Console.WriteLine("drop " + (drop.itemVo != null ? "item " + drop.itemVo.Id + " x" + drop.dropNum : "chest " + drop.dropVo.Id) + " at " + drop.transform.position);
