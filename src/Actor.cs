@@ -73,11 +73,11 @@ public class Actor : SceneBase
     protected Vector3 standPos;     // last position on solid ground
 
     /// <summary>
-    /// Locked by a buff (frozen, stunned, asleep): the AI only waits.
+    /// Locked by a buff (frozen, stunned, asleep) or dead: the AI only waits.
     /// </summary>
     public bool isLock
     {
-        get { return isFrozen || isDizzy; }
+        get { return isFrozen || isDizzy || isDead; }
     }
 
     public Vector3 currPos

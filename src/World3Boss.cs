@@ -129,6 +129,7 @@ public class World3Boss : Monster
     protected override void Die()
     {
         base.Die();
+        StopAllCoroutines();
         Object.Destroy(Object.Instantiate(w3boss_die, currPos, Quaternion.identity), 2f);
         for (int i = 0; i < pets.Count; i++)
         {

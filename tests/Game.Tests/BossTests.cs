@@ -136,6 +136,10 @@ public class BossTests : Frames
         HurtTo(yeti, 0);
         Assert.True(yeti.isDead);
         AssertTheStageEnded();
+        // A dead body's AI only waits: no more slams.
+        heroHp = hero.actorData.currHp;
+        Host.Wait(5f);
+        Assert.Equal(heroHp, hero.actorData.currHp);
     }
 
     [Fact]
@@ -198,6 +202,10 @@ public class BossTests : Frames
         Host.Step();
         Assert.Empty(Object.FindObjectsOfType<World3BossBomb>());
         AssertTheStageEnded();
+        // Its fight ends with it: no element is taken again and no bombers come.
+        Host.Wait(20f);
+        Assert.Equal(0u, boss.bossElementId);
+        Assert.Empty(Object.FindObjectsOfType<World3BossBomb>());
     }
 
     [Fact]
