@@ -4,7 +4,7 @@
 //                                     (or a UI control's setter: tap Dropdown.set_value 3 picks an option)
 //   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); elements: tap PlayerInput.SelectElement <n>
 //   wait <seconds>                    let the game run
-//   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the doors, the drops
+//   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the doors, the drops, the ghost souls
 //   quit
 using System;
 using System.Collections.Concurrent;
@@ -169,6 +169,7 @@ public static class Program
             {
                 Console.WriteLine("drop " + (drop.itemVo != null ? "item " + drop.itemVo.Id + " x" + drop.dropNum : "chest " + drop.dropVo.Id) + " at " + drop.transform.position);
             }
+            foreach (GhostSoul soul in UnityEngine.Object.FindObjectsOfType<GhostSoul>()) Console.WriteLine("soul at " + soul.transform.position);
             // The map objects within a unit of the player, and the frozen water cells.
             foreach (MapResourceItem item in UnityEngine.Object.FindObjectsOfType<MapResourceItem>().Where(i => i.isPrefab && Vector2.Distance(i.transform.position, player.transform.position) < 1f))
             {

@@ -217,4 +217,48 @@ public class MultiplayerTests : Online
         Assert.True(result.arenaResultItems[0].gameObject.activeSelf);
         Assert.False(result.arenaResultItems[1].gameObject.activeSelf);
     }
+
+    [Fact]
+    public void ADeadPlayersGhostRevivesThePlayerOnceItGathersFiveSouls()
+    {
+        Match(RoomMode.Story);
+        Player me = GameData.myself;
+        me.ReduceHp(100000u);
+        View<LevelResultView>("LevelResultView").OnRetreat();
+        Until(() => me.playerGhost != null);
+        GhostTip tip = UIManager.Instance.viewDic["MainUI"].GetComponentInChildren<GhostTip>();
+        Until(() => tip.main.activeSelf);
+        Assert.Equal(StringUtil.replace(LanguageManager.GetText("210244"), "5"), tip.text.text);
+        // Monsters that die while the player is dead leave souls; the ghost stands on them.
+        Vector2 at = me.playerGhost.transform.position;
+        for (int i = 0; i < 5; i++) Singleton<MapManager>.Instance.CreateActor(1001u, at, CampType.Enemy, me.mapRoom.roomId);
+        Until(() => me.mapRoom.enemys.Count == 5);
+        me.mapRoom.enemys.ToList().ForEach(o => o.ReduceHp(100000u));
+        Until(() => !me.isDead);
+        Assert.Equal(me.actorData.maxHp, me.actorData.currHp);
+        Assert.False(me.isGhost);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<PlayerGhost>());
+    }
+
+    [Fact]
+    public void AStoryMatchEndsInTheFailSummaryOnceEveryPlayerIsDead()
+    {
+        Other guest = Match(RoomMode.Story);
+        ByteBuffer die = new ByteBuffer(false);
+        die.WriteShort(12);
+        die.WriteUInt(guest.UserId);
+        die.WriteFloat(0);
+        die.WriteFloat(0);
+        guest.Send(MsgHead.MsgIdC2SSynmsg, new SynRequest { RoomId = NetProxy.roomInfo.RoomId, UserId = guest.UserId, Contents = ByteString.CopyFrom(die.ToBytes()) });
+        Until(() => NetProxy.actorDatas[guest.UserId].currHp == 0);
+        GameData.myself.ReduceHp(100000u);
+        View<LevelResultView>("LevelResultView").OnRetreat();
+        Assert.Equal(LanguageManager.GetText("210035"), View<LevelResultDetailView>("LevelResultDetailView").titleTxt.text);
+        Assert.False(NetProxy.isMultPlayer);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<PlayerGhost>());
+        // The guest hears the end too.
+        byte[] over;
+        do over = SynRequest.Parser.ParseFrom(guest.Expect(MsgHead.MsgIdS2CSynmsg)).Contents.ToByteArray();
+        while (BinaryPrimitives.ReadInt16LittleEndian(over) != 44);
+    }
 }
