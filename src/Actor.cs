@@ -266,6 +266,12 @@ public class Actor : SceneBase
         {
             return;
         }
+        // In a match every client plays each hit, but only the actor's owner (its player, else the host) takes the
+        // hp off and sends the new total; counted on each client, one hit would come off twice.
+        if (NetProxy.isMultPlayer && (this is Player ? uid != NetProxy.userId : !NetProxy.isHosting))
+        {
+            return;
+        }
         cumulationDamage += damageValue;
         actorData.currHp = damageValue >= actorData.currHp ? 0 : actorData.currHp - damageValue;
         UpdateHp();

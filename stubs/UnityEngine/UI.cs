@@ -48,7 +48,7 @@ namespace UnityEngine.UI
 
     public class InputField : Behaviour
     {
-        public string text = "";
+        public string text { get; set; } = "";
     }
 
     public class Dropdown : Behaviour

@@ -203,6 +203,49 @@ public class MultiplayerTests : Online
         Until(() => Singleton<MapManager>.Instance.sceneType == SceneType.Home);
     }
 
+    /// <summary>One sync message from the other client, sent as the host.</summary>
+    private static void Syn(Other host, short type, params object[] fields)
+    {
+        ByteBuffer syn = new ByteBuffer(false);
+        syn.WriteShort(type);
+        foreach (object f in fields)
+        {
+            if (f is uint u) syn.WriteUInt(u);
+            else if (f is int i) syn.WriteInt(i);
+            else syn.WriteFloat((float)f);
+        }
+        host.Send(MsgHead.MsgIdC2SSynmsg, new SynRequest { RoomId = NetProxy.roomInfo.RoomId, UserId = host.UserId, Contents = ByteString.CopyFrom(syn.ToBytes()) });
+    }
+
+    [Fact]
+    public void OnAGuestTheHostsMonsterTakesTheHostsHpTotalNotTheGuestsOwnCountOfAHit()
+    {
+        LogIn();
+        Other host = new Other(game.Port);
+        host.Send(MsgHead.MsgIdC2SCreateroom, new CreateRoomRequest { RoomMode = RoomMode.Challenge });
+        NetSend.EnterRoom(GetRoomInfoResponse.Parser.ParseFrom(host.Expect(MsgHead.MsgIdS2CCreateroom)).RoomInfo.RoomId);
+        host.Expect(MsgHead.MsgIdS2CNotifyEnterroom);
+        host.Send(MsgHead.MsgIdC2SGamestartrReady, new GameStartReadyRequest());
+        Until(() => GameData.myself != null && SceneBase.Find(host.UserId) is Player && WindowManager.Instance.HasWindow("MainUI"));
+        Assert.False(NetProxy.isHosting);
+
+        Vector2 at = (Vector2)GameData.myself.transform.position + Vector2.right * 0.3f;
+        Syn(host, 30, 777u, 1001u, at.x, at.y, (int)CampType.Enemy, Singleton<MapManager>.Instance.currRoom.roomId, 0u, 0u, 0f);
+        Until(() => SceneBase.Find(777) is Monster);
+        Actor slime = (Actor)SceneBase.Find(777);
+        uint full = slime.actorData.currHp;
+        slime.ReduceHp(GameData.myself, GameData.myData.skills[0].skillVo);
+        Assert.Equal(full, slime.actorData.currHp);
+        uint hp = GameData.myself.actorData.currHp;
+        GameData.myself.ReduceHp(5u);
+        Assert.Equal(hp - 5, GameData.myself.actorData.currHp);
+
+        Syn(host, 24, 777u, full - 10);
+        Until(() => slime.actorData.currHp == full - 10);
+        Syn(host, 12, 777u, at.x, at.y);
+        Until(() => slime.isDead);
+    }
+
     [Fact]
     public void AnArenaRoundEndsWhenItsTimeRunsOutInTheResultOfItsScores()
     {
