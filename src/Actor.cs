@@ -73,11 +73,11 @@ public class Actor : SceneBase
     protected Vector3 standPos;     // last position on solid ground
 
     /// <summary>
-    /// Locked by a buff (frozen, stunned, asleep): the AI only waits.
+    /// Locked by a buff (frozen, stunned, asleep) or dead: the AI only waits.
     /// </summary>
     public bool isLock
     {
-        get { return isFrozen || isDizzy; }
+        get { return isFrozen || isDizzy || isDead; }
     }
 
     public Vector3 currPos
@@ -263,6 +263,12 @@ public class Actor : SceneBase
     protected virtual void ReduceHp_(Actor caster, uint damageValue)
     {
         if (isDead || damageValue == 0)
+        {
+            return;
+        }
+        // In a match every client plays each hit, but only the actor's owner (its player, else the host) takes the
+        // hp off and sends the new total; counted on each client, one hit would come off twice.
+        if (NetProxy.isMultPlayer && (this is Player ? uid != NetProxy.userId : !NetProxy.isHosting))
         {
             return;
         }

@@ -4,7 +4,7 @@
 //                                     (or a UI control's setter: tap Dropdown.set_value 3 picks an option)
 //   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); elements: tap PlayerInput.SelectElement <n>
 //   wait <seconds>                    let the game run
-//   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the doors, the drops
+//   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the doors, the drops, the ghost souls
 //   quit
 using System;
 using System.Collections.Concurrent;
@@ -162,13 +162,15 @@ public static class Program
                 + " elements " + string.Join(",", player.actorData.elements) + " selected " + string.Join(",", GameData.elements) + " skill " + player.currSkillData?.skillVo.ResName + " buffs " + string.Join(",", player.buffList.Keys) + " item " + NetProxy.shortInfo.ItemId);
             foreach (Actor unit in player.mapRoom?.allUnits.Where(u => u != player) ?? Enumerable.Empty<Actor>())
             {
-                Console.WriteLine("unit " + unit.name + " " + unit.campType + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : ""));
+                Console.WriteLine("unit " + unit.name + " " + unit.campType + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : "") + (unit.isImmune ? " immune" : ""));
             }
             foreach (Door door in UnityEngine.Object.FindObjectsOfType<Door>()) Console.WriteLine("door at " + door.transform.position);
+            foreach (DoorLock doorLock in UnityEngine.Object.FindObjectsOfType<DoorLock>()) Console.WriteLine("lock at " + doorLock.transform.position + (doorLock.GetComponent<Collider2D>().enabled ? "" : " down"));
             foreach (DropItem drop in UnityEngine.Object.FindObjectsOfType<DropItem>())
             {
                 Console.WriteLine("drop " + (drop.itemVo != null ? "item " + drop.itemVo.Id + " x" + drop.dropNum : "chest " + drop.dropVo.Id) + " at " + drop.transform.position);
             }
+            foreach (GhostSoul soul in UnityEngine.Object.FindObjectsOfType<GhostSoul>()) Console.WriteLine("soul at " + soul.transform.position);
             // The map objects within a unit of the player, and the frozen water cells.
             foreach (MapResourceItem item in UnityEngine.Object.FindObjectsOfType<MapResourceItem>().Where(i => i.isPrefab && Vector2.Distance(i.transform.position, player.transform.position) < 1f))
             {

@@ -203,6 +203,49 @@ public class MultiplayerTests : Online
         Until(() => Singleton<MapManager>.Instance.sceneType == SceneType.Home);
     }
 
+    /// <summary>One sync message from the other client, sent as the host.</summary>
+    private static void Syn(Other host, short type, params object[] fields)
+    {
+        ByteBuffer syn = new ByteBuffer(false);
+        syn.WriteShort(type);
+        foreach (object f in fields)
+        {
+            if (f is uint u) syn.WriteUInt(u);
+            else if (f is int i) syn.WriteInt(i);
+            else syn.WriteFloat((float)f);
+        }
+        host.Send(MsgHead.MsgIdC2SSynmsg, new SynRequest { RoomId = NetProxy.roomInfo.RoomId, UserId = host.UserId, Contents = ByteString.CopyFrom(syn.ToBytes()) });
+    }
+
+    [Fact]
+    public void OnAGuestTheHostsMonsterTakesTheHostsHpTotalNotTheGuestsOwnCountOfAHit()
+    {
+        LogIn();
+        Other host = new Other(game.Port);
+        host.Send(MsgHead.MsgIdC2SCreateroom, new CreateRoomRequest { RoomMode = RoomMode.Challenge });
+        NetSend.EnterRoom(GetRoomInfoResponse.Parser.ParseFrom(host.Expect(MsgHead.MsgIdS2CCreateroom)).RoomInfo.RoomId);
+        host.Expect(MsgHead.MsgIdS2CNotifyEnterroom);
+        host.Send(MsgHead.MsgIdC2SGamestartrReady, new GameStartReadyRequest());
+        Until(() => GameData.myself != null && SceneBase.Find(host.UserId) is Player && WindowManager.Instance.HasWindow("MainUI"));
+        Assert.False(NetProxy.isHosting);
+
+        Vector2 at = (Vector2)GameData.myself.transform.position + Vector2.right * 0.3f;
+        Syn(host, 30, 777u, 1001u, at.x, at.y, (int)CampType.Enemy, Singleton<MapManager>.Instance.currRoom.roomId, 0u, 0u, 0f);
+        Until(() => SceneBase.Find(777) is Monster);
+        Actor slime = (Actor)SceneBase.Find(777);
+        uint full = slime.actorData.currHp;
+        slime.ReduceHp(GameData.myself, GameData.myData.skills[0].skillVo);
+        Assert.Equal(full, slime.actorData.currHp);
+        uint hp = GameData.myself.actorData.currHp;
+        GameData.myself.ReduceHp(5u);
+        Assert.Equal(hp - 5, GameData.myself.actorData.currHp);
+
+        Syn(host, 24, 777u, full - 10);
+        Until(() => slime.actorData.currHp == full - 10);
+        Syn(host, 12, 777u, at.x, at.y);
+        Until(() => slime.isDead);
+    }
+
     [Fact]
     public void AnArenaRoundEndsWhenItsTimeRunsOutInTheResultOfItsScores()
     {
@@ -216,5 +259,49 @@ public class MultiplayerTests : Online
         Assert.Equal(LanguageManager.GetText("210132"), result.title.text);
         Assert.True(result.arenaResultItems[0].gameObject.activeSelf);
         Assert.False(result.arenaResultItems[1].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ADeadPlayersGhostRevivesThePlayerOnceItGathersFiveSouls()
+    {
+        Match(RoomMode.Story);
+        Player me = GameData.myself;
+        me.ReduceHp(100000u);
+        View<LevelResultView>("LevelResultView").OnRetreat();
+        Until(() => me.playerGhost != null);
+        GhostTip tip = UIManager.Instance.viewDic["MainUI"].GetComponentInChildren<GhostTip>();
+        Until(() => tip.main.activeSelf);
+        Assert.Equal(StringUtil.replace(LanguageManager.GetText("210244"), "5"), tip.text.text);
+        // Monsters that die while the player is dead leave souls; the ghost stands on them.
+        Vector2 at = me.playerGhost.transform.position;
+        for (int i = 0; i < 5; i++) Singleton<MapManager>.Instance.CreateActor(1001u, at, CampType.Enemy, me.mapRoom.roomId);
+        Until(() => me.mapRoom.enemys.Count == 5);
+        me.mapRoom.enemys.ToList().ForEach(o => o.ReduceHp(100000u));
+        Until(() => !me.isDead);
+        Assert.Equal(me.actorData.maxHp, me.actorData.currHp);
+        Assert.False(me.isGhost);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<PlayerGhost>());
+    }
+
+    [Fact]
+    public void AStoryMatchEndsInTheFailSummaryOnceEveryPlayerIsDead()
+    {
+        Other guest = Match(RoomMode.Story);
+        ByteBuffer die = new ByteBuffer(false);
+        die.WriteShort(12);
+        die.WriteUInt(guest.UserId);
+        die.WriteFloat(0);
+        die.WriteFloat(0);
+        guest.Send(MsgHead.MsgIdC2SSynmsg, new SynRequest { RoomId = NetProxy.roomInfo.RoomId, UserId = guest.UserId, Contents = ByteString.CopyFrom(die.ToBytes()) });
+        Until(() => NetProxy.actorDatas[guest.UserId].currHp == 0);
+        GameData.myself.ReduceHp(100000u);
+        View<LevelResultView>("LevelResultView").OnRetreat();
+        Assert.Equal(LanguageManager.GetText("210035"), View<LevelResultDetailView>("LevelResultDetailView").titleTxt.text);
+        Assert.False(NetProxy.isMultPlayer);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<PlayerGhost>());
+        // The guest hears the end too.
+        byte[] over;
+        do over = SynRequest.Parser.ParseFrom(guest.Expect(MsgHead.MsgIdS2CSynmsg)).Contents.ToByteArray();
+        while (BinaryPrimitives.ReadInt16LittleEndian(over) != 44);
     }
 }
