@@ -159,7 +159,7 @@ public static class Program
         {
             Console.WriteLine("player " + player.name + " hp " + player.actorData.currHp + "/" + player.actorData.maxHp
                 + " energy " + player.actorData.currSpValue + "/" + player.actorData.maxSpValue + " at " + player.transform.position + " room " + player.mapRoom?.roomId
-                + " elements " + string.Join(",", player.actorData.elements) + " selected " + string.Join(",", GameData.elements) + " skill " + player.currSkillData?.skillVo.ResName + " buffs " + string.Join(",", player.buffList.Keys) + " item " + NetProxy.shortInfo.ItemId);
+                + " elements " + string.Join(",", player.actorData.elements) + " selected " + string.Join(",", GameData.elements) + " skill " + player.currSkillData?.skillVo.ResName + " buffs " + string.Join(",", player.buffList.Keys) + " item " + NetProxy.shortInfo.ItemId + " speed " + player.speed);
             foreach (Actor unit in player.mapRoom?.allUnits.Where(u => u != player) ?? Enumerable.Empty<Actor>())
             {
                 Console.WriteLine("unit " + unit.name + " " + unit.campType + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : "") + (unit.isImmune ? " immune" : ""));
@@ -171,7 +171,7 @@ public static class Program
                 Console.WriteLine("drop " + (drop.itemVo != null ? "item " + drop.itemVo.Id + " x" + drop.dropNum : "chest " + drop.dropVo.Id) + " at " + drop.transform.position);
             }
             foreach (GhostSoul soul in UnityEngine.Object.FindObjectsOfType<GhostSoul>()) Console.WriteLine("soul at " + soul.transform.position);
-            // The map objects within a unit of the player, and the frozen water cells.
+            // The map objects within a unit of the player, and the frozen water cells, mud, ponds and bombs.
             foreach (MapResourceItem item in UnityEngine.Object.FindObjectsOfType<MapResourceItem>().Where(i => i.isPrefab && Vector2.Distance(i.transform.position, player.transform.position) < 1f))
             {
                 BurnItem burn = item.GetComponent<BurnItem>();
@@ -180,6 +180,9 @@ public static class Program
                     + (item.GetComponent<FallTrap>()?.currStatus.ToString() ?? item.GetComponent<FloatIceTrap>()?.currStatus.ToString() ?? item.GetComponent<LurkerTrap>()?.currStatus.ToString() ?? "").Insert(0, " ").TrimEnd());
             }
             foreach (Vector2 cell in MapWaterFrezon.frezonPos.Keys) Console.WriteLine("ice at " + cell);
+            foreach (Vector2 cell in MapMud.mudPos.Keys) Console.WriteLine("mud at " + cell);
+            foreach (KeyValuePair<int, PondTerrain> pond in PondTerrain.pondSubList) Console.WriteLine("pond " + pond.Value.itemType + " at (" + pond.Key / 1000 + ", " + pond.Key % 1000 + ")");
+            foreach (CrossBomb bomb in Skill_Bomb.allBombList) Console.WriteLine("bomb at " + MapManager.GetGrid(bomb.transform.position));
             // The rooms of the level: where each lies on the grid and where its doors are.
             foreach (MapRoom room in MapRoom.roomDic.Values.Where(r => r.worldMapResVo != null))
             {
