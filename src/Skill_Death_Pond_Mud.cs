@@ -10,6 +10,7 @@ public class Skill_Death_Pond_Mud : Skill_Death_Pond
 	protected override void StartMagic ()
 	{
 		base.StartMagic ();
+		transform.position = position;
 		Rigidbody2D rigidbody = gameObject.AddComponent<Rigidbody2D> ();
 		rigidbody.bodyType = RigidbodyType2D.Static;
 

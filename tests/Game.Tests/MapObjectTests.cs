@@ -207,6 +207,46 @@ public class MapObjectTests : DataFrames
     }
 
     [Fact]
+    public void AWaterBombWashesTheMudInItsCrossAndHitsTheUnitsOnIt()
+    {
+        Player player = Unit<Player>(1, new Vector2(101, 101));
+        player.uid = NetProxy.userId;
+        GameData.myself = player;
+        MapMud mud = Place("Mud", new Vector2(103, 101)).GetComponent<MapMud>();
+        Monster slime = Unit<Monster>(1001, new Vector2(101, 103));
+        Monster aside = Unit<Monster>(1001, new Vector2(102, 102));
+        Host.Step();
+
+        ItemUtil.UseItem(30011);
+        Run(0.2f);
+        Assert.Single(Skill_Bomb.allBombList);
+        Assert.False(mud == null);
+        Run(1.5f);
+        Assert.Empty(Skill_Bomb.allBombList);
+        Assert.True(mud == null);
+        Assert.True(slime.actorData.currHp < slime.actorData.maxHp);
+        Assert.Equal(aside.actorData.maxHp, aside.actorData.currHp);
+    }
+
+    [Fact]
+    public void AMudGoblinLeavesAPondWhereItDiesThatSlowsWhoeverStandsInIt()
+    {
+        Vector2 cell = new Vector2(102, 102);
+        Tile(cell, "W1_Floor");
+        Monster goblin = Unit<Monster>(1005, cell);
+        Player player = Unit<Player>(1, cell);
+        Host.Step();
+
+        goblin.ReduceHp("1000", 0u, 0f, string.Empty, string.Empty);
+        Run(0.5f);
+        Assert.Equal(MapEditorItemType.Mud, PondTerrain.pondSubList[(int)cell.x * 1000 + (int)cell.y].itemType);
+        Assert.Equal(0.5f, player.speed);
+        Run(30f);
+        Assert.Empty(PondTerrain.pondSubList);
+        Assert.Equal(1f, player.speed);
+    }
+
+    [Fact]
     public void TheMerchantWarnsThriceThenRobsHisStallAndDropsTheStockWhenKilled()
     {
         BlackMarket market = Place("BlackMarket", new Vector2(104, 104)).GetComponent<BlackMarket>();
