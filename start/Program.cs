@@ -162,7 +162,8 @@ public static class Program
                 + " elements " + string.Join(",", player.actorData.elements) + " selected " + string.Join(",", GameData.elements) + " skill " + player.currSkillData?.skillVo.ResName);
             foreach (Actor unit in player.mapRoom?.allUnits.Where(u => u != player) ?? Enumerable.Empty<Actor>())
             {
-                Console.WriteLine("unit " + unit.name + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : ""));
+                Console.WriteLine("unit " + unit.name + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : "")
+                    + " " + unit.animationManager?.currName + (unit.isImmune ? " immune" : "") + (unit.isVisible ? "" : " hidden") + (unit.isAnger ? " anger" : ""));
             }
             foreach (Door door in UnityEngine.Object.FindObjectsOfType<Door>()) Console.WriteLine("door at " + door.transform.position);
             foreach (DropItem drop in UnityEngine.Object.FindObjectsOfType<DropItem>())
@@ -181,7 +182,7 @@ public static class Program
             foreach (MapRoom room in MapRoom.roomDic.Values.Where(r => r.worldMapResVo != null))
             {
                 Console.WriteLine("room " + room.roomId + " " + room.type + " " + room.worldMapResVo.ResName + " cells (" + room.offsetX + ", " + room.offsetY + ") to ("
-                    + (room.offsetX + room.mapSizeX - 1) + ", " + (room.offsetY + room.mapSizeY - 1) + ") doors " + string.Join(" ", room.mapRoomDoor.Select(d => d.pos)));
+                    + (room.offsetX + room.mapSizeX - 1) + ", " + (room.offsetY + room.mapSizeY - 1) + ") doors " + string.Join(" ", room.mapRoomDoor.Select(d => d.pos)) + (room.worldBossId > 0 ? " world boss " + room.worldBossId : ""));
             }
         }
     }
