@@ -233,4 +233,39 @@ public class RunTests : Online
         Assert.True(WindowManager.Instance.HasWindow("LevelResultDetailView"));
         Assert.Equal((1u, 1u, 1u), (NetProxy.shortInfo.Level, NetProxy.shortInfo.World, NetProxy.shortInfo.WorldLevel));
     }
+
+    [Fact]
+    public void AtTheWorldBossRateABossOfTheWorldsPoolWaitsInANormalRoomAndItsBannerShowsOnEntry()
+    {
+        NetProxy.shortInfo.WorldBossAppearRate = 10000;
+        EnterRun(33);
+        Assert.True(map.isAppearBoss);
+        MapRoom room = MapRoom.roomDic.Values.Single(r => r.worldBossId > 0);
+        Assert.Equal(RoomType.Normal, room.type);
+        uint boss = room.worldBossId;
+        Assert.Contains(boss.ToString(), WorldBossCFG.items.Where(o => o.WorldId == 1).SelectMany(o => MonsterGroupCFG.items[o.Id.ToString()].Monsters.Split(',')));
+
+        // Door by door from the birth room, the way the rooms were first reached.
+        List<Door> doors = UnityEngine.Object.FindObjectsOfType<Door>().ToList();
+        Dictionary<MapRoom, Door> via = new Dictionary<MapRoom, Door> { { map.currRoom, null } };
+        for (int n = 0; n != via.Count;)
+        {
+            n = via.Count;
+            foreach (Door door in doors.Where(o => via.ContainsKey(Data(o).room1) != via.ContainsKey(Data(o).room2)))
+            {
+                via[via.ContainsKey(Data(door).room1) ? Data(door).room2 : Data(door).room1] = door;
+            }
+        }
+        List<MapRoom> path = new List<MapRoom> { room };
+        while (via[path[0]] != null) path.Insert(0, Data(via[path[0]]).room1 == path[0] ? Data(via[path[0]]).room2 : Data(via[path[0]]).room1);
+        foreach (MapRoom next in path.Skip(1)) Walk(via[next], next);
+
+        GameObject banner = UIManager.Instance.viewDic["World1BossAppear"];
+        Assert.True(banner.activeInHierarchy);
+        Assert.True(GameData.myself.isForbid);
+        Assert.Contains(room.enemys, o => o.actorData.cfgVo.Id == boss);
+        Host.Wait(3f);
+        Assert.False(banner.activeSelf);
+        Assert.False(GameData.myself.isForbid);
+    }
 }
