@@ -297,6 +297,9 @@ public class MapScene : MonoBehaviour
     {
         for (int i = 0; i < waves.Count; i++)
         {
+            // A pause before each wave: the host's next wave would otherwise reach a guest with the last kill, and
+            // the guest, never seeing the room clear, would stay on the wave before.
+            yield return new WaitForSeconds(1f);
             string[] groups = waves[i].MonGroup.Split(',');
             for (int j = 0; j < groups.Length; j++)
             {
