@@ -194,6 +194,9 @@ public class MultiplayerTests : Online
         {
             Until(() => status.status.text == LanguageManager.GetText(wave.Wave) && Singleton<MapManager>.Instance.currRoom.enemys.Count > 0);
             Singleton<MapManager>.Instance.currRoom.enemys.ToList().ForEach(o => o.ReduceHp(100000u));
+            // The room stays clear a moment before the next wave, so a guest sees it clear too.
+            Host.Wait(0.5f);
+            Assert.Empty(Singleton<MapManager>.Instance.currRoom.enemys);
         }
         ChallengeResultView result = View<ChallengeResultView>("ChallengeResultView");
         Assert.Equal(LanguageManager.GetText("210127"), result.titleTxt.text);
@@ -259,6 +262,25 @@ public class MultiplayerTests : Online
         Assert.Equal(LanguageManager.GetText("210132"), result.title.text);
         Assert.True(result.arenaResultItems[0].gameObject.activeSelf);
         Assert.False(result.arenaResultItems[1].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AnArenaDeathOffersAnUpgradeThatRaisesOneElementByALevelThenRevivesThePlayer()
+    {
+        Match(RoomMode.Arena);
+        Player me = GameData.myself;
+        // The two elements the home's avatar hands out.
+        GameData.myData.elements = new List<uint> { 1, 2 };
+        me.ReduceHp(100000u);
+        ArenaDeathView death = View<ArenaDeathView>("ArenaDeathView");
+        Func<uint[]> levels = () => GameData.myData.elements.SelectMany(e => new uint[] { 1, 2, 3 }.Select(t => DataManager.GetElementLevel(e, t))).ToArray();
+        uint[] before = levels();
+        death.SelectElement();
+        // One element's trigger type goes up by exactly one level.
+        Assert.Equal(1u, Assert.Single(before.Zip(levels(), (b, a) => a - b), d => d != 0));
+        Host.Wait(float.Parse(ParameterCFG.items["34"].Value));
+        Until(() => !me.isDead);
+        Assert.False(WindowManager.Instance.HasWindow("ArenaDeathView") && death.gameObject.activeInHierarchy);
     }
 
     [Fact]
