@@ -4,7 +4,7 @@
 //                                     (or a UI control's setter: tap Dropdown.set_value 3 picks an option)
 //   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); elements: tap PlayerInput.SelectElement <n>
 //   wait <seconds>                    let the game run
-//   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the doors, the drops
+//   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the doors, the drops, the ghost souls
 //   quit
 using System;
 using System.Collections.Concurrent;
@@ -159,22 +159,25 @@ public static class Program
         {
             Console.WriteLine("player " + player.name + " hp " + player.actorData.currHp + "/" + player.actorData.maxHp
                 + " energy " + player.actorData.currSpValue + "/" + player.actorData.maxSpValue + " at " + player.transform.position + " room " + player.mapRoom?.roomId
-                + " elements " + string.Join(",", player.actorData.elements) + " selected " + string.Join(",", GameData.elements) + " skill " + player.currSkillData?.skillVo.ResName);
+                + " elements " + string.Join(",", player.actorData.elements) + " selected " + string.Join(",", GameData.elements) + " skill " + player.currSkillData?.skillVo.ResName + " buffs " + string.Join(",", player.buffList.Keys) + " item " + NetProxy.shortInfo.ItemId);
             foreach (Actor unit in player.mapRoom?.allUnits.Where(u => u != player) ?? Enumerable.Empty<Actor>())
             {
-                Console.WriteLine("unit " + unit.name + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : "")
-                    + " " + unit.animationManager?.currName + (unit.isImmune ? " immune" : "") + (unit.isVisible ? "" : " hidden") + (unit.isAnger ? " anger" : ""));
+                Console.WriteLine("unit " + unit.name + " " + unit.campType + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : "") + (unit.isImmune ? " immune" : "")
+                    + " " + unit.animationManager?.currName + (unit.isVisible ? "" : " hidden") + (unit.isAnger ? " anger" : ""));
             }
             foreach (Door door in UnityEngine.Object.FindObjectsOfType<Door>()) Console.WriteLine("door at " + door.transform.position);
+            foreach (DoorLock doorLock in UnityEngine.Object.FindObjectsOfType<DoorLock>()) Console.WriteLine("lock at " + doorLock.transform.position + (doorLock.GetComponent<Collider2D>().enabled ? "" : " down"));
             foreach (DropItem drop in UnityEngine.Object.FindObjectsOfType<DropItem>())
             {
                 Console.WriteLine("drop " + (drop.itemVo != null ? "item " + drop.itemVo.Id + " x" + drop.dropNum : "chest " + drop.dropVo.Id) + " at " + drop.transform.position);
             }
+            foreach (GhostSoul soul in UnityEngine.Object.FindObjectsOfType<GhostSoul>()) Console.WriteLine("soul at " + soul.transform.position);
             // The map objects within a unit of the player, and the frozen water cells.
             foreach (MapResourceItem item in UnityEngine.Object.FindObjectsOfType<MapResourceItem>().Where(i => i.isPrefab && Vector2.Distance(i.transform.position, player.transform.position) < 1f))
             {
                 BurnItem burn = item.GetComponent<BurnItem>();
-                Console.WriteLine("object " + item.name + " at " + MapManager.GetGrid(item.transform.position) + (burn != null && burn.isFire ? " burning" : "")
+                BlackMarket market = item.GetComponent<BlackMarket>();
+                Console.WriteLine("object " + item.name + " at " + MapManager.GetGrid(item.transform.position) + (burn != null && burn.isFire ? " burning" : "") + (market != null ? " stock " + string.Join(",", market.blackMarketList.Where(i => i != null).Select(i => i.itemVo.Id)) : "")
                     + (item.GetComponent<FallTrap>()?.currStatus.ToString() ?? item.GetComponent<FloatIceTrap>()?.currStatus.ToString() ?? item.GetComponent<LurkerTrap>()?.currStatus.ToString() ?? "").Insert(0, " ").TrimEnd());
             }
             foreach (Vector2 cell in MapWaterFrezon.frezonPos.Keys) Console.WriteLine("ice at " + cell);
