@@ -352,6 +352,8 @@ public class HiddenBoss : Monster
     protected override void Die()
     {
         base.Die();
+        // Its stage loops end with it, so a dead boss calls up no new weather.
+        StopAllCoroutines();
 
         // When the boss dies, the host removes every other enemy in the room.
         if (!NetProxy.isMultPlayer || NetProxy.isHosting)

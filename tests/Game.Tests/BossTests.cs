@@ -246,6 +246,16 @@ public class BossTests : Frames
     }
 
     [Fact]
+    public void HiddenBossKilledInItsSecondStageCallsUpNoWeatherAfterItsDeath()
+    {
+        HiddenBoss boss = Boss<HiddenBoss>(9099, 1.2f, 1.2f);
+        HurtTo(boss, 0.4f);
+        HurtTo(boss, 0);
+        Host.Wait(8);
+        Assert.False(hero.HasBuffType(BuffType.Wet) || hero.HasBuffType(BuffType.Blind) || hero.rigidbody2d.velocity != Vector2.zero);
+    }
+
+    [Fact]
     public void YetiMadmanAngersAfterAQuarterOfItsHpAndThenSlams()
     {
         YetiMadman boss = Boss<YetiMadman>(1098, 1.2f, 0.65f);
