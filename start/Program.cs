@@ -166,6 +166,7 @@ public static class Program
                     + " " + unit.animationManager?.currName + (unit.isVisible ? "" : " hidden") + (unit.isAnger ? " anger" : ""));
             }
             foreach (Door door in UnityEngine.Object.FindObjectsOfType<Door>()) Console.WriteLine("door at " + door.transform.position);
+            foreach (HoleIn hole in UnityEngine.Object.FindObjectsOfType<HoleIn>()) Console.WriteLine("hole at " + hole.transform.position + (SceneBase.actionItem == hole ? " entered" : ""));
             foreach (DoorLock doorLock in UnityEngine.Object.FindObjectsOfType<DoorLock>()) Console.WriteLine("lock at " + doorLock.transform.position + (doorLock.GetComponent<Collider2D>().enabled ? "" : " down"));
             foreach (DropItem drop in UnityEngine.Object.FindObjectsOfType<DropItem>())
             {
