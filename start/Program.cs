@@ -162,9 +162,11 @@ public static class Program
                 + " elements " + string.Join(",", player.actorData.elements) + " selected " + string.Join(",", GameData.elements) + " skill " + player.currSkillData?.skillVo.ResName + " buffs " + string.Join(",", player.buffList.Keys) + " item " + NetProxy.shortInfo.ItemId + " speed " + player.speed);
             foreach (Actor unit in player.mapRoom?.allUnits.Where(u => u != player) ?? Enumerable.Empty<Actor>())
             {
-                Console.WriteLine("unit " + unit.name + " " + unit.campType + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : "") + (unit.isImmune ? " immune" : ""));
+                Console.WriteLine("unit " + unit.name + " " + unit.campType + " hp " + unit.actorData.currHp + "/" + unit.actorData.maxHp + " at " + unit.transform.position + (unit.isDead ? " dead" : "") + (unit.isImmune ? " immune" : "")
+                    + " " + unit.animationManager?.currName + (unit.isVisible ? "" : " hidden") + (unit.isAnger ? " anger" : ""));
             }
             foreach (Door door in UnityEngine.Object.FindObjectsOfType<Door>()) Console.WriteLine("door at " + door.transform.position);
+            foreach (HoleIn hole in UnityEngine.Object.FindObjectsOfType<HoleIn>()) Console.WriteLine("hole at " + hole.transform.position + (SceneBase.actionItem == hole ? " entered" : ""));
             foreach (DoorLock doorLock in UnityEngine.Object.FindObjectsOfType<DoorLock>()) Console.WriteLine("lock at " + doorLock.transform.position + (doorLock.GetComponent<Collider2D>().enabled ? "" : " down"));
             foreach (DropItem drop in UnityEngine.Object.FindObjectsOfType<DropItem>())
             {
@@ -187,7 +189,7 @@ public static class Program
             foreach (MapRoom room in MapRoom.roomDic.Values.Where(r => r.worldMapResVo != null))
             {
                 Console.WriteLine("room " + room.roomId + " " + room.type + " " + room.worldMapResVo.ResName + " cells (" + room.offsetX + ", " + room.offsetY + ") to ("
-                    + (room.offsetX + room.mapSizeX - 1) + ", " + (room.offsetY + room.mapSizeY - 1) + ") doors " + string.Join(" ", room.mapRoomDoor.Select(d => d.pos)));
+                    + (room.offsetX + room.mapSizeX - 1) + ", " + (room.offsetY + room.mapSizeY - 1) + ") doors " + string.Join(" ", room.mapRoomDoor.Select(d => d.pos)) + (room.worldBossId > 0 ? " world boss " + room.worldBossId : ""));
             }
         }
     }
