@@ -271,6 +271,43 @@ public class MapObjectTests : DataFrames
         Assert.False(NetProxy.shortInfo.IsEnrageBlack);
     }
 
+    [Fact]
+    public void ARollReboundsOffALivePrismsMirrorAndRollsOnPastADeadOne()
+    {
+        Player player = Unit<Player>(1, new Vector2(101, 104));
+        player.obstacleCollider = player.GetComponent<Collider2D>();
+        player.bodyRender = new GameObject("Body").AddComponent<SpriteRenderer>();
+        GameObject wall = new GameObject("Wall") { layer = 10 };
+        wall.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 2f);
+        wall.transform.position = MapManager.GetPos(new Vector2(110, 104));
+        MapRoom.roomDic[room.roomId] = room;
+        Singleton<MapManager>.Instance.CreateActor(7, new ActorData(1093), MapManager.GetPos(new Vector2(105, 104)), CampType.Enemy, room.roomId);
+        Actor prism = room.enemys[0];
+        Run(0.5f);
+
+        Assert.True(FarthestRoll(player) < prism.transform.position.x);
+        prism.ReduceHp(1000u);
+        Run(1.5f);
+        Assert.True(FarthestRoll(player) > prism.transform.position.x + 0.5f);
+    }
+
+    private static float FarthestRoll(Player player)
+    {
+        Vector3 start = player.transform.position;
+        player.attackDirect = Vector2.right;
+        SkillManager.UseMagic(player, SkillLevelCFG.items["3056_1"]);
+        Run(0.2f);
+        player.ClearMagic();
+        float farthest = start.x;
+        for (int i = 0; i < 300 && player.isForbid | i == 0; i++)
+        {
+            Run(1f / 60);
+            farthest = Mathf.Max(farthest, player.transform.position.x);
+        }
+        player.transform.position = start;
+        return farthest;
+    }
+
     private MainUI OpenMainUI()
     {
         WindowManager.Instance.OpenWindow("MainUI");
