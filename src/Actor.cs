@@ -80,6 +80,14 @@ public class Actor : SceneBase
         get { return isFrozen || isDizzy || isDead; }
     }
 
+    /// <summary>
+    /// Owned by another client: another player's hero, or in a match on a guest anything but a hero (the host's).
+    /// </summary>
+    protected bool isRemote
+    {
+        get { return this is Player ? uid != NetProxy.userId : NetProxy.isMultPlayer && !NetProxy.isHosting; }
+    }
+
     public Vector3 currPos
     {
         get { return transform.position; }
@@ -128,7 +136,7 @@ public class Actor : SceneBase
         {
             return;
         }
-        if (this is Player ? uid != NetProxy.userId : NetProxy.isMultPlayer && !NetProxy.isHosting)
+        if (isRemote)
         {
             return;
         }
@@ -268,7 +276,7 @@ public class Actor : SceneBase
         }
         // In a match every client plays each hit, but only the actor's owner (its player, else the host) takes the
         // hp off and sends the new total; counted on each client, one hit would come off twice.
-        if (NetProxy.isMultPlayer && (this is Player ? uid != NetProxy.userId : !NetProxy.isHosting))
+        if (NetProxy.isMultPlayer && isRemote)
         {
             return;
         }
