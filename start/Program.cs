@@ -4,7 +4,7 @@
 //                                     (or a UI control's setter: tap Dropdown.set_value 3 picks an option)
 //   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); elements: tap PlayerInput.SelectElement <n>
 //   wait <seconds>                    let the game run
-//   screen                            the active windows and their texts, the latest toasts, the player, its room's units, the doors, the drops, the ghost souls
+//   screen                            the active windows and their texts, the latest toasts, the player, its room's units and the map's objects (the list is in README)
 //   quit
 using System;
 using System.Collections.Concurrent;
