@@ -62,9 +62,12 @@ public class PoisonGrassItem : BurnItem
     }
     public override void DeFire()
     {
-        // Frost only poisons idle grass.
+        // Water only poisons idle grass, which then leaves the burning list so that fire can reach it.
         if (currStatus == PoisonGrassStatus.Idle)
+        {
             currStatus = PoisonGrassStatus.BePosion;
+            burningPos.Remove(gridPos);
+        }
     }
 
     public override void Fire()

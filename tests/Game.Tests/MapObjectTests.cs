@@ -85,6 +85,30 @@ public class MapObjectTests : DataFrames
     }
 
     [Fact]
+    public void WaterMoistensMudThatSlowsWalkersAndPoisonsTheGrassThatFireThenBurns()
+    {
+        Vector2 mud = new Vector2(101, 101), grass = new Vector2(103, 101);
+        Place("SedimentTrap", mud);
+        PoisonGrassItem poison = Place("PoisonGrassItem", grass).GetComponent<PoisonGrassItem>();
+        Run(0.2f);
+        Monster early = Unit<Monster>(1001, mud);
+        Run(0.2f);
+        Assert.Empty(early.buffList);
+
+        SceneManager.EnvirProcess(MapManager.GetPos(mud), ((int)DisplayType.Water).ToString());
+        SceneManager.EnvirProcess(MapManager.GetPos(grass), ((int)DisplayType.Water).ToString());
+        Run(0.2f);
+        Assert.Contains(uint.Parse(ParameterCFG.items["52"].Value), early.buffList.Keys);
+        Monster walker = Unit<Monster>(1001, grass);
+        Run(0.2f);
+        Assert.Contains(uint.Parse(ParameterCFG.items["50"].Value), walker.buffList.Keys);
+
+        SceneManager.EnvirProcess(MapManager.GetPos(grass), ((int)DisplayType.Fire).ToString());
+        Run(0.5f);
+        Assert.True(poison == null);
+    }
+
+    [Fact]
     public void ColdFreezesDeepWaterIntoIceThatCarriesWalkersUntilItMelts()
     {
         Vector2 cell = new Vector2(101, 101);
