@@ -62,24 +62,21 @@ public class RunTests : Online
         return MapRoom.roomDic.Values.Single(r => r.type == type);
     }
 
-    /// <summary>The rooms a door leads to from the birth room, door by door.</summary>
-    private static HashSet<MapRoom> Reached()
+    /// <summary>The rooms a door leads to from the birth room, door by door, each with the door it was first reached through
+    /// (none for the birth room).</summary>
+    private static Dictionary<MapRoom, Door> Reached()
     {
         List<Door> doors = UnityEngine.Object.FindObjectsOfType<Door>().ToList();
-        HashSet<MapRoom> reached = new HashSet<MapRoom> { Room(RoomType.Birth) };
-        for (int n = 0; n != reached.Count;)
+        Dictionary<MapRoom, Door> via = new Dictionary<MapRoom, Door> { { Room(RoomType.Birth), null } };
+        for (int n = 0; n != via.Count;)
         {
-            n = reached.Count;
-            foreach (MapRoomDoor d in doors.Select(Data))
+            n = via.Count;
+            foreach (Door door in doors.Where(o => via.ContainsKey(Data(o).room1) != via.ContainsKey(Data(o).room2)))
             {
-                if (reached.Contains(d.room1) || reached.Contains(d.room2))
-                {
-                    reached.Add(d.room1);
-                    reached.Add(d.room2);
-                }
+                via[via.ContainsKey(Data(door).room1) ? Data(door).room2 : Data(door).room1] = door;
             }
         }
-        return reached;
+        return via;
     }
 
     private static MapRoomDoor Data(Door door)
@@ -152,9 +149,9 @@ public class RunTests : Online
         Assert.Equal(1u, map.currWorldLevel);
         Assert.Same(Room(RoomType.Birth), map.currRoom);
         Assert.Same(map.currRoom, GameData.myself.mapRoom);
-        HashSet<MapRoom> reached = Reached();
-        Assert.Contains(Room(RoomType.Door), reached);
-        Assert.Contains(Room(RoomType.Hide), reached);
+        Dictionary<MapRoom, Door> reached = Reached();
+        Assert.Contains(Room(RoomType.Door), reached.Keys);
+        Assert.Contains(Room(RoomType.Hide), reached.Keys);
         Assert.Equal(MapRoom.roomDic.Count, reached.Count);
         Assert.Same(Room(RoomType.Door), NextDoor.mainDoor.mapRoom);
     }
@@ -246,16 +243,7 @@ public class RunTests : Online
         Assert.Contains(boss.ToString(), WorldBossCFG.items.Where(o => o.WorldId == 1).SelectMany(o => MonsterGroupCFG.items[o.Id.ToString()].Monsters.Split(',')));
 
         // Door by door from the birth room, the way the rooms were first reached.
-        List<Door> doors = UnityEngine.Object.FindObjectsOfType<Door>().ToList();
-        Dictionary<MapRoom, Door> via = new Dictionary<MapRoom, Door> { { map.currRoom, null } };
-        for (int n = 0; n != via.Count;)
-        {
-            n = via.Count;
-            foreach (Door door in doors.Where(o => via.ContainsKey(Data(o).room1) != via.ContainsKey(Data(o).room2)))
-            {
-                via[via.ContainsKey(Data(door).room1) ? Data(door).room2 : Data(door).room1] = door;
-            }
-        }
+        Dictionary<MapRoom, Door> via = Reached();
         List<MapRoom> path = new List<MapRoom> { room };
         while (via[path[0]] != null) path.Insert(0, Data(via[path[0]]).room1 == path[0] ? Data(via[path[0]]).room2 : Data(via[path[0]]).room1);
         foreach (MapRoom next in path.Skip(1)) Walk(via[next], next);
