@@ -108,7 +108,7 @@ public class World4Boss : Monster
             if (releaseNum < int.Parse(ParameterCFG.items["64"].Value))
             {
                 QuickMove();
-                yield return new WaitForSeconds(2f);
+                yield return new WaitForSeconds(float.Parse(ParameterCFG.items["64"].Value));
 
                 // Range's int overload excludes the max, so this picks skill 0 or 1 only.
                 int skill = Random.Range(0, 2);
@@ -133,7 +133,7 @@ public class World4Boss : Monster
                         releaseNum++;
                     }
                 }
-                yield return new WaitForSeconds(4f);
+                yield return new WaitForSeconds(float.Parse(ParameterCFG.items["64"].Value));
             }
             else
             {

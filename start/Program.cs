@@ -36,14 +36,14 @@ public static class Program
         }) { IsBackground = true }.Start();
         float resumeAt = 0f;
         bool running = true;
-        Host.Run(() =>
+        Host.InputStep = () =>
         {
             while (running && Time.unscaledTime >= resumeAt && lines.TryTake(out string line))
             {
                 running = Command(line.Trim(), ref resumeAt);
             }
-            return !running || Application.quitRequested;
-        });
+        };
+        Host.Run(() => !running || Application.quitRequested);
         return 0;
     }
 

@@ -26,6 +26,8 @@ namespace RakNet
         private readonly List<Connection> connections = new List<Connection>();
         private TcpListener listener;
         private uint maxConnections;
+        /// <summary>RakNet's defaults for Connect: attempts, and the milliseconds between them.</summary>
+        private const int sendConnectionAttemptCount = 12, timeBetweenSendConnectionAttemptsMS = 500;
 
         public static RakPeerInterface GetInstance()
         {
@@ -77,18 +79,29 @@ namespace RakNet
         {
             Task.Run(async () =>
             {
-                TcpClient client = new TcpClient();
-                try
+                TcpClient client;
+                for (int attempt = 1; ; attempt++)
                 {
-                    Task connecting = client.ConnectAsync(host, remotePort);
-                    if (await Task.WhenAny(connecting, Task.Delay(5000)) != connecting) throw new TimeoutException();
-                    await connecting;
-                }
-                catch (Exception)
-                {
-                    client.Dispose();
-                    Enqueue(DefaultMessageIDTypes.ID_CONNECTION_ATTEMPT_FAILED, RakNet.UNASSIGNED_SYSTEM_ADDRESS);
-                    return;
+                    client = new TcpClient();
+                    Task pause = Task.Delay(timeBetweenSendConnectionAttemptsMS);
+                    try
+                    {
+                        Task connecting = client.ConnectAsync(host, remotePort);
+                        if (await Task.WhenAny(connecting, pause) != connecting) throw new TimeoutException();
+                        await connecting;
+                        break;
+                    }
+                    catch (Exception)
+                    {
+                        client.Dispose();
+                    }
+                    // As RakNet: the failure is reported once every attempt, each its interval apart, has gone unanswered.
+                    if (attempt == sendConnectionAttemptCount)
+                    {
+                        Enqueue(DefaultMessageIDTypes.ID_CONNECTION_ATTEMPT_FAILED, RakNet.UNASSIGNED_SYSTEM_ADDRESS);
+                        return;
+                    }
+                    await pause;
                 }
                 Connection connection = NewConnection(client);
                 lock (connections) connections.Add(connection);

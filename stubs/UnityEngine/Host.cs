@@ -26,6 +26,9 @@ namespace UnityEngine
         /// <summary>Run in the fixed step before FixedUpdate (2D physics).</summary>
         internal static Action FixedStep;
 
+        /// <summary>Run before Update, where Unity handles input (the start's typed taps); what it destroys goes at the frame's end.</summary>
+        public static Action InputStep;
+
         /// <summary>Run after LateUpdate (tweens).</summary>
         internal static Action LateStep;
 
@@ -54,6 +57,7 @@ namespace UnityEngine
             }
             FixedStep?.Invoke();
             Broadcast(behaviours, "FixedUpdate");
+            InputStep?.Invoke();
             Broadcast(behaviours, "Update");
             foreach (MonoBehaviour b in behaviours)
             {
