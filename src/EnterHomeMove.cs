@@ -116,5 +116,6 @@ public class EnterHomeMove : Singleton<EnterHomeMove>
 		Singleton<CameraManager>.Instance.SetTarget(GameData.myself.transform);
 		GameData.myself.isForbidOprate = false;
 		EventSystem.DispatchEvent(EventType.HideUI, false);
+		NetSend.AddFlag(Flag.GuideAccessory);
 	}
 }

@@ -237,6 +237,7 @@ public class NetProxy
                     if (dataUnlockeditem.ItemId != 0)
                     {
                         gameInfo.UnlockItems.Add(dataUnlockeditem.ItemId);
+                        DataManager.newUnlockItems.Add(dataUnlockeditem.ItemId);
                         for (int i = 0; i < gameInfo.UnlockingItems.Count; i++)
                         {
                             if (gameInfo.UnlockingItems[i].ItemId == dataUnlockeditem.ItemId)

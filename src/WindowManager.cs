@@ -8,11 +8,18 @@ using UnityEngine;
 public class WindowManager : Singleton<WindowManager>
 {
     /// <summary>
+    /// The frame in which each window's first load began. In Unity that load returns on a later frame, so
+    /// closing all windows in that frame leaves it out, and it shows once loaded.
+    /// </summary>
+    private readonly Dictionary<string, int> firstOpened = new Dictionary<string, int>();
+
+    /// <summary>
     /// Shows the window (loading it the first time), passes args to its private SetParameters on every open
     /// (after OnEnable), and brings it in front of the others. A window already shown is not enabled again.
     /// </summary>
     public void OpenWindow(string key, params object[] args)
     {
+        if (!Singleton<UIManager>.Instance.HasView(key)) firstOpened[key] = Time.frameCount;
         Singleton<UIManager>.Instance.OpenView(key);
         GameObject wind = Singleton<UIManager>.Instance.viewDic[key];
         wind.transform.SetAsLastSibling();
@@ -31,13 +38,14 @@ public class WindowManager : Singleton<WindowManager>
     }
 
     /// <summary>
-    /// Hides every cached window but the one named and the UI root.
+    /// Hides every cached window but the one named, the UI root and those still loading.
     /// </summary>
     public void CloseAllWindow(string except = "")
     {
+        int frame;
         foreach (string key in new List<string>(Singleton<UIManager>.Instance.viewDic.Keys))
         {
-            if (key != except && key != WindowKey.UIRoot)
+            if (key != except && key != WindowKey.UIRoot && !(firstOpened.TryGetValue(key, out frame) && frame == Time.frameCount))
             {
                 CloseWindow(key);
             }

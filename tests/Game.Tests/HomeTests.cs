@@ -124,7 +124,11 @@ public class HomeTests : Online
         Until(() => DataManager.Diamond == 70);
         Refused("210211");
 
+        // The next opening marks the newly unlocked ones, and only that one.
         view.OpenEquipView();
+        Assert.True(view.itemList[0].newObj.activeSelf);
+        view.OpenEquipView();
+        Assert.False(view.itemList[0].newObj.activeSelf);
         view.SelectItem(ItemCFG.items["40004"], Vector3.zero);
         view.EquipItem();
         Until(() => DataManager.GetEquipItem(0) == 40004);
@@ -227,8 +231,10 @@ public class HomeTests : Online
         EventSystem.RemoveEvent(EventType.ShowDialogue, said);
         Assert.Equal(LanguageManager.GetText("210189"), dialogues[0]);
 
-        ItemUtil.GetKey(50001);
+        // A key picked up from the floor is a world key, not an item.
+        MapManager.Instance.CreateDropItem(50001, 1, GameData.myself.transform.position);
         Until(() => WindowManager.Instance.HasWindow("WorldKeyView"));
+        Assert.Empty(NetProxy.gameInfo.UnlockItems);
         Host.Wait(2.1f);
         Assert.Contains(LanguageManager.GetText("1150001"), UIManager.Instance.viewDic["WorldKeyView"].GetComponent<WorldKeyView>().keyDesc.text);
         Host.Wait(3);

@@ -12,10 +12,10 @@ public class LoginTests : Online
     }
 
     /// <summary>An account already played past the guide, its run at world level worldLevel.</summary>
-    private void Returning(uint worldLevel)
+    private void Returning(uint worldLevel, string flags = "1")
     {
         File.WriteAllText(Path.Combine(folder, "accounts.json"), "{\"nextUserId\": 20000, \"accounts\": [{\"openId\": \"back\", \"gameInfo\": {\"userId\": 10009, \"roleId\": 1, "
-            + "\"shortInfo\": {\"level\": 1, \"world\": 1, \"worldLevel\": " + worldLevel + ", \"worlds\": [1]}, \"flags\": [1], \"unlockActors\": [1], \"unlockingItems\": [{}, {\"slot\": 1}], "
+            + "\"shortInfo\": {\"level\": 1, \"world\": 1, \"worldLevel\": " + worldLevel + ", \"worlds\": [1]}, \"flags\": [" + flags + "], \"unlockActors\": [1], \"unlockingItems\": [{}, {\"slot\": 1}], "
             + "\"worldLevels\": [{\"id\": 1, \"level\": 1}], \"actorEquip\": [{\"roleId\": 1, \"equipSlot\": [{\"lockType\": \"Unlocked\"}]}]}, \"mails\": []}]}");
     }
 
@@ -59,12 +59,15 @@ public class LoginTests : Online
     [Fact]
     public void AReturningAccountWalksIntoCity1()
     {
-        Returning(1);
+        Returning(1, "");
         Boot("back");
         Loading.Instance.LoginWX();
         Until(InHome);
         Assert.Equal("City1", MapManager.Instance.currRoom.mapPrefabAsset.name);
+        Assert.StartsWith("<color=#f4eedb>" + LanguageManager.GetText("210217").Replace("{0}", ""), MainUI.Instance.GetComponentInChildren<GetItemTip>().text.text);
+        // The shop guide runs once: its end records its flag.
         Until(() => !GameData.myself.isForbidOprate);
+        Assert.Contains((uint)Flag.GuideAccessory, NetProxy.gameInfo.Flags);
 
         Assert.Equal(new Vector3(12.1f, 9.2f, 0f), GameData.myself.transform.position);
         Assert.NotNull(GameObject.Find("Npc_Businessman"));

@@ -65,6 +65,10 @@ public class UiTests : DataFrames
         Assert.Same(view, UIManager.Instance.viewDic["MakeSureView"].GetComponent<MakeSureView>());
         Assert.Equal("210121", view.okTxt.text);
 
+        // In the frame of its first load a window is still loading (as in Unity): closing all leaves it.
+        WindowManager.Instance.CloseAllWindow("GMView");
+        Assert.True(WindowManager.Instance.HasWindow("MakeSureView"));
+        Host.Step();
         WindowManager.Instance.CloseAllWindow("GMView");
         Assert.False(WindowManager.Instance.HasWindow("MakeSureView"));
         Assert.True(WindowManager.Instance.HasWindow("GMView"));
