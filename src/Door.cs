@@ -41,6 +41,11 @@ public class Door : MonoBehaviour
             room.Enter(actor.transform.position);
             room.EnterCreate(actor);
         }
+        else if (actor.campType == CampType.Enemy && GameData.myself != null)
+        {
+            // A monster that follows the hero into its room shows; one that walks out of it hides, as Leave hides a left room's.
+            actor.SetVisible(room == GameData.myself.mapRoom);
+        }
     }
 
     private static bool Contains(MapRoom room, Vector2 grid)

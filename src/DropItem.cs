@@ -62,8 +62,8 @@ public class DropItem : SceneBase
     }
 
     /// <summary>
-    /// Money goes to the purse, an element to the hero's elements (the oldest of three makes room), a key
-    /// through ItemUtil.GetKey, any other item through ItemUtil.GetItem.
+    /// Money goes to the purse, an element to the hero's elements (the oldest of three makes room), a red bead
+    /// (auto pick-up) heals by its ParamValue, a key goes through ItemUtil.GetKey, any other item through ItemUtil.GetItem.
     /// </summary>
     private void PickUp()
     {
@@ -87,6 +87,10 @@ public class DropItem : SceneBase
             DataManager.SetElements(GameData.myData.elements);
             SkillManager.LoadAllSkill(GameData.myData.cfgId, GameData.myData.elements);
             EventSystem.DispatchEvent(EventType.UpdateElement);
+        }
+        else if (itemVo.Type == (uint)ItemType.AutoPickUp)
+        {
+            GameData.myself.AddHpByRedBead(uint.Parse(itemVo.ParamValue) * dropNum);
         }
         else if (itemVo.Type == (uint)ItemType.Key)
         {

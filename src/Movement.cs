@@ -73,7 +73,8 @@ public class Movement : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves at the actor's speed (the hero's per-frame formula); a node counts as reached within 0.03.
+    /// Moves at the actor's speed (the hero's formula: 0.018 a frame at 60 frames a second, on scaled time);
+    /// a node counts as reached within 0.03.
     /// </summary>
     void Update()
     {
@@ -81,7 +82,7 @@ public class Movement : MonoBehaviour
         {
             return;
         }
-        float step = 0.018f * actor.actorData.cfgVo.MoveSpeed * actor.speed * actor.attackSpeed * actor.actorData.moveSpeed;
+        float step = 0.018f * 60f * Time.deltaTime * actor.actorData.cfgVo.MoveSpeed * actor.speed * actor.attackSpeed * actor.actorData.moveSpeed;
         Vector3 direct = paths[0] - transform.position;
         direct.z = 0;
         if (direct.magnitude > Mathf.Max(step, 0.03f))

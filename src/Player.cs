@@ -59,7 +59,8 @@ public class Player : Actor
         if (moveStatus)
         {
             Vector3 dir = (Vector3)moveDirect.normalized * (moveDirect.magnitude / 50f);
-            pos += dir * 0.018f * actorData.cfgVo.MoveSpeed * speed * attackSpeed * actorData.moveSpeed;
+            // 0.018 a frame at 60 frames a second, on scaled time (a pause stops it).
+            pos += dir * 0.018f * 60f * Time.deltaTime * actorData.cfgVo.MoveSpeed * speed * attackSpeed * actorData.moveSpeed;
             transform.position = pos;
         }
         if (GameData.frameCount % 4 == 0)
@@ -119,7 +120,8 @@ public class Player : Actor
 
     /// <summary>
     /// Press: casts the selected combo (or the plain attack with no element selected) when it is off
-    /// cooldown and the energy pays its SpCost steps. Release: ends the magic and resets the combo.
+    /// cooldown and the energy pays its SpCost steps, and gives the caster the skill's SelfBuff. Release:
+    /// ends the magic and resets the combo.
     /// </summary>
     public void AttackState(bool value)
     {
@@ -150,6 +152,11 @@ public class Player : Actor
                         NetSend.UpdateEnergy(uid, actorData.currSpValue);
                     }
                     NetSend.UseMagic(this, currSkillData.skillVo);
+                    // The cast's own buff lands on its caster (water wets it, which puts out a burn).
+                    if (!string.IsNullOrEmpty(currSkillData.skillVo.SelfBuff))
+                    {
+                        NetSend.AddBuff(uid, currSkillData.skillVo.SelfBuff, "0");
+                    }
                     TriggerElements(TriggerSkillType.Press);
                     EventSystem.DispatchEvent(EventType.UseMagic, null);
                 }

@@ -181,6 +181,7 @@ public static class Program
                 Console.WriteLine("object " + item.name + " at " + MapManager.GetGrid(item.transform.position) + (burn != null && burn.isFire ? " burning" : "") + (market != null ? " stock " + string.Join(",", market.blackMarketList.Where(i => i != null).Select(i => i.itemVo.Id)) : "")
                     + (item.GetComponent<FallTrap>()?.currStatus.ToString() ?? item.GetComponent<FloatIceTrap>()?.currStatus.ToString() ?? item.GetComponent<LurkerTrap>()?.currStatus.ToString() ?? "").Insert(0, " ").TrimEnd());
             }
+            foreach (HeadGuide guide in UnityEngine.Object.FindObjectsOfType<HeadGuide>().Where(g => g.guide.activeInHierarchy)) Console.WriteLine("guide arrow to " + guide.target.position + " at " + guide.transform.localPosition);
             foreach (Vector2 cell in MapWaterFrezon.frezonPos.Keys) Console.WriteLine("ice at " + cell);
             foreach (Vector2 cell in MapMud.mudPos.Keys) Console.WriteLine("mud at " + cell);
             foreach (KeyValuePair<int, PondTerrain> pond in PondTerrain.pondSubList) Console.WriteLine("pond " + pond.Value.itemType + " at (" + pond.Key / 1000 + ", " + pond.Key % 1000 + ")");

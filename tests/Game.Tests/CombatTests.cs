@@ -66,8 +66,8 @@ public class CombatTests : Frames
         CircleCollider2D body = go.AddComponent<CircleCollider2D>();
         body.radius = 0.05f;
         go.AddComponent<AnimationManager>();
-        go.AddComponent<Movement>();
         Monster monster = go.AddComponent<Monster>();
+        monster.movement = go.AddComponent<Movement>();
         monster.obstacleCollider = body;
         monster.actorData = new ActorData(id, 1);
         monster.actorData.actor = monster;
@@ -103,6 +103,23 @@ public class CombatTests : Frames
 
         Assert.Equal(0.85f, hero.transform.position.x, 2);
         Assert.False(hero.moveStatus);
+    }
+
+    [Fact]
+    public void APauseFreezesTheWalkingMonsterAndTheHero()
+    {
+        Monster slime = Spawn(1001, CampType.Enemy, 2f);
+        Object.Destroy(slime.GetComponent<AIBase>());
+        slime.movement.Move(new Vector2(-2, 0));
+        hero.GetComponent<PlayerInput>().MoveJoystick(new Vector2(50, 0));
+        Host.Wait(0.5f);
+        Vector3 walker = slime.transform.position, walking = hero.transform.position;
+        Assert.True(walker.x < 2f && walking.x > 0f);
+
+        Time.timeScale = 0;
+        Host.Wait(2);
+        Assert.Equal(walker, slime.transform.position);
+        Assert.Equal(walking, hero.transform.position);
     }
 
     [Fact]

@@ -71,7 +71,13 @@ public class GuideTests : Online
         Talked();
         GameData.myself.transform.position += Vector3.right;
         Host.Wait(1);
-        GameData.myself.DeleteBuff(10103);
+        // Water cast on the burning hero puts the fire out.
+        Assert.True(GameData.myself.buffList.ContainsKey(10103));
+        GameData.myself.GetComponent<PlayerInput>().ClearElement();
+        GameData.myself.GetComponent<PlayerInput>().SelectElement(2);
+        GameData.myself.AttackState(true);
+        GameData.myself.AttackState(false);
+        Assert.False(GameData.myself.buffList.ContainsKey(10103));
         Host.Wait(1);
         GameData.myData.elements.Add(3);
         Host.Wait(2);

@@ -233,7 +233,12 @@ public class HomeTests : Online
 
         // A key picked up from the floor is a world key, not an item.
         MapManager.Instance.CreateDropItem(50001, 1, GameData.myself.transform.position);
-        Until(() => WindowManager.Instance.HasWindow("WorldKeyView"));
+        DropItem drop = UnityEngine.Object.FindObjectsOfType<DropItem>()[0];
+        Until(() =>
+        {
+            if (drop != null) GameData.myself.transform.position = drop.transform.position;
+            return WindowManager.Instance.HasWindow("WorldKeyView");
+        });
         Assert.Empty(NetProxy.gameInfo.UnlockItems);
         Host.Wait(2.1f);
         Assert.Contains(LanguageManager.GetText("1150001"), UIManager.Instance.viewDic["WorldKeyView"].GetComponent<WorldKeyView>().keyDesc.text);

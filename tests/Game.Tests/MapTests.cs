@@ -94,6 +94,21 @@ public class MapTests : Frames
         Assert.Contains(player, right.friends);
         Assert.Contains(player, right.allUnits);
         Assert.DoesNotContain(player, left.allUnits);
+
+        // A monster hidden with the room the hero left shows again once it follows the hero into its room.
+        GameData.myself = player;
+        ActorCFG.items["77_1"] = new ActorVo { Id = 77, Level = 1, Skills = "", MaxHp = 10 };
+        Monster chaser = Unit<Monster>(CampType.Enemy);
+        chaser.actorData = new ActorData(77);
+        chaser.uid = NetProxy.userId + 2;
+        chaser.EnterRoom(left);
+        chaser.SetVisible(false);
+        chaser.transform.position = MapManager.GetPos(new Vector2(103, 100));
+        Host.Step();
+        chaser.transform.position = MapManager.GetPos(new Vector2(105, 100));
+        Host.Step();
+        GameData.myself = null;
+        Assert.True(chaser.isVisible);
     }
 
     [Fact]
