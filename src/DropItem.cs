@@ -13,6 +13,9 @@ public class DropItem : SceneBase
     [HideInInspector]
     public uint dropNum;
 
+    // The element drop whose tip shows, one at a time.
+    private static DropItem tipItem;
+
     private bool isOpen;
 
     protected override void Update()
@@ -20,6 +23,10 @@ public class DropItem : SceneBase
         if (GameData.frameCount % 8 != 0 || GameData.myself == null || GameData.myself.isDead || isOpen)
         {
             return;
+        }
+        if (itemVo != null && itemVo.Type == (uint)ItemType.Element)
+        {
+            ShowTip(!GameData.myData.elements.Contains(itemVo.SubType) && Vector2.Distance(transform.position, GameData.myself.currPos) < size + 0.5f);
         }
         if (Vector2.Distance(transform.position, GameData.myself.currPos) > size + 0.1f)
         {
@@ -97,5 +104,29 @@ public class DropItem : SceneBase
             NetSend.DestroyItem(uid);
         }
         Destroy(gameObject);
+    }
+
+    protected override void OnDisable()
+    {
+        base.OnDisable();
+        ShowTip(false);
+    }
+
+    /// <summary>
+    /// An element the hero lacks shows, while the hero is near, what taking it would make with the elements
+    /// held now (ElementTip).
+    /// </summary>
+    private void ShowTip(bool near)
+    {
+        if (near && (tipItem == null || tipItem == this))
+        {
+            tipItem = this;
+            Singleton<MainUI>.Instance.elementTip.ShowTip(transform, itemVo.SubType);
+        }
+        else if (!near && tipItem == this)
+        {
+            tipItem = null;
+            Singleton<MainUI>.Instance.elementTip.HideTip();
+        }
     }
 }

@@ -35,6 +35,8 @@ public class MainUI : Singleton<MainUI>
     public Image itemCD;
     public GameObject autoMagicObj;
     public GameObject autoJoysticObj;
+    // The element tip that an element drop shows while the hero stands near it.
+    public ElementTip elementTip;
 
     // NpcEventType → the window the NPC opens.
     private static readonly string[] npcWindows = { null, WindowKey.PlayerView, WindowKey.PlayerView, WindowKey.ItemView,
@@ -212,6 +214,14 @@ public class MainUI : Singleton<MainUI>
     public void Pause()
     {
         Singleton<WindowManager>.Instance.OpenWindow(WindowKey.PauseView);
+    }
+
+    /// <summary>
+    /// An element button (slot 0..2): the owned element shown there joins the combo being built.
+    /// </summary>
+    public void SelectElement(int index)
+    {
+        GameData.myself.GetComponent<PlayerInput>().SelectElement(GameData.myData.elements[index]);
     }
 
     /// <summary>

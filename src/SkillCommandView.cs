@@ -34,7 +34,8 @@ public class SkillCommandView : MonoBehaviour
             int maxMatchCount = 0;
             foreach (SkillVo item in SkillCFG.items)
             {
-                if (item.Switch == 0)
+                // Only the hero's career: the table lists each combo once per career.
+                if (item.Switch == 0 || item.Career != GameData.myData.cfgId)
                 {
                     continue;
                 }

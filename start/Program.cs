@@ -2,7 +2,7 @@
 // real time. It also stands in for the screen and the touch input, reading typed lines:
 //   tap [<object>[#n]:]<Component>.<Method> [args]   a button tap: the public handler on the active component
 //                                     (or a UI control's setter: tap Dropdown.set_value 3 picks an option)
-//   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); elements: tap PlayerInput.SelectElement <n>
+//   move <x> <y> / attack <x> <y>     drag the move or attack stick (0 0 lets go); an element button: tap MainUI.SelectElement <slot 0..2>
 //   wait <seconds>                    let the game run
 //   screen                            the active windows and their texts, the latest toasts, the player, its room's units and the map's objects (the list is in README)
 //   quit
@@ -153,6 +153,11 @@ public static class Program
         {
             Console.WriteLine("text " + ObjectPath(text.transform) + ": " + text.text);
         }
+        // The images showing a sprite (the HUD's icons: elements, the carried item, the combo list, the element tip); a faded one is half transparent.
+        foreach (Image image in Resources.FindObjectsOfTypeAll<Image>().Where(i => i.isActiveAndEnabled && i.sprite != null))
+        {
+            Console.WriteLine("image " + ObjectPath(image.transform) + ": " + image.sprite.name + (image.color.a < 1 ? " faded" : ""));
+        }
         foreach (string toast in toasts.Skip(Math.Max(0, toasts.Count - 5))) Console.WriteLine("toast " + toast);
         Player player = GameData.myself;
         if (player != null)
@@ -170,7 +175,7 @@ public static class Program
             foreach (DoorLock doorLock in UnityEngine.Object.FindObjectsOfType<DoorLock>()) Console.WriteLine("lock at " + doorLock.transform.position + (doorLock.GetComponent<Collider2D>().enabled ? "" : " down"));
             foreach (DropItem drop in UnityEngine.Object.FindObjectsOfType<DropItem>())
             {
-                Console.WriteLine("drop " + (drop.itemVo != null ? "item " + drop.itemVo.Id + " x" + drop.dropNum : "chest " + drop.dropVo.Id) + " at " + drop.transform.position);
+                Console.WriteLine("drop " + (drop.itemVo != null ? "item " + drop.itemVo.Id + " x" + drop.dropNum : "chest " + drop.dropVo.Id) + " at " + drop.transform.position + (drop.GetComponentInChildren<HeadTreasureIcon>() != null ? " treasure icon" : ""));
             }
             foreach (GhostSoul soul in UnityEngine.Object.FindObjectsOfType<GhostSoul>()) Console.WriteLine("soul at " + soul.transform.position);
             // The map objects within a unit of the player, and the frozen water cells, mud, ponds and bombs.
@@ -179,7 +184,9 @@ public static class Program
                 BurnItem burn = item.GetComponent<BurnItem>();
                 BlackMarket market = item.GetComponent<BlackMarket>();
                 Console.WriteLine("object " + item.name + " at " + MapManager.GetGrid(item.transform.position) + (burn != null && burn.isFire ? " burning" : "") + (market != null ? " stock " + string.Join(",", market.blackMarketList.Where(i => i != null).Select(i => i.itemVo.Id)) : "")
-                    + (item.GetComponent<FallTrap>()?.currStatus.ToString() ?? item.GetComponent<FloatIceTrap>()?.currStatus.ToString() ?? item.GetComponent<LurkerTrap>()?.currStatus.ToString() ?? "").Insert(0, " ").TrimEnd());
+                    + (item.GetComponent<FallTrap>()?.currStatus.ToString() ?? item.GetComponent<FloatIceTrap>()?.currStatus.ToString() ?? item.GetComponent<LurkerTrap>()?.currStatus.ToString() ?? "").Insert(0, " ").TrimEnd()
+                    + string.Concat(item.GetComponentsInChildren<ImageAnimation>().Select(a => " animation " + a.GetComponent<Image>().sprite?.name))
+                    + string.Concat(item.GetComponentsInChildren<MatchSprite>().Select(m => " sprite " + m.render.sprite.name + " at " + m.render.transform.position)));
             }
             foreach (Vector2 cell in MapWaterFrezon.frezonPos.Keys) Console.WriteLine("ice at " + cell);
             foreach (Vector2 cell in MapMud.mudPos.Keys) Console.WriteLine("mud at " + cell);

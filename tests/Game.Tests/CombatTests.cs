@@ -177,6 +177,7 @@ public class CombatTests : Frames
     public void AKillDropsFromItsDropRowCastsItsDeathSkillAndThePickupReachesTheElements()
     {
         DropCFG.items["1"].Weights = "0,0,0,100";
+        Hud();
         hero.actorData.elements.Clear();
         hero.transform.position = new Vector3(-2, 0, 0);
         Monster slime = Spawn(1001, CampType.Enemy, 0.3f);
@@ -211,5 +212,75 @@ public class CombatTests : Frames
         Host.Wait(5.1f);
         main.UseItem();
         Assert.True(hero.actorData.currSpValue > energy);
+    }
+
+    /// <summary>MainUI as data/prefabs/gui/MainUI.json holds it, opened as the level opens it.</summary>
+    private static MainUI Hud()
+    {
+        NetProxy.mailList = new List<MailTitle>();
+        Singleton<CameraManager>.Instance.mainCamera = new GameObject("Camera").AddComponent<Camera>();
+        WindowManager.Instance.OpenWindow("MainUI");
+        EventSystem.Update();
+        return MainUI.Instance;
+    }
+
+    /// <summary>The combos the HUD lists, sorted: each one's element ids (a faded slot marked ~), and "ok" on a ticked one.</summary>
+    private static string[] Combos(MainUI main)
+    {
+        return main.GetComponentInChildren<SkillCommandView>().skillCommandItems.Where(c => c.gameObject.activeSelf)
+            .Select(c => string.Join(" ", c.skillElementItems.Where(e => e.gameObject.activeSelf).Select(e => e.elementIcon.sprite.name.Substring(13) + (e.elementIcon.color.a < 1 ? "~" : ""))) + (c.skillOk.activeSelf ? " ok" : ""))
+            .OrderBy(c => c).ToArray();
+    }
+
+    /// <summary>
+    /// The element buttons show the owned elements and build the combo; the list holds the hero's own combos with the
+    /// chosen elements (ticked when complete, later slots faded) until the cast clears it. The carried item shows its count.
+    /// </summary>
+    [Fact]
+    public void TheElementButtonsBuildACombosListThatTheCastClearsAndTheCarriedItemShowsItsCount()
+    {
+        MainUI main = Hud();
+        NetProxy.shortInfo.ItemId = 30001;
+        NetProxy.shortInfo.ItemNum = 2;
+        EventSystem.DispatchEvent(EventType.UpdateCarryItem);
+        EventSystem.Update();
+        Assert.Equal("Icon_Item_30001 2", main.itemIcon.sprite.name + " " + main.itemNum.text);
+        Assert.Equal("btn_spell_1 btn_spell_2 btn_spell_3", string.Join(" ", main.elementIcons.Select(i => i.sprite.name)));
+
+        main.SelectElement(0);
+        EventSystem.Update();
+        Assert.Equal(new[] { "1 2~", "1 2~ 3~", "1 3~", "1 ok" }, Combos(main));
+        main.SelectElement(1);
+        EventSystem.Update();
+        Assert.Equal(new[] { "1 2 3~", "1 2 ok" }, Combos(main));
+
+        hero.GetComponent<PlayerInput>().AttackJoystick(new Vector2(50, 0));
+        EventSystem.Update();
+        Host.Wait(0.4f);
+        Assert.Empty(Combos(main));
+    }
+
+    /// <summary>
+    /// An element drop that the hero lacks shows, while the hero stands near, each swap with the three held elements and
+    /// the triple's spell name; taking it hides the tip.
+    /// </summary>
+    [Fact]
+    public void AnElementDropNearTheHeroShowsItsSwapsUntilTheHeroTakesIt()
+    {
+        MainUI main = Hud();
+        hero.transform.position = new Vector3(-2, 0, 0);
+        Singleton<MapManager>.Instance.CreateDropItemLocal(1, 20004, 1, new Vector2(1, 0));
+        Host.Wait(1);
+        DropItem drop = Object.FindObjectsOfType<DropItem>().Single();
+        hero.transform.position = drop.transform.position + new Vector3(0.4f, 0);
+        Host.Wait(0.2f);
+
+        Assert.True(main.elementTip.gameObject.activeSelf);
+        Assert.Equal(new[] { "124", "143", "423" }, main.elementTip.elementTipItems.Select(t => string.Concat(t.elements.Select(e => e.sprite.name.Substring(15)))));
+        Assert.Equal(LanguageManager.GetText(SkillLevelCFG.items["3124_1"].Name), main.elementTip.elementTipItems[0].skillName.text);
+        hero.transform.position = drop.transform.position;
+        Host.Wait(0.2f);
+        Assert.False(main.elementTip.gameObject.activeSelf);
+        Assert.Equal(new List<uint> { 2, 3, 4 }, hero.actorData.elements);
     }
 }
