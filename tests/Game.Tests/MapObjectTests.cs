@@ -332,6 +332,17 @@ public class MapObjectTests : DataFrames
         return farthest;
     }
 
+    /// <summary>The home hole's arrow shows its sprites in turn, one each interval, and starts over after the last.</summary>
+    [Fact]
+    public void TheHolesArrowShowsItsSpritesInTurnEachInterval()
+    {
+        UnityEngine.UI.Image arrow = Place("HoleIn", new Vector2(101, 101)).GetComponentInChildren<UnityEngine.UI.Image>();
+        List<string> shown = new List<string>();
+        Run(0.1f);
+        for (int i = 0; i < 4; i++, Run(0.3f)) shown.Add(arrow.sprite.name);
+        Assert.Equal(new[] { "UI_HoleArrow_1", "UI_HoleArrow_2", "UI_HoleArrow_3", "UI_HoleArrow_1" }, shown);
+    }
+
     private MainUI OpenMainUI()
     {
         WindowManager.Instance.OpenWindow("MainUI");
