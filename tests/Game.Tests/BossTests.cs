@@ -176,6 +176,27 @@ public class BossTests : Frames
         Host.Step();
     }
 
+    /// <summary>After the account's first kill of it the boss comes at level 2, whose row gives it its other skill.</summary>
+    [Fact]
+    public void World3BossAtLevel2StrikesAroundItWithItsSecondAttack()
+    {
+        NetProxy.gameInfo.MonsterKillsTotal.Add(new MonsterKill { ActorId = 3099, KillNum = 1 });
+        World3Boss boss = Boss<World3Boss>(3099, 1.2f, 1.2f);
+        Assert.Equal(2u, boss.actorData.cfgVo.Level);
+        uint heroHp = hero.actorData.currHp;
+        Assert.True(Within(20, () => boss.magicBase is World3_BossAttack2Magic));
+        Assert.True(Within(3, () => hero.actorData.currHp < heroHp));
+    }
+
+    [Fact]
+    public void World4BossAtLevel2ThrowsCagesThatHatchBombLizards()
+    {
+        NetProxy.gameInfo.MonsterKillsTotal.Add(new MonsterKill { ActorId = 4099, KillNum = 1 });
+        World4Boss boss = Boss<World4Boss>(4099, 1.2f, 1.2f);
+        Assert.True(Within(20, () => boss.magicBase is World4BossThrowLizard));
+        Assert.True(Within(5, () => room.enemys.Any(o => o.actorData.cfgVo.Id == 1018)));
+    }
+
     [Fact]
     public void World3BossTakesAnElementBelowHalfHpWhichOnlyABigEnoughHitBreaks()
     {
