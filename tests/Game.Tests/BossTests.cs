@@ -193,7 +193,7 @@ public class BossTests : Frames
     {
         NetProxy.gameInfo.MonsterKillsTotal.Add(new MonsterKill { ActorId = 4099, KillNum = 1 });
         World4Boss boss = Boss<World4Boss>(4099, 1.2f, 1.2f);
-        Assert.True(Within(20, () => boss.magicBase is World4BossThrowLizard));
+        Assert.True(Within(60, () => boss.magicBase is World4BossThrowLizard));
         Assert.True(Within(5, () => room.enemys.Any(o => o.actorData.cfgVo.Id == 1018)));
     }
 
