@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The passage between two rooms: a trigger over the two cells of the opening, on the rooms' boundary. A unit that
-/// leaves it inside the other room enters that room; for the local player the rooms' masks, monsters and first-entry
-/// spawns follow.
+/// leaves it inside the other room enters that room; for the local player the rooms' masks and monsters follow, and
+/// any player's hero spawns the room it enters first.
 /// </summary>
 public class Door : MonoBehaviour
 {
@@ -39,6 +39,10 @@ public class Door : MonoBehaviour
         {
             oldRoom.Leave(actor.transform.position);
             room.Enter(actor.transform.position);
+        }
+        // Any player's hero spawns the room it enters first (in a match the host's client sends the monsters).
+        if (actor is Player)
+        {
             room.EnterCreate(actor);
         }
         else if (actor.campType == CampType.Enemy && GameData.myself != null)

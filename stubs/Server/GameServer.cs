@@ -342,6 +342,10 @@ public class GameServer
             case MsgHead.MsgIdC2SSynmsg:
                 // Relayed unchanged to every member of the sender's room, the sender included.
                 if (s.Room != null) foreach (Session member in Members(s.Room)) Send(member, MsgHead.MsgIdS2CSynmsg, body);
+                // A match's end (story over, arena over, challenge result) ends its room with no leave notice: each
+                // member goes home from its result view.
+                SynType syn = (SynType)BinaryPrimitives.ReadInt16LittleEndian(SynRequest.Parser.ParseFrom(body).Contents.Span);
+                if (s.Room != null && (syn == SynType.StoryOver || syn == SynType.ArenaOver || syn == SynType.ChallengeResult)) Dissolve(s.Room);
                 break;
         }
     }

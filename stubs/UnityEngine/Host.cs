@@ -102,9 +102,13 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears the clock: a fresh start for the next test.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in GameObject.all.ToArray())
+            // A second pass takes the objects that the first one's OnDestroy messages created.
+            for (int pass = 0; pass < 2; pass++)
             {
-                if (go.transform.parent == null) DestroyNow(go);
+                foreach (GameObject go in GameObject.all.ToArray())
+                {
+                    if (go.transform.parent == null) DestroyNow(go);
+                }
             }
             GameObject.all.Clear();
             invocations.Clear();

@@ -257,10 +257,18 @@ public class MultiplayerTests : Online
         // The hero's data is the one element pickups and the home fill.
         Assert.Same(GameData.myData, GameData.myself.actorData);
         Assert.True(UIManager.Instance.viewDic["MainUI"].GetComponentInChildren<ArenaStatus>().main.activeSelf);
+        // The player who breaks the star and takes it scores while its buff lasts.
+        Until(() => UnityEngine.Object.FindObjectsOfType<ArenaStar>().Length > 0);
+        ArenaStar star = UnityEngine.Object.FindObjectsOfType<ArenaStar>()[0];
+        star.ReduceHp(100000u);
+        GameData.myself.transform.position = star.transform.position;
+        Until(() => GameData.myself.HasBuffType(BuffType.Arena));
         Host.Wait(uint.Parse(Singleton<MapManager>.Instance.currSceneVo.ParamValue2));
         ArenaResultView result = View<ArenaResultView>("ArenaResultView");
         Assert.Equal(LanguageManager.GetText("210132"), result.title.text);
-        Assert.True(result.arenaResultItems[0].gameObject.activeSelf);
+        Assert.InRange(GameData.myData.arenaScore, 10u, 29u);
+        Assert.Equal(LanguageManager.GetText("800912"), result.topArenaResultItem.playerTitle.text);
+        Assert.Equal(LanguageManager.GetText("800911"), result.arenaResultItems[0].playerTitle.text);
         Assert.False(result.arenaResultItems[1].gameObject.activeSelf);
     }
 
@@ -294,8 +302,19 @@ public class MultiplayerTests : Online
         GhostTip tip = UIManager.Instance.viewDic["MainUI"].GetComponentInChildren<GhostTip>();
         Until(() => tip.main.activeSelf);
         Assert.Equal(StringUtil.replace(LanguageManager.GetText("210244"), "5"), tip.text.text);
-        // Monsters that die while the player is dead leave souls; the ghost stands on them.
+        // The ghost's shot hurts a monster, as the hero's casts do.
         Vector2 at = me.playerGhost.transform.position;
+        Singleton<MapManager>.Instance.CreateActor(1001u, at + Vector2.right * 0.4f, CampType.Enemy, me.mapRoom.roomId);
+        Until(() => me.mapRoom.enemys.Count == 1);
+        Actor target = me.mapRoom.enemys[0];
+        uint full = target.actorData.currHp;
+        me.playerGhost.AttackDirect(Vector2.right * 50);
+        me.playerGhost.AttackState(true);
+        Until(() => me.playerGhost.magicBase != null);
+        me.playerGhost.AttackState(false);
+        Until(() => target.actorData.currHp < full);
+        target.ReduceHp(100000u);
+        // Monsters that die while the player is dead leave souls; the ghost stands on them.
         for (int i = 0; i < 5; i++) Singleton<MapManager>.Instance.CreateActor(1001u, at, CampType.Enemy, me.mapRoom.roomId);
         Until(() => me.mapRoom.enemys.Count == 5);
         me.mapRoom.enemys.ToList().ForEach(o => o.ReduceHp(100000u));
@@ -303,6 +322,26 @@ public class MultiplayerTests : Online
         Assert.Equal(me.actorData.maxHp, me.actorData.currHp);
         Assert.False(me.isGhost);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<PlayerGhost>());
+    }
+
+    [Fact]
+    public void AGuestsHeroFirstIntoARoomSpawnsItOnTheHostWhileTheHostStaysInItsOwnRoom()
+    {
+        Other guest = Match(RoomMode.Story);
+        MapRoom mine = GameData.myself.mapRoom;
+        Actor other = (Actor)SceneBase.Find(guest.UserId);
+        MapRoomDoor door = UnityEngine.Object.FindObjectsOfType<Door>().Select(o => (MapRoomDoor)typeof(Door).GetField("roomDoor", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(o))
+            .First(d => d.room2.type == RoomType.Normal && d.room2 != mine && d.room2.enemys.Count == 0);
+        Vector2 step = door.direct == 1 ? Vector2.up : door.direct == 2 ? Vector2.down : door.direct == 3 ? Vector2.left : Vector2.right;
+        // The guest's hero as its moves place it: onto the opening, then into the room beyond.
+        foreach (Vector2 cell in new[] { door.pos, door.pos + step * 1.5f })
+        {
+            other.transform.position = other.destination = MapManager.GetPos(cell);
+            Host.Step();
+        }
+        Assert.Same(door.room2, other.mapRoom);
+        Until(() => door.room2.enemys.Count > 0);
+        Assert.Same(mine, Singleton<MapManager>.Instance.currRoom);
     }
 
     [Fact]
