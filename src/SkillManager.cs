@@ -78,7 +78,9 @@ public class SkillManager
         // exists.
         Singleton<ResourceManager>.Instance.LoadMagic(skillVo.ResName, (GameObject skill) => 
         {
-            MagicBase mbase = GameObject.Instantiate(skill).GetComponent<MagicBase>();
+            // The magic object stands at the cast position, where skills that search around
+            // transform.position look.
+            MagicBase mbase = GameObject.Instantiate(skill, postion, Quaternion.identity).GetComponent<MagicBase>();
             if (!instant)
             {
                 caster.magicBase = mbase;

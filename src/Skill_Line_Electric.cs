@@ -16,10 +16,12 @@ public class Skill_Line_Electric : Skill_Line
 
     /// <summary>
     /// Draws one lightning segment per consecutive pair in findTargets, so N chained targets need
-    /// N-1 segments. Segment objects are pooled in lightnings and reused across updates.
+    /// N-1 segments. Segment objects are pooled in lightnings and reused across updates. The beam
+    /// itself (its ray, which hits the first target and fills findTargets) is the base's.
     /// </summary>
     protected override void UpdateEffect()
     {
+        base.UpdateEffect();
         int i = 0;
         if (findTargets.Count > 1)
         {

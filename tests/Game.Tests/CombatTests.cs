@@ -34,6 +34,9 @@ public class CombatTests : Frames
         go.AddComponent<Movement>();
         hero = go.AddComponent<Player>();
         hero.obstacleCollider = body;
+        GameObject model = new GameObject("Body");
+        model.transform.SetParent(go.transform, false);
+        hero.bodyRender = model.AddComponent<SpriteRenderer>();
         hero.actorData = GameData.myData = new ActorData(1, 1);
         hero.actorData.actor = hero;
         hero.actorData.elements.AddRange(new uint[] { 1, 2, 3 });
@@ -121,15 +124,58 @@ public class CombatTests : Frames
         Assert.Empty(GameData.elements);
     }
 
-    /// <summary>Charge and release, hold for a series, release, and the element's instant trigger on the press.</summary>
+    /// <summary>Each family of combo (charge and release, hold for a series, release, a beam, a dash, a blink; hero 2's
+    /// locked casts) and the element's instant trigger on the press: cast by its elements from the start.</summary>
     [Theory]
     [InlineData(new uint[] { 1 }, 1001u)]
     [InlineData(new uint[] { 1, 2 }, 3012u)]
     [InlineData(new uint[] { 1, 3 }, 3013u)]
+    [InlineData(new uint[] { 1, 4 }, 3014u)]
+    [InlineData(new uint[] { 1, 5 }, 3015u)]
+    [InlineData(new uint[] { 1, 6 }, 3016u)]
+    [InlineData(new uint[] { 2, 3 }, 3023u)]
+    [InlineData(new uint[] { 2, 4 }, 3024u)]
+    [InlineData(new uint[] { 2, 5 }, 3025u)]
+    [InlineData(new uint[] { 2, 6 }, 3026u)]
+    [InlineData(new uint[] { 3, 4 }, 3034u)]
+    [InlineData(new uint[] { 3, 5 }, 3035u)]
+    [InlineData(new uint[] { 3, 6 }, 3036u)]
+    [InlineData(new uint[] { 4, 5 }, 3045u)]
+    [InlineData(new uint[] { 4, 6 }, 3046u)]
+    [InlineData(new uint[] { 1, 2, 3 }, 3123u)]
+    [InlineData(new uint[] { 1, 2, 4 }, 3124u)]
+    [InlineData(new uint[] { 1, 2, 5 }, 3125u)]
+    [InlineData(new uint[] { 1, 2, 6 }, 3126u)]
+    [InlineData(new uint[] { 1, 3, 4 }, 3134u)]
+    [InlineData(new uint[] { 1, 3, 5 }, 3135u)]
+    [InlineData(new uint[] { 1, 3, 6 }, 3136u)]
+    [InlineData(new uint[] { 1, 4, 5 }, 3145u)]
+    [InlineData(new uint[] { 1, 4, 6 }, 3146u)]
+    [InlineData(new uint[] { 1, 5, 6 }, 3156u)]
+    [InlineData(new uint[] { 2, 3, 4 }, 3234u)]
+    [InlineData(new uint[] { 2, 3, 5 }, 3235u)]
+    [InlineData(new uint[] { 2, 3, 6 }, 3236u)]
+    [InlineData(new uint[] { 2, 4, 5 }, 3245u)]
+    [InlineData(new uint[] { 2, 4, 6 }, 3246u)]
+    [InlineData(new uint[] { 2, 5, 6 }, 3256u)]
+    [InlineData(new uint[] { 3, 4, 5 }, 3345u)]
+    [InlineData(new uint[] { 3, 4, 6 }, 3346u)]
+    [InlineData(new uint[] { 3, 5, 6 }, 3356u)]
+    [InlineData(new uint[] { 4, 5, 6 }, 3456u)]
+    [InlineData(new uint[] { 1, 5 }, 2015u)]
+    [InlineData(new uint[] { 1, 2, 5 }, 2125u)]
+    [InlineData(new uint[] { 2, 3, 4 }, 2234u)]
+    [InlineData(new uint[] { 2, 4, 6 }, 2246u)]
     [InlineData(new uint[0], 4001u)]
     public void EachSkillFamilyHurtsTheEnemyInReachAndNotTheFriend(uint[] elements, uint skillId)
     {
-        Monster friend = Spawn(1002, CampType.Friend, 0.25f);
+        if (skillId / 1000 == 2)
+        {
+            hero.actorData = GameData.myData = new ActorData(2, 1);
+            hero.actorData.actor = hero;
+        }
+        hero.actorData.elements.AddRange(elements);
+        Monster friend = Spawn(1002, CampType.Friend, -0.25f);
         Monster enemy = Spawn(1002, CampType.Enemy, 0.35f);
         Object.Destroy(enemy.GetComponent<AIBase>());
         if (elements.Length == 0) NetProxy.shortInfo.ElementLevels.Add(new ElementLevel { Id = 1, Type = (uint)TriggerSkillType.Press, Level = 1 });
