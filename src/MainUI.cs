@@ -231,6 +231,18 @@ public class MainUI : Singleton<MainUI>
         EventSystem.DispatchEvent(EventType.UpdateCarryItem);
     }
 
+    /// <summary>
+    /// Letting go of the carried-item button releases the skill the item cast, as letting go of the attack stick
+    /// releases a combo's (Skill_Place_Mine lays its mines then).
+    /// </summary>
+    public void ReleaseItem()
+    {
+        if (GameData.myself != null && GameData.myself.magicBase != null && !GameData.myself.attackStatus)
+        {
+            NetSend.ClearMagic(GameData.myself.uid);
+        }
+    }
+
     public void OnShowMsg(EventData data)
     {
         msgTxt.text = data.data as string;

@@ -253,6 +253,52 @@ public class MapObjectTests : DataFrames
     }
 
     [Fact]
+    public void TheMineItemLaysItsMinesOnLettingGoAndAFoeSetsOneOffIntoABurningPatch()
+    {
+        Player player = Unit<Player>(1, new Vector2(101, 101));
+        player.uid = NetProxy.userId;
+        GameData.myself = player;
+        player.Register();
+        for (int x = 102; x < 105; x++) for (int y = 100; y < 103; y++) Tile(new Vector2(x, y), "W1_Floor");
+        Monster slime = Unit<Monster>(1001, new Vector2(103, 101));
+        NetProxy.shortInfo.ItemId = 30013;
+        NetProxy.shortInfo.ItemNum = 1;
+        MainUI main = OpenMainUI();
+        Host.Step();
+
+        main.UseItem();
+        Run(0.5f);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<Mine>());
+        main.ReleaseItem();
+        Run(1f);
+        Assert.Equal(9, UnityEngine.Object.FindObjectsOfType<PondFire>().Length);
+        Assert.True(slime.actorData.currHp < slime.actorData.maxHp);
+    }
+
+    [Fact]
+    public void TheReviveItemRaisesTheFallenFoesNearbyOnTheHerosSideForItsHp()
+    {
+        Player player = Unit<Player>(1, new Vector2(101, 101));
+        player.uid = NetProxy.userId;
+        GameData.myself = player;
+        Monster goblin = Unit<Monster>(1002, new Vector2(103, 101));
+        NetProxy.shortInfo.ItemId = 30012;
+        NetProxy.shortInfo.ItemNum = 1;
+        MainUI main = OpenMainUI();
+        Host.Step();
+        goblin.ReduceHp(1000u);
+        Run(1f);
+
+        main.UseItem();
+        Run(0.5f);
+        Assert.False(goblin.isDead);
+        Assert.Equal(CampType.Friend, goblin.campType);
+        Assert.Equal(player.actorData.maxHp - 10, player.actorData.currHp);
+        Run(10f);
+        Assert.True(goblin.isDead);
+    }
+
+    [Fact]
     public void AMudGoblinLeavesAPondWhereItDiesThatSlowsWhoeverStandsInIt()
     {
         Vector2 cell = new Vector2(102, 102);
