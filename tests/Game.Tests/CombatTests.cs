@@ -192,6 +192,27 @@ public class CombatTests : Frames
         Assert.Equal(friend.actorData.maxHp, friend.actorData.currHp);
     }
 
+    /// <summary>The tutorial's rocks give way to a Phoenix-tagged magic only.</summary>
+    [Theory]
+    [InlineData(new uint[] { 1, 3 }, true)]
+    [InlineData(new uint[] { 1, 2, 3 }, false)]
+    public void OnlyThePhoenixBreaksTheTutorialsRocks(uint[] elements, bool broken)
+    {
+        GameObject rocks = new GameObject("Rocks");
+        rocks.transform.position = new Vector3(0.5f, 0, 0);
+        rocks.AddComponent<GuidePhoenixTrigger>().destroyEffect = new GameObject("fx");
+        rocks.AddComponent<BoxCollider2D>().isTrigger = true;
+        PlayerInput input = hero.GetComponent<PlayerInput>();
+        foreach (uint element in elements) input.SelectElement(element);
+
+        input.AttackJoystick(new Vector2(50, 0));
+        Host.Step();
+        input.AttackJoystick(Vector2.zero);
+        Host.Wait(1);
+
+        Assert.Equal(broken, rocks == null);
+    }
+
     [Fact]
     public void TheMonstersAIAttackLandsThroughItsAnimationEvent()
     {
