@@ -117,6 +117,7 @@ public class MonsterTests : Frames
     [InlineData(1019u, "Skill_Immediate_RotateBall")]
     [InlineData(1023u, "Skill_Bump3")]
     [InlineData(1024u, "Skill_JumpPush_FemaleStud")]
+    [InlineData(1031u, "Skill_ItemSelfExplosion")]
     public void EachMonsterCastsItsSkillAndItsHitLandsOnTheHero(uint id, string skill, float x = 1.2f)
     {
         Actor monster = Spawn(id, x, 0.8f);
