@@ -7,74 +7,10 @@ using UnityEngine;
 /// The bosses from their prefabs and the sample tables in data/, each in a 12 x 10 boss stage room (grid x, y at
 /// world 0.2 x, 0.2 y) with the hero as GameData.myself at the room's birth cell (6, 2).
 /// </summary>
-public class BossTests : Frames
+public class BossTests : RoomFrames
 {
-    private readonly string dataFolder = Application.streamingAssetsPath;
-    private readonly MapRoom room;
-    private readonly MapManager map;
-    private readonly Player hero;
-
-    public BossTests()
+    public BossTests() : base(RoomType.Boss, SceneType.Boss)
     {
-        string dir = System.AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(dir, "Game.sln"))) dir = Path.GetDirectoryName(dir);
-        string data = Path.Combine(dir, "data");
-        Application.streamingAssetsPath = data;
-        CfgFiles.Init();
-        foreach (var table in CfgFiles.files)
-        {
-            using FileStream stream = File.OpenRead(Path.Combine(data, "config", table.Key + ".bytes"));
-            table.Value.Read(new BinaryReader(stream));
-        }
-        MathUtil.SetSeed(1);
-        MapRoom.roomDic.Clear();
-        MapManager.mapPathData.Clear();
-        NetProxy.isMultPlayer = NetProxy.isConnected = false;
-        NetProxy.gameInfo = new GameInfo();
-
-        room = new MapRoom(RoomType.Boss, 0, 0) { mapSizeX = 12, mapSizeY = 10 };
-        room.mapScene = new GameObject("map").AddComponent<MapScene>();
-        room.mapScene.birthPos = new List<Vector2> { new Vector2(6, 2) };
-        room.mapScene.monsterPos = new List<Vector2> { new Vector2(3, 5), new Vector2(9, 5), new Vector2(6, 5) };
-        room.mapScene.transPos = new List<Vector2> { new Vector2(6, 4) };
-        for (int i = 0; i < 120; i++) MapManager.SetPathData(new Vector2(i / 10, i % 10));
-        map = Singleton<MapManager>.Instance;
-        Singleton<CameraManager>.Instance.mainCamera = new GameObject("camera").AddComponent<Camera>();
-        Singleton<CameraManager>.Instance.cameraEffect = new GameObject("cameraEffect");
-        map.currRoom = room;
-        map.sceneType = SceneType.Boss;
-        map.currLevel = 1;
-        map.currWorldVo = WorldCFG.items["1"];
-
-        GameObject body = new GameObject("hero");
-        body.layer = LayerUtil.LayerToPlayer();
-        body.transform.position = new Vector3(1.2f, 0.4f, 0);
-        body.AddComponent<Rigidbody2D>();
-        body.AddComponent<Movement>();
-        body.AddComponent<AnimationManager>();
-        new GameObject("Body").AddComponent<Animator>().transform.SetParent(body.transform);
-        CircleCollider2D circle = body.AddComponent<CircleCollider2D>();
-        circle.radius = 0.08f;
-        hero = body.AddComponent<Player>();
-        hero.obstacleCollider = hero.circleCollider2D = circle;
-        hero.actorData = new ActorData(1, 1) { actor = hero };
-        hero.actorData.elements.Add(2);
-        hero.campType = CampType.Friend;
-        hero.uid = SceneBase.RandUniqueId();
-        hero.Register();
-        hero.EnterRoom(room);
-        GameData.myself = hero;
-        GameData.myData = hero.actorData;
-    }
-
-    public override void Dispose()
-    {
-        base.Dispose();
-        Application.streamingAssetsPath = dataFolder;
-        MapRoom.roomDic.Clear();
-        MapManager.mapPathData.Clear();
-        CfgFiles.files.Clear();
-        Time.timeScale = 1;
     }
 
     /// <summary>The boss as MapManager creates it from its ActorCFG row and prefab.</summary>
@@ -83,13 +19,6 @@ public class BossTests : Frames
         map.CreateActor(id, new Vector2(x, y), CampType.Enemy, room.roomId);
         Host.Step();
         return Object.FindObjectsOfType<T>().Single();
-    }
-
-    /// <summary>Brings the boss down to the given share of its max hp with one hit from the hero.</summary>
-    private void HurtTo(Actor boss, float share)
-    {
-        uint damage = boss.actorData.currHp - (uint)(boss.actorData.maxHp * share);
-        boss.ReduceHp(hero, new SkillLevelVo { BaseDamage = damage.ToString(), Buff = "", BuffFigure = "" });
     }
 
     private static bool Within(float seconds, System.Func<bool> condition)
