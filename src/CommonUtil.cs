@@ -178,13 +178,14 @@ public static class CommonUtil
     }
 
     /// <summary>
-    /// The world of each LevelCFG row, in order (MapManager reads Worlds[level - 1]): the worlds by Priority, those of
-    /// equal Priority shuffled on the map stream (so every client of a room draws the same), repeated if there are
-    /// fewer worlds than levels. The world levels and used keys do not change the draw.
+    /// The world of each level of a run, in order (MapManager reads Worlds[level - 1]; one Level row per world): the
+    /// worlds of the given world levels by Priority, those of equal Priority shuffled on the map stream (so every client
+    /// of a room draws the same). The last, the hidden world, comes only once the other worlds' keys are used, as
+    /// MapManager's gate to the last level asks.
     /// </summary>
     public static IEnumerable<uint> GetRandWorlds(List<WorldLevel> worldLevels, List<uint> usedWorldKeys)
     {
-        List<WorldVo> worlds = WorldCFG.items.Values.OrderBy(o => o.Priority).ThenBy(o => MathUtil.Range(0, 10000, MathRandomEnum.Map)).ToList();
-        return LevelCFG.items.Keys.Select((key, i) => worlds[i % worlds.Count].Id).ToList();
+        List<uint> worlds = WorldCFG.items.Values.Where(o => worldLevels.Any(w => w.Id == o.Id)).OrderBy(o => o.Priority).ThenBy(o => MathUtil.Range(0, 10000, MathRandomEnum.Map)).Select(o => o.Id).ToList();
+        return worlds.Take(usedWorldKeys.Count >= WorldCFG.items.Count - 1 ? worlds.Count : worlds.Count - 1).ToList();
     }
 }

@@ -330,6 +330,10 @@ public class NetProxy
                 if (dataUsekey.RetCode == 0)
                 {
                     DataManager.OpenKey(dataUsekey.ItemId);
+                    // The shrine is in the home, whose run was drawn on entering it: a key used there redraws its
+                    // worlds, which the last key opens to the hidden world.
+                    shortInfo.Worlds.Clear();
+                    shortInfo.Worlds.Add(CommonUtil.GetRandWorlds(gameInfo.WorldLevels.ToList(), gameInfo.UsedWorldKeys.ToList()));
                     EventSystem.DispatchEvent(EventType.UpdateWorldKey);
                 }
                 break;

@@ -213,7 +213,7 @@ public class HomeTests : Online
     }
 
     [Fact]
-    public void AWorldKeyIsShownWhenFoundAndUsedAtTheShrineToRaiseItsWorld()
+    public void AWorldKeyIsShownWhenFoundAndUsedAtTheShrineToRaiseItsWorldAndTheLastOpensTheHiddenWorld()
     {
         LogIn();
         List<object> dialogues = new List<object>();
@@ -223,7 +223,7 @@ public class HomeTests : Online
         shrine.SetActive(false);
         WorldKey key = shrine.AddComponent<WorldKey>();
         key.keyHole = new GameObject("KeyHole");
-        key.keys = new List<GameObject> { new GameObject("Key1") };
+        key.keys = Enumerable.Range(1, 4).Select(i => new GameObject("Key" + i)).ToList();
         shrine.SetActive(true);
         key.enabled = false;
         key.OpenWorld();
@@ -245,9 +245,13 @@ public class HomeTests : Online
         Host.Wait(3);
         Assert.False(WindowManager.Instance.HasWindow("WorldKeyView"));
 
+        // With the other worlds' keys used, this last one opens the hidden world to the run drawn on entering home.
+        Assert.DoesNotContain(99u, NetProxy.shortInfo.Worlds);
+        NetProxy.gameInfo.UsedWorldKeys.Add(new uint[] { 50002, 50003, 50004 });
         key.OpenWorld();
         Until(() => NetProxy.gameInfo.UsedWorldKeys.Contains(50001));
         Assert.Equal(2u, NetProxy.gameInfo.WorldLevels.First(w => w.Id == 1).Level);
+        Assert.Equal(new uint[] { 1, 2, 3, 4, 99 }, NetProxy.shortInfo.Worlds);
         Host.Wait(3.1f);
         Assert.True(WindowManager.Instance.HasWindow("WorldKeyShowView"));
         Assert.True(key.keys[0].activeSelf);

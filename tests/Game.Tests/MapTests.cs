@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -46,29 +47,22 @@ public class MapTests : Frames
         Assert.Equal(corners[1], asset.appointMonsters[0].pos);
     }
 
-    [Fact]
-    public void EachLevelGetsOneWorldInPriorityOrder()
+    [Theory]
+    [InlineData(3, new uint[] { 1, 2, 3, 4 })]
+    [InlineData(4, new uint[] { 1, 2, 3, 4, 99 })]
+    public void EachLevelGetsAWorldByPriorityAndTheLastTheHiddenWorldOnlyWithTheOtherWorldsKeysUsed(int usedKeys, uint[] worlds)
     {
-        LevelCFG.items.Clear();
-        WorldCFG.items.Clear();
-        for (uint i = 1; i <= 5; i++)
+        string dir = System.AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(dir, "Game.sln"))) dir = Path.GetDirectoryName(dir);
+        using (FileStream stream = File.OpenRead(Path.Combine(dir, "data", "config", "World.bytes")))
         {
-            LevelCFG.items.Add(i.ToString(), new LevelVo { Id = i });
+            WorldCFG.Instance.Read(new BinaryReader(stream));
         }
-        uint[] priorities = { 1, 2, 2, 3 };
-        for (uint i = 1; i <= 4; i++)
-        {
-            WorldCFG.items.Add(i.ToString(), new WorldVo { Id = i, Priority = priorities[i - 1] });
-        }
+        // A new account's world levels: every world of the table.
+        List<WorldLevel> levels = WorldCFG.items.Values.Select(o => new WorldLevel { Id = o.Id, Level = 1 }).ToList();
+        List<uint> keys = Enumerable.Range(50001, usedKeys).Select(k => (uint)k).ToList();
 
-        List<uint> worlds = CommonUtil.GetRandWorlds(new List<WorldLevel>(), new List<uint>()).ToList();
-        LevelCFG.items.Clear();
-        WorldCFG.items.Clear();
-
-        Assert.Equal(5, worlds.Count);
-        Assert.Equal(1u, worlds[0]);
-        Assert.Equal(new uint[] { 2, 3 }, worlds.GetRange(1, 2).OrderBy(w => w));
-        Assert.Equal(new uint[] { 4, 1 }, worlds.GetRange(3, 2));
+        Assert.Equal(worlds, CommonUtil.GetRandWorlds(levels, keys));
     }
 
     [Fact]

@@ -180,8 +180,11 @@ public class ResultTests : DataFrames
         EnterLevel(0);
         MapManager map = Singleton<MapManager>.Instance;
         map.sceneType = SceneType.Boss;
-        map.currWorldLevel = 3;
-        map.currWorldLevelVo = WorldLevelCFG.items["1_3"];
+        // World 4's boss stage, at the level before the hidden world's: without its keys the run ends there.
+        map.currLevel = 4;
+        map.currWorld = 4;
+        map.currWorldLevel = 2;
+        map.currWorldLevelVo = WorldLevelCFG.items["4_2"];
         NetProxy.shortInfo.SurviveTime = 3725;
         GameData.surviveStartTime = (uint)Time.time;
         map.Enter(1);

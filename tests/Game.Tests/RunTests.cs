@@ -203,7 +203,7 @@ public class RunTests : Online
     }
 
     [Fact]
-    public void TheLastWorldLevelLeadsToTheBossStageWhoseEndClosesTheRun()
+    public void TheLastWorldLevelLeadsToTheBossStageWhoseEndDropsTheWorldsKeyAndLeadsToTheNextWorld()
     {
         EnterRun(33);
         map.EnterScene(1, 1, 2, (uint)LevelType.Battle);
@@ -226,9 +226,11 @@ public class RunTests : Online
         boss.ReduceHp(100000u);
         HoleIn hole = UnityEngine.Object.FindObjectsOfType<HoleIn>().FirstOrDefault();
         Assert.NotNull(hole);
+        Until(() => WindowManager.Instance.HasWindow("WorldKeyView"));
+        Assert.Equal(new uint[] { 50001 }, NetProxy.gameInfo.WorldKeys);
         map.Enter((uint)LevelType.Battle);
-        Assert.True(WindowManager.Instance.HasWindow("LevelResultDetailView"));
-        Assert.Equal((1u, 1u, 1u), (NetProxy.shortInfo.Level, NetProxy.shortInfo.World, NetProxy.shortInfo.WorldLevel));
+        Until(() => map.sceneType == SceneType.Level && GameData.myself != null);
+        Assert.Equal((2u, 2u, 1u), (NetProxy.shortInfo.Level, NetProxy.shortInfo.World, NetProxy.shortInfo.WorldLevel));
     }
 
     [Fact]
