@@ -159,6 +159,11 @@ public static class Program
             Console.WriteLine("image " + ObjectPath(image.transform) + ": " + image.sprite.name + (image.color.a < 1 ? " faded" : ""));
         }
         foreach (string toast in toasts.Skip(Math.Max(0, toasts.Count - 5))) Console.WriteLine("toast " + toast);
+        // The run's level, world and WorldLevel stage, its worlds, the world keys held and used; the key shrine's shown keys.
+        MapManager map = Singleton<MapManager>.Instance;
+        if (NetProxy.gameInfo != null && NetProxy.shortInfo != null) Console.WriteLine("run level " + map.currLevel + " world " + map.currWorld + " stage " + map.currWorld + "_" + map.currWorldLevel + " " + map.sceneType
+            + " worlds " + string.Join(",", NetProxy.shortInfo.Worlds) + " keys " + string.Join(",", NetProxy.gameInfo.WorldKeys) + " used " + string.Join(",", NetProxy.gameInfo.UsedWorldKeys));
+        foreach (WorldKey shrine in UnityEngine.Object.FindObjectsOfType<WorldKey>()) Console.WriteLine("shrine keys " + string.Join(",", shrine.keys.Where(k => k.activeSelf).Select(k => k.name)) + (shrine.keyHole.activeSelf ? " keyhole" : ""));
         Player player = GameData.myself;
         if (player != null)
         {
@@ -172,6 +177,7 @@ public static class Program
             }
             foreach (Door door in UnityEngine.Object.FindObjectsOfType<Door>()) Console.WriteLine("door at " + door.transform.position);
             foreach (HoleIn hole in UnityEngine.Object.FindObjectsOfType<HoleIn>()) Console.WriteLine("hole at " + hole.transform.position + (SceneBase.actionItem == hole ? " entered" : ""));
+            foreach (NextDoor exit in UnityEngine.Object.FindObjectsOfType<NextDoor>()) Console.WriteLine("exit " + exit.levelType + " at " + exit.transform.position + (exit.trigger.enabled ? " open" : ""));
             foreach (DoorLock doorLock in UnityEngine.Object.FindObjectsOfType<DoorLock>()) Console.WriteLine("lock at " + doorLock.transform.position + (doorLock.GetComponent<Collider2D>().enabled ? "" : " down"));
             foreach (DropItem drop in UnityEngine.Object.FindObjectsOfType<DropItem>())
             {
