@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// 范围回血
@@ -33,8 +34,8 @@ public class Skill_Immediate_Range_Health : MagicBase
 
     protected void DoDamage()
     {
-        // 伤害
-        List<Actor> list = CommonUtil.DamageList(caster, skillVo, transform.position, skillVo.DamageRange * MapManager.textSize);
+        // The caster's living side within range, the caster included
+        List<Actor> list = caster.mapRoom.allUnits.Where(o => !o.isDead && CommonUtil.IsFriend(caster, o) && Vector2.Distance(transform.position, o.transform.position) <= skillVo.DamageRange * MapManager.textSize).ToList();
         for (int i = list.Count - 1; i > -1; i--)
         {
             // 增幅血量

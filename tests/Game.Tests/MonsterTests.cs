@@ -97,6 +97,19 @@ public class MonsterTests : RoomFrames
     }
 
     [Fact]
+    public void TheDemonsRangeHealRaisesItsOwnHpAndLeavesTheHerosAsItWas()
+    {
+        Actor demon = Spawn(1022, 1.2f, 0.7f);
+        HurtTo(demon, 0.2f);
+        hero.ReduceHp(20u);
+        uint heroHp = hero.actorData.currHp, hp = demon.actorData.currHp;
+        Assert.True(Within(10, () => demon.magicBase is Skill_Immediate_Range_Health));
+        Assert.True(Within(3, () => demon.actorData.currHp > hp && hero.actorData.currHp == heroHp));
+        Assert.True(Within(3, () => demon.magicBase == null));
+        Assert.Equal(heroHp, hero.actorData.currHp);
+    }
+
+    [Fact]
     public void TheShieldbearerSpursTheGoblinsUntilItsDeath()
     {
         Actor goblin = Spawn(1002, 2, 1.6f);
