@@ -29,6 +29,6 @@ public class Cast_Line_PondFire : Cast_Line_Normal
 
     protected virtual void AddPond(GameObject go)
     {
-        go.AddComponent<PondFire>().SetData(skillVo);
+        go.AddComponent<PondFire>().SetData(skillVo, caster);
     }
 }

@@ -86,7 +86,7 @@ public class PondMine : MagicEffectBase
                     // element pond; any other value leaves a bare visual with a collider.
                     if (skillVo.SkillSubType == 1)
                     {
-                        go.AddComponent<PondFire>().SetData(skillVo);
+                        go.AddComponent<PondFire>().SetData(skillVo, caster);
                     }
                     else if (skillVo.SkillSubType == 2)
                     {

@@ -33,7 +33,7 @@ public class Skill_Death_Pond : MagicBase
 
 					if (skillVo.SkillSubType == 1) 
 					{
-						fire.AddComponent<PondFire> ().SetData(skillVo);
+						fire.AddComponent<PondFire> ().SetData(skillVo, caster);
 					}
 					else if (skillVo.SkillSubType == 2) 
 					{

@@ -253,7 +253,7 @@ public class MapObjectTests : DataFrames
     }
 
     [Fact]
-    public void TheMineItemLaysItsMinesOnLettingGoAndAFoeSetsOneOffIntoABurningPatch()
+    public void TheMineItemLaysItsMinesOnLettingGoAndAFoeSetsOneOffIntoAPatchThatBurnsFoesOnly()
     {
         Player player = Unit<Player>(1, new Vector2(101, 101));
         player.uid = NetProxy.userId;
@@ -273,6 +273,15 @@ public class MapObjectTests : DataFrames
         Run(1f);
         Assert.Equal(9, UnityEngine.Object.FindObjectsOfType<PondFire>().Length);
         Assert.True(slime.actorData.currHp < slime.actorData.maxHp);
+        Run(2f);
+        Assert.True(slime.isDead);
+        // The patch burns whom the mine may hurt, not the hero who laid it (the slime's drops, a red bead among them, go).
+        foreach (DropItem drop in UnityEngine.Object.FindObjectsOfType<DropItem>()) UnityEngine.Object.Destroy(drop.gameObject);
+        Host.Step();
+        uint hp = player.actorData.currHp;
+        player.transform.position = MapManager.GetPos(new Vector2(103, 101));
+        Run(1f);
+        Assert.Equal(hp, player.actorData.currHp);
     }
 
     [Fact]
