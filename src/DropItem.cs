@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Something lying on the ground: a chest (dropVo) that opens when the hero reaches it, or an item
-/// (itemVo, dropNum of it) that the hero picks up by walking onto it.
+/// (itemVo, dropNum of it) that the hero picks up by walking onto it: one that comes to lie within the hero's reach
+/// (dropped at its feet) waits until the hero has stepped off it.
 /// </summary>
 public class DropItem : SceneBase
 {
@@ -17,6 +18,8 @@ public class DropItem : SceneBase
     private static DropItem tipItem;
 
     private bool isOpen;
+    // The hero has been out of reach since the item appeared.
+    private bool steppedOff;
 
     protected override void Update()
     {
@@ -30,6 +33,7 @@ public class DropItem : SceneBase
         }
         if (Vector2.Distance(transform.position, GameData.myself.currPos) > size + 0.1f)
         {
+            steppedOff = true;
             return;
         }
         if (dropVo != null)
@@ -45,7 +49,7 @@ public class DropItem : SceneBase
                 OpenBox();
             }
         }
-        else if (itemVo != null)
+        else if (itemVo != null && steppedOff)
         {
             PickUp();
         }

@@ -232,8 +232,9 @@ public class HomeTests : Online
         Assert.Equal(LanguageManager.GetText("210189"), dialogues[0]);
 
         // A key picked up from the floor is a world key, not an item.
-        MapManager.Instance.CreateDropItem(50001, 1, GameData.myself.transform.position);
+        MapManager.Instance.CreateDropItem(50001, 1, GameData.myself.transform.position + Vector3.right);
         DropItem drop = UnityEngine.Object.FindObjectsOfType<DropItem>()[0];
+        Host.Wait(0.5f);
         Until(() =>
         {
             if (drop != null) GameData.myself.transform.position = drop.transform.position;

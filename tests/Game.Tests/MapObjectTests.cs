@@ -350,6 +350,34 @@ public class MapObjectTests : DataFrames
         Assert.False(NetProxy.shortInfo.IsEnrageBlack);
     }
 
+    /// <summary>The old stack dropped at the hero's feet stays there until the hero steps off it and back.</summary>
+    [Fact]
+    public void BuyingAtAStallWhileCarryingAnotherKindLeavesTheOldStackOnTheFloorUntilTheHeroWalksOntoIt()
+    {
+        BlackMarketItem stall = Place("BlackMarket", new Vector2(104, 104)).GetComponent<BlackMarket>().blackMarketList[0];
+        stall.SetData(ItemCFG.items["30007"], 1);
+        Player player = Unit<Player>(1, MapManager.GetGrid(stall.transform.position));
+        GameData.myself = player;
+        NetProxy.shortInfo.ItemId = 30003;
+        NetProxy.shortInfo.ItemNum = 1;
+        NetProxy.shortInfo.GoldCoin = 30;
+        MainUI main = OpenMainUI();
+        Run(0.2f);
+
+        main.DoAction();
+        Run(2f);
+        Assert.Equal(30007u, NetProxy.shortInfo.ItemId);
+        DropItem old = UnityEngine.Object.FindObjectsOfType<DropItem>().Single();
+        Assert.Equal(30003u, old.itemVo.Id);
+        Vector3 floor = old.transform.position;
+        player.transform.position = floor + Vector3.right;
+        Run(0.5f);
+        Assert.Equal(30007u, NetProxy.shortInfo.ItemId);
+        player.transform.position = floor;
+        Run(0.5f);
+        Assert.Equal(30003u, NetProxy.shortInfo.ItemId);
+    }
+
     [Fact]
     public void ARollReboundsOffALivePrismsMirrorAndRollsOnPastADeadOne()
     {
