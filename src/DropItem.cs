@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Something lying on the ground: a chest (dropVo) that opens when the hero reaches it, or an item
 /// (itemVo, dropNum of it) that the hero picks up by walking onto it: one that comes to lie within the hero's reach
-/// (dropped at its feet) waits until the hero has stepped off it.
+/// (dropped at its feet) waits until the hero has stepped off it and comes back.
 /// </summary>
 public class DropItem : SceneBase
 {
@@ -18,8 +18,8 @@ public class DropItem : SceneBase
     private static DropItem tipItem;
 
     private bool isOpen;
-    // The hero has been out of reach since the item appeared.
-    private bool steppedOff;
+    // Where the hero stood at the last look.
+    private Vector3? heroPos;
 
     protected override void Update()
     {
@@ -31,9 +31,10 @@ public class DropItem : SceneBase
         {
             ShowTip(!GameData.myData.elements.Contains(itemVo.SubType) && Vector2.Distance(transform.position, GameData.myself.currPos) < size + 0.5f);
         }
+        bool cameNear = heroPos.HasValue && Vector2.Distance(transform.position, heroPos.Value) > size + 0.1f;
+        heroPos = GameData.myself.currPos;
         if (Vector2.Distance(transform.position, GameData.myself.currPos) > size + 0.1f)
         {
-            steppedOff = true;
             return;
         }
         if (dropVo != null)
@@ -49,7 +50,7 @@ public class DropItem : SceneBase
                 OpenBox();
             }
         }
-        else if (itemVo != null && steppedOff)
+        else if (itemVo != null && cameNear)
         {
             PickUp();
         }
