@@ -350,6 +350,16 @@ public class MapObjectTests : DataFrames
         Assert.False(NetProxy.shortInfo.IsEnrageBlack);
     }
 
+    /// <summary>A stall rolls out of 10000, so the goods' weights must leave every item of the list a chance.</summary>
+    [Fact]
+    public void TheBlackMarketOffersTheItemsAtTheEndOfItsGoodsList()
+    {
+        BlackMarket market = Place("BlackMarket", new Vector2(104, 104)).GetComponent<BlackMarket>();
+        HashSet<uint> offered = new HashSet<uint>();
+        for (int i = 0; i < 100; i++, market.UpdateShop()) offered.UnionWith(market.blackMarketList.Select(slot => slot.itemVo.Id));
+        Assert.Superset(new HashSet<uint> { 30012, 30013, 30014 }, offered);
+    }
+
     /// <summary>The old stack dropped at the hero's feet stays there until the hero steps off it and back.</summary>
     [Fact]
     public void BuyingAtAStallWhileCarryingAnotherKindLeavesTheOldStackOnTheFloorUntilTheHeroWalksOntoIt()
