@@ -1198,8 +1198,6 @@ public class MapManager : Singleton<MapManager> {
 		item.uid = uid;
 		item.Register ();
 		Vector2 targetPos = FindDropPos (originPos);
-		// Items fly out from originPos (an icon item's new object starts at the world origin).
-		item.transform.position = originPos;
 		// The control point sits above the higher of the two ends, so items arc upward while they
 		// fly out. Type 1 items skip the arc and appear at the target directly.
 		Vector3 temp = new Vector3 ((originPos.x + targetPos.x) / 2, Mathf.Max (originPos.y, targetPos.y) + 0.3f, 0);
