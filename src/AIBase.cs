@@ -434,7 +434,7 @@ public class AIBase : MonoBehaviour
             else
             {
                 Vector2 roomPos = MapManager.FindPosByRange(transform.position, actor.actorData.cfgVo.PatrolRange, 1f, random);
-                telePos = MapManager.GetPos(roomPos);
+                telePos = roomPos;
             }
 
             pos = telePos;
