@@ -60,9 +60,9 @@ public class Altar : SceneBase
 		if (list.Count > 0)
 		{
 			uint num3 = list[Random.Range(0, list.Count)];
-			uint num4 = list2[Random.Range(0, list2.Count)];
+			uint num4 = (list2.Count > 0) ? list2[Random.Range(0, list2.Count)] : list[Random.Range(0, list.Count)];
 			altarItems[0].SetData(ItemCFG.items[(20000 + num3).ToString()], 1u);
-			altarItems[1].SetData(ItemCFG.items[(20000 + num4).ToString()], 2u);
+			altarItems[1].SetData(ItemCFG.items[(20000 + num4).ToString()], (list2.Count > 0) ? 2u : 1u);
 			return;
 		}
 		uint num5 = list2[Random.Range(0, list2.Count)];

@@ -153,6 +153,14 @@ public class MapObjectTests : DataFrames
     }
 
     [Fact]
+    public void AnAltarOffersTwoUpgradesToAHeroWhoOwnsAllSixElements()
+    {
+        GameData.myData.elements.AddRange(new uint[] { 1, 2, 3, 4, 5, 6 });
+        Altar altar = Place("Altar", new Vector2(104, 104)).GetComponent<Altar>();
+        Assert.All(altar.altarItems, item => Assert.True(item.itemVo != null && item.addIcon.activeSelf));
+    }
+
+    [Fact]
     public void TheBlackMarketSellsForCoinsAndRefusesWithout()
     {
         BlackMarket market = Place("BlackMarket", new Vector2(104, 104)).GetComponent<BlackMarket>();
