@@ -33,6 +33,11 @@ public class CactiItem : BurnItem
 		// One second of fire advances one stage, after which it can be lit again.
 		if (isFire && Time.time - fireTime > 1f)
 		{
+			if (fireEffect_ != null)
+			{
+				Object.Destroy(fireEffect_);
+				fireEffect_ = null;
+			}
 			BreakOver();
 			isFire = false;
 			canFire = true;
@@ -88,7 +93,7 @@ public class CactiItem : BurnItem
 			fireTime = Time.time;
 			canFire = false;
 		}
-		if (fireEffect != null)
+		if (fireEffect != null && fireEffect_ == null)
 		{
 			fireEffect_ = Object.Instantiate(fireEffect, base.transform);
 		}

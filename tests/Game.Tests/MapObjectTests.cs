@@ -85,6 +85,22 @@ public class MapObjectTests : DataFrames
     }
 
     [Fact]
+    public void ABurningCactusShowsOneFlameThatGoesOutWithTheStageItBurnsThrough()
+    {
+        Vector2 cell = new Vector2(101, 101);
+        CactiItem cactus = Place("CactiItem", cell).GetComponent<CactiItem>();
+        Host.Step();
+        int bare = cactus.transform.childCount;
+        SceneManager.EnvirProcess(MapManager.GetPos(cell), ((int)DisplayType.Fire).ToString());
+        SceneManager.EnvirProcess(MapManager.GetPos(cell), ((int)DisplayType.Fire).ToString());
+        Host.Step();
+        Assert.Equal(bare + 1, cactus.transform.childCount);
+        Run(1.2f);
+        Assert.True(cactus.littleDamage.activeSelf);
+        Assert.Equal(bare, cactus.transform.childCount);
+    }
+
+    [Fact]
     public void WaterMoistensMudThatSlowsWalkersAndPoisonsTheGrassThatFireThenBurns()
     {
         Vector2 mud = new Vector2(101, 101), grass = new Vector2(103, 101);
