@@ -39,7 +39,8 @@ public class DinasItem : BurnItem
         if (currStatus == DinasStatus.ChangeToDry)
         {
             animator.Play("ChangeToDry");
-            Invoke("ChangeStatus", 1f);
+            if (!IsInvoking("ChangeStatus"))
+                Invoke("ChangeStatus", 1f);
         }
         if (currStatus == DinasStatus.Moist)
         {

@@ -233,5 +233,10 @@ namespace UnityEngine
             Host.AddInvoke(this, methodName, time, repeatRate);
         }
 
+        public bool IsInvoking(string methodName)
+        {
+            return Host.IsInvoking(this, methodName);
+        }
+
     }
 }

@@ -189,6 +189,11 @@ namespace UnityEngine
             invocations.RemoveAll(i => i.target == (object)target);
         }
 
+        internal static bool IsInvoking(MonoBehaviour target, string method)
+        {
+            return invocations.Any(i => i.target == (object)target && i.method == method);
+        }
+
         private static void RunInvocations()
         {
             foreach (Invocation i in invocations.ToArray())

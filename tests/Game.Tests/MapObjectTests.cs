@@ -101,6 +101,24 @@ public class MapObjectTests : DataFrames
     }
 
     [Fact]
+    public void GroundFireDriesASecondAfterFireAndWaterThenWetsItForGood()
+    {
+        Vector2 cell = new Vector2(101, 101);
+        Place("DinasItem", cell);
+        Host.Step();
+        SceneManager.EnvirProcess(MapManager.GetPos(cell), ((int)DisplayType.Water).ToString());
+        Host.Step();
+        Assert.False(BurnItem.burningPos.ContainsKey(cell));
+
+        SceneManager.EnvirProcess(MapManager.GetPos(cell), ((int)DisplayType.Fire).ToString());
+        Run(1.2f);
+        Assert.True(BurnItem.burningPos.ContainsKey(cell));
+        SceneManager.EnvirProcess(MapManager.GetPos(cell), ((int)DisplayType.Water).ToString());
+        Run(1.2f);
+        Assert.False(BurnItem.burningPos.ContainsKey(cell));
+    }
+
+    [Fact]
     public void WaterMoistensMudThatSlowsWalkersAndPoisonsTheGrassThatFireThenBurns()
     {
         Vector2 mud = new Vector2(101, 101), grass = new Vector2(103, 101);
