@@ -220,7 +220,11 @@ public class FloatIceTrap : TrapBase
             // 如果在冰内的话
             if (Vector2.Distance(actor.transform.position, transform.position) < 0.1f)
             {
-                isReady = false;
+                if (isReady)
+                {
+                    isReady = false;
+                    canStandTime = Time.time + intervalTime;
+                }
             }
             else
             {

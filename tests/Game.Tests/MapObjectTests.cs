@@ -63,6 +63,20 @@ public class MapObjectTests : DataFrames
     }
 
     [Fact]
+    public void FloatingIceCracksASecondAfterTheWalkerOnItStandsOnItWholeAgain()
+    {
+        Vector2 cell = new Vector2(101, 101);
+        FloatIceTrap ice = Place("FloatIceTrap", cell).GetComponent<FloatIceTrap>();
+        Unit<Monster>(1001, cell);
+        Run(2.5f);
+        Assert.Equal(FloatIceTrapStatus.WillBreak, ice.currStatus);
+        Run(4f);
+        Assert.Equal(FloatIceTrapStatus.CanStand, ice.currStatus);
+        Run(1f);
+        Assert.Equal(FloatIceTrapStatus.LittleBreak, ice.currStatus);
+    }
+
+    [Fact]
     public void FireSpreadsToTheBurnableNextDoorAndWaterPutsItOut()
     {
         Vector2 cell = new Vector2(101, 101);
