@@ -41,7 +41,7 @@ public class Grid : MonoBehaviour
 		{
             if (vertical)
             {
-                objList[i].localPosition = center ? new Vector3((i % lineCount) * height, (-1 * (yNum - 1) / 2f + i / lineCount) * width, 0) : new Vector3(   (i % lineCount) * height, -1 * (i / lineCount) * width, 0);
+                objList[i].localPosition = center ? new Vector3((i % lineCount) * height, ((yNum - 1) / 2f - i / lineCount) * width, 0) : new Vector3(   (i % lineCount) * height, -1 * (i / lineCount) * width, 0);
             }
             else
             {
