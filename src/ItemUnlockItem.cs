@@ -46,6 +46,7 @@ public class ItemUnlockItem : MonoBehaviour
             return;
         }
         canUnlock = false;
+        canGetEffects.gameObject.SetActive(false);
         startTime = unlockItem.StartTime;
         mainObj.SetActive(true);
         selectTxt.text = string.Empty;
@@ -120,6 +121,7 @@ public class ItemUnlockItem : MonoBehaviour
 
     public void Clear()
     {
+        itemVo = null;
         canUnlock = false;
         canGetEffects.gameObject.SetActive(false);
         mainObj.SetActive(false);

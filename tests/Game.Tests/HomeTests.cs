@@ -118,6 +118,8 @@ public class HomeTests : Online
         Until(() => view.itemUnlockList[0].canGetEffects.activeSelf);
         view.itemUnlockList[0].Unlock();
         Until(() => NetProxy.gameInfo.UnlockItems.Count == 1);
+        Frames(2);
+        Assert.False(view.itemUnlockList[0].canGetEffects.activeSelf);
         view.itemUnlockList[1].Unlock();
         UIManager.Instance.viewDic["ItemUnlockView"].GetComponent<ItemUnlockView>().Sure();
         Until(() => NetProxy.gameInfo.UnlockItems.Count == 2);
