@@ -100,6 +100,13 @@ using UnityEngine.UI;
             apkWWW = new WWW(VersionManager.LatestUrl + "?" + VersionManager.Latest_Version);
             isDownLoading = true;
             yield return apkWWW;
+            if (!string.IsNullOrEmpty(apkWWW.error) || apkWWW.bytes == null || apkWWW.bytes.Length == 0)
+            {
+                isDownLoading = false;
+                loginTxt.text = string.Empty;
+                forceUpdateView.SetActive(true);
+                yield break;
+            }
             FileInfo file = new FileInfo(Application.persistentDataPath + "/game.apk");
             Stream stream = file.Create();
             stream.Write(apkWWW.bytes, 0, apkWWW.bytes.Length);
