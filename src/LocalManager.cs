@@ -72,12 +72,12 @@ public class LocalManager : Singleton<LocalManager>
     {
         get
         {
-            // Keyed by day of month only, so the same day in another month reuses the old value.
-            return PlayerPrefs.GetInt("Newspaper" + DateTime.Now.Day);
+            // Keyed by the full date, so each day starts with a fresh value.
+            return PlayerPrefs.GetInt("Newspaper" + DateTime.Now.ToString("yyyyMMdd"));
         }
         set
         {
-            PlayerPrefs.SetInt("Newspaper" + DateTime.Now.Day, value);
+            PlayerPrefs.SetInt("Newspaper" + DateTime.Now.ToString("yyyyMMdd"), value);
         }
     }
 
