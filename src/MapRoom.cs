@@ -361,8 +361,8 @@ public class MapRoom
         if (directs.Count == 0)
         {
             direct = 0;
-            // Zero doubles as the "no door possible" result. A real door at column or row 0 cannot
-            // be told apart from failure here or in GetPos.
+            // Zero doubles as the "no door possible" result. Here direct is 0 too, which tells it
+            // from a real door at column or row 0; GetPos cannot tell them apart.
             return 0;
         }
         if (initDirect == 0)
@@ -379,13 +379,13 @@ public class MapRoom
         // A direction with no free two-cell slot is dropped from directs permanently, and the
         // search retries. The list shrinks on every retry, so the recursion ends at the Count == 0
         // check.
-        var pos = GetPos(direct);
-        if (pos == 0)
+        var list = GetAvaliable(direct);
+        if (list.Count == 0)
         {
             directs.Remove(direct);
             return RandPos(initDirect, out direct);
         }
-        return pos;
+        return list[MathUtil.Range(0, list.Count, MathRandomEnum.Map)];
     }
 
     public int GetPos(int direct)
