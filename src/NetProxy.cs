@@ -514,7 +514,7 @@ public class NetProxy
                     roomInfo = null;
                     Singleton<WindowManager>.Instance.CloseWindow("MultRoomWaitingView");
                 }
-                else
+                else if (roomInfo != null)
                 {
                     for (int i = 0; i < roomInfo.UserInfos.Count; i++)
                     {
