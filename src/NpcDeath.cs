@@ -48,7 +48,7 @@ public class NpcDeath : MonoBehaviour {
                 }
             });
             // Added only when kills reach a higher Level than the die count.
-            if(actorVo1.Level > actorVo2.Level)
+            if(actorVo1 != null && (actorVo2 == null || actorVo1.Level > actorVo2.Level))
             {
                 actorIds.Add(cfgId);
             }
