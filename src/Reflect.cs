@@ -87,7 +87,7 @@ public class Reflect : MagicEffectBase
             Actor target = collision.gameObject.GetComponent<Actor>();
             if (target != null && target != caster && !target.isDead && !target.isImmune)
             {
-                target.ReduceHp(caster, skillVo, (transform.position - target.currPos).normalized, addPower);
+                target.ReduceHp(caster, skillVo, (target.currPos - transform.position).normalized, addPower);
             }
         }
     }
