@@ -22,7 +22,8 @@ public class Skill_Cast_Line_Bouncy : Skill_Cast_Line
         if (playerList.Count > 0)
         {
             // At most SkillValue1 shots, never more than the number of candidates.
-            for (int i = 0; i < (int)skillVo.SkillValue1 && i < playerList.Count; i++)
+            int shotCount = Mathf.Min((int)skillVo.SkillValue1, playerList.Count);
+            for (int i = 0; i < shotCount; i++)
             {
                 Actor unitActor = playerList[MathUtil.Range(0, playerList.Count, MathRandomEnum.Magic)];
                 Vector2 dir = (Vector2)unitActor.transform.position - (Vector2)caster.transform.position;

@@ -209,6 +209,24 @@ public class CombatTests : Frames
         Assert.Equal(friend.actorData.maxHp, friend.actorData.currHp);
     }
 
+    /// <summary>The bouncing shot (3234, three shots) sends one ball at each of three foes in its reach.</summary>
+    [Fact]
+    public void TheBouncingShotSendsABallAtEachOfThreeFoesInReach()
+    {
+        hero.actorData.elements.Add(4);
+        Monster[] foes = { Spawn(1002, CampType.Enemy, 0.35f), Spawn(1002, CampType.Enemy, 0.4f), Spawn(1002, CampType.Enemy, 0.45f) };
+        foreach (Monster foe in foes) Object.Destroy(foe.GetComponent<AIBase>());
+        PlayerInput input = hero.GetComponent<PlayerInput>();
+        foreach (uint element in new uint[] { 2, 3, 4 }) input.SelectElement(element);
+
+        input.AttackJoystick(new Vector2(50, 0));
+        Host.Step();
+        input.AttackJoystick(Vector2.zero);
+        Host.Step();
+
+        Assert.Equal(foes.Select(f => f.uid).OrderBy(u => u), Object.FindObjectsOfType<Cast_Follow_Bouncy>().Select(b => b.followTarget.uid).OrderBy(u => u));
+    }
+
     /// <summary>The tutorial's rocks give way to a Phoenix-tagged magic only.</summary>
     [Theory]
     [InlineData(new uint[] { 1, 3 }, true)]
