@@ -122,7 +122,7 @@ public class Skill_Electric : MagicBase
 			if (hit.collider == null)
 			{
 				sceneItem = null;
-				targetPos = attackDirect.normalized * effectLenght;
+				targetPos = dir + attackDirect.normalized * effectLenght;
 			}
 			else
 			{
@@ -157,7 +157,7 @@ public class Skill_Electric : MagicBase
 		else
 		{
 			sceneItem = null;
-			targetPos = findTargets [index].transform.position;
+			targetPos = findTargets [findTargets.Count - 1].transform.position;
 
 			for (; index < findTargets.Count - 1; index++)
 			{
