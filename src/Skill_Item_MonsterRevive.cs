@@ -34,7 +34,7 @@ public class Skill_Item_MonsterRevive : MagicBase
         caster.animationManager.Play(AnimationName.Skill_Attack1);
 
         caster.executeAttack = new Actor.ExecuteAttack(ExecuteAttack);
-        GameObject.Destroy(this.gameObject, skillVo.Duration);
+        Invoke("DestroyMonster", skillVo.Duration);
     }
 
     private void ExecuteAttack()
@@ -79,6 +79,7 @@ public class Skill_Item_MonsterRevive : MagicBase
         }
 
         // Revived units switch to the friend camp and are killed again after Duration seconds.
+        CancelInvoke("DestroyMonster");
         Invoke("DestroyMonster", skillVo.Duration);
     }
 

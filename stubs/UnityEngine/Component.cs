@@ -233,6 +233,11 @@ namespace UnityEngine
             Host.AddInvoke(this, methodName, time, repeatRate);
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Host.CancelInvokes(this, methodName);
+        }
+
         public bool IsInvoking(string methodName)
         {
             return Host.IsInvoking(this, methodName);

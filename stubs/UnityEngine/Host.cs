@@ -184,9 +184,9 @@ namespace UnityEngine
             invocations.Add(new Invocation { target = target, method = method, due = Time.time + delay, repeat = repeat });
         }
 
-        internal static void CancelInvokes(MonoBehaviour target)
+        internal static void CancelInvokes(MonoBehaviour target, string method = null)
         {
-            invocations.RemoveAll(i => i.target == (object)target);
+            invocations.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
         }
 
         internal static bool IsInvoking(MonoBehaviour target, string method)
