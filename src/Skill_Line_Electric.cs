@@ -140,6 +140,10 @@ public class Skill_Line_Electric : Skill_Line
         List<Actor> actorList = CommonUtil.DamageList(caster, skillVo, srcPos, skillVo.SkillValue1 * MapManager.textSize);
         for (int i = actorList.Count - 1; i > -1; i--)
         {
+            if (findTargets.Contains(actorList[i]))
+            {
+                continue;
+            }
             Vector2 biasPos = (Vector2)actorList[i].currPos - srcPos;
             float dis = biasPos.magnitude;
 
