@@ -58,7 +58,7 @@ public class Skill_Roll : Skill_Capacity
             }
 
             // Moves a fixed step per frame at the speed stored for the current leg.
-            caster.transform.position +=((Vector3)currRock.point - caster.transform.position).normalized*currRock.speed;
+            caster.transform.position = Vector3.MoveTowards(caster.transform.position, (Vector3)currRock.point, currRock.speed);
 
             transform.position = caster.transform.position;
         }
@@ -143,7 +143,9 @@ public class Skill_Roll : Skill_Capacity
 
             // The point stops 0.05 short of the wall. The normal field stores the next leg's
             // direction, (dir + 2 * wall normal) normalized.
-            pathList.Add(new Rock(speed, hit2D.point - dir.normalized*0.05f, dir, (dir.normalized + hit2D.normal * 2).normalized));
+            Vector2 hitPoint = hit2D.collider != null ? hit2D.point : startPos + dir.normalized * 10;
+            Vector2 hitNormal = hit2D.collider != null ? hit2D.normal : Vector2.zero;
+            pathList.Add(new Rock(speed, hitPoint - dir.normalized*0.05f, dir, (dir.normalized + hitNormal * 2).normalized));
 
 
         }
