@@ -268,7 +268,7 @@ public class World2Boss : Monster
 
                     foreach (var waterFronzen in MapWaterFrezon.frezonPos)
                     {
-                        Vector2 pos = waterFronzen.Key;
+                        Vector2 pos = waterFronzen.Key - new Vector2(Singleton<MapManager>.Instance.currRoom.offsetX, Singleton<MapManager>.Instance.currRoom.offsetY);
 
                         int sizeY__ = windDirect * (int)pos.x + sizeY_;
 
