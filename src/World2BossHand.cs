@@ -45,7 +45,7 @@ public class World2BossHand : MonoBehaviour
             world2Boss.isImmune = false;
             collision.gameObject.SetActive(false);
             SetHanStatus(World2BossHandStatus.Back);
-            Destroy(Instantiate(shellBreakEffect, collision.transform), 2);
+            Destroy(Instantiate(shellBreakEffect, collision.transform.position, collision.transform.rotation), 2);
         }
         else if (collision.tag == "World2BossIce")
         {
