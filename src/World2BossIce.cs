@@ -18,6 +18,7 @@ public class World2BossIce : SceneItem
     public GameObject iceShadow;
     public Collider2D collider2;
     private int canDamage;
+    private bool physicsStepped;
     private Vector2 gridPos;
     private GameObject meltEffect_;
     private Actor target;
@@ -40,8 +41,8 @@ public class World2BossIce : SceneItem
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // canDamage is set to 2 when the block lands and counted down in LateUpdate, so only
-        // contacts within about two frames of impact deal damage.
+        // canDamage is set to 2 when the block lands and counted down in LateUpdate once per
+        // physics step, so only contacts within about two physics steps of impact deal damage.
         if (canDamage == 0)
         {
             return;
@@ -56,12 +57,18 @@ public class World2BossIce : SceneItem
         }
     }
 
+    private void FixedUpdate()
+    {
+        physicsStepped = true;
+    }
+
     private void LateUpdate()
     {
-        if (canDamage > 0)
+        if (canDamage > 0 && physicsStepped)
         {
             canDamage--;
         }
+        physicsStepped = false;
     }
 
     /// <summary>
