@@ -101,6 +101,12 @@ public class World4_Boss_Appoint_SpitBubble_Magic : Skill_Appoint_Base
             return;
         }
         if (target != null) endDirect = target.currPos - caster.attackPos.position;
+        if (caster.targetObject == null)
+        {
+            // No target to drop near: the tick still counts so the skill ends on schedule.
+            downNum++;
+            return;
+        }
         // The landing point is searched within DamageRange tiles around the caster's target, using
         // this skill's own random source.
         Vector2 pos = MapManager.FindPosByRange(caster.targetObject.transform.position, skillVo.DamageRange * MapManager.textSize, 0, random);
