@@ -45,9 +45,8 @@ public class HotsurfaceTrap : BurnItem
         if (currStatus == HotsurfaceStatus.Cooling)
         {
             animator.Play("Cooling");
-            // Called every frame while Cooling, so several ChangeToCooled calls may be queued;
-            // they all set the same state.
-            Invoke("ChangeToCooled", 0.4f);
+            if (!IsInvoking("ChangeToCooled"))
+                Invoke("ChangeToCooled", 0.4f);
         }
         if (currStatus == HotsurfaceStatus.Cooled)
         {
