@@ -77,36 +77,36 @@ public class RoomMask : MonoBehaviour
 			showCompelete = true;
 		}
 
-		int num = radius * radius;
-		int num2 = (radius + 10) * (radius + 10);
-		int num3 = (radius + 20) * (radius + 20);
+		int clearRadiusSqr = radius * radius;
+		int innerRingSqr = (radius + 10) * (radius + 10);
+		int outerRingSqr = (radius + 20) * (radius + 20);
 		for (int i = 0; i < width; i++)
 		{
 			for (int j = 0; j < height; j++)
 			{
-				int num4 = i + j * width;
-				int num5 = i - (int)showPos.x;
-				int num6 = j - (int)showPos.y;
-				int num7 = num5 * num5 + num6 * num6;
-				if (num7 < num)
+				int index = i + j * width;
+				int dx = i - (int)showPos.x;
+				int dy = j - (int)showPos.y;
+				int distanceSqr = dx * dx + dy * dy;
+				if (distanceSqr < clearRadiusSqr)
 				{
-					colors1[num4].a = 0;
+					colors1[index].a = 0;
 				}
-				else if (num7 < num2)
+				else if (distanceSqr < innerRingSqr)
 				{
-					colors1[num4].a = 60;
+					colors1[index].a = 60;
 				}
-				else if (num7 < num3)
+				else if (distanceSqr < outerRingSqr)
 				{
-					colors1[num4].a = 120;
+					colors1[index].a = 120;
 				}
 				else if (copy)
 				{
-					colors1[num4].a = ((colors2[num4].a != byte.MaxValue) ? ((byte)180) : byte.MaxValue);
+					colors1[index].a = ((colors2[index].a != byte.MaxValue) ? ((byte)180) : byte.MaxValue);
 				}
 				else
 				{
-					colors1[num4].a = byte.MaxValue;
+					colors1[index].a = byte.MaxValue;
 				}
 			}
 		}
@@ -120,30 +120,30 @@ public class RoomMask : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Door directions 1 to 4 widen or shift the mask by tenths of a unit. For example, down plus
-	/// direction 4 adds 0.4 to the width and no x shift.
+	/// Door directions 1 to 4 (up, down, left, right) widen or shift the mask by tenths of a unit.
+	/// For example, left plus right adds 0.4 to the width and no x shift.
 	/// </summary>
 	public void SetSize(bool isBoss, System.Collections.Generic.List<int> nextDoorDirect, int offsetX, int offsetY, Vector2 size)
 	{
 		bool up = nextDoorDirect.Contains(1);
-		bool side = nextDoorDirect.Contains(2);
-		bool down = nextDoorDirect.Contains(3);
-		bool side2 = nextDoorDirect.Contains(4);
-		float num = (down && side2) ? 0.4f : ((!down && !side2) ? 0f : 0.2f);
-		float num2 = up && side ? 0.4f : ((!up && !side) ? 0f : (isBoss ? 0.4f : 0.2f));
-		float num3 = down && side2 ? 0f : (down ? -0.1f : (side2 ? 0.1f : 0f));
-		float num4 = up && side ? 0f : (up ? (isBoss ? 0.2f : 0.1f) : ((!side) ? 0f : (isBoss ? -0.2f : -0.1f)));
-		float x = (size.x + num) / meshRender.bounds.size.x;
-		float y = (size.y + num2) / meshRender.bounds.size.y;
+		bool down = nextDoorDirect.Contains(2);
+		bool left = nextDoorDirect.Contains(3);
+		bool right = nextDoorDirect.Contains(4);
+		float extraWidth = (left && right) ? 0.4f : ((!left && !right) ? 0f : 0.2f);
+		float extraHeight = up && down ? 0.4f : ((!up && !down) ? 0f : (isBoss ? 0.4f : 0.2f));
+		float shiftX = left && right ? 0f : (left ? -0.1f : (right ? 0.1f : 0f));
+		float shiftY = up && down ? 0f : (up ? (isBoss ? 0.2f : 0.1f) : ((!down) ? 0f : (isBoss ? -0.2f : -0.1f)));
+		float x = (size.x + extraWidth) / meshRender.bounds.size.x;
+		float y = (size.y + extraHeight) / meshRender.bounds.size.y;
 		base.transform.localScale = new Vector3(x, y, 1f);
-		base.transform.position = new Vector3((float)offsetX * MapManager.textSize + num3 + size.x / 2f, (float)(offsetY + 1) * MapManager.textSize + num4 + size.y / 2f);
+		base.transform.position = new Vector3(offsetX * MapManager.textSize + shiftX + size.x / 2f, (offsetY + 1) * MapManager.textSize + shiftY + size.y / 2f);
 		// Texture resolution is 50 pixels per unit of the unscaled bounds, truncated to whole
 		// units.
 		texture2D = new Texture2D((int)meshRender.bounds.size.x * 50, (int)meshRender.bounds.size.y * 50);
 		colors1 = new Color32[texture2D.width * texture2D.height];
 		colors2 = new Color32[texture2D.width * texture2D.height];
-		worldSizeX = meshRender.bounds.size.x / (float)texture2D.width;
-		worldSizeY = meshRender.bounds.size.y / (float)texture2D.height;
+		worldSizeX = meshRender.bounds.size.x / texture2D.width;
+		worldSizeY = meshRender.bounds.size.y / texture2D.height;
 		width = texture2D.width;
 		height = texture2D.height;
 	}
@@ -168,12 +168,12 @@ public class RoomMask : MonoBehaviour
 		pos = p;
 		isOpen = open;
 		showCompelete = false;
-		float num = pos.x - meshRender.bounds.center.x + meshRender.bounds.extents.x;
-		float num2 = pos.y - meshRender.bounds.center.y + meshRender.bounds.extents.y;
-		int num3 = (int)(num / worldSizeX);
-		int num4 = (int)(num2 / worldSizeY);
+		float localX = pos.x - meshRender.bounds.center.x + meshRender.bounds.extents.x;
+		float localY = pos.y - meshRender.bounds.center.y + meshRender.bounds.extents.y;
+		int pixelX = (int)(localX / worldSizeX);
+		int pixelY = (int)(localY / worldSizeY);
 		// The centre is clamped into the texture so the circle always starts inside it.
-		showPos = new Vector2((num3 >= 0) ? ((num3 >= width) ? (width - 1) : num3) : 0, (num4 >= 0) ? ((num4 >= height) ? (height - 1) : num4) : 0);
+		showPos = new Vector2((pixelX >= 0) ? ((pixelX >= width) ? (width - 1) : pixelX) : 0, (pixelY >= 0) ? ((pixelY >= height) ? (height - 1) : pixelY) : 0);
 		// The largest distance to a corner, so at full radius the whole room is revealed.
 		maxRadius = (int)Mathf.Max(Vector2.Distance(showPos, new Vector2(0f, 0f)), Vector2.Distance(showPos, new Vector2(width, 0f)), Vector2.Distance(showPos, new Vector2(0f, height)), Vector2.Distance(showPos, new Vector2(width, height)));
 	}
