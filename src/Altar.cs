@@ -17,8 +17,8 @@ public class Altar : SceneBase
 		{
 			for (int j = -2; j < 3; j++)
 			{
-				MapManager.SetPathData(new Vector2((float)i + grid.x, (float)j + grid.y), false);
-				MapManager.SetPathHoleData(new Vector2((float)i + grid.x, (float)j + grid.y), false);
+				MapManager.SetPathData(new Vector2(i + grid.x, j + grid.y), false);
+				MapManager.SetPathHoleData(new Vector2(i + grid.x, j + grid.y), false);
 			}
 		}
 	}
@@ -30,46 +30,46 @@ public class Altar : SceneBase
 
 	public void InitData()
 	{
-		List<uint> list = new List<uint>(GameData.myData.elements);
-		List<uint> list2 = new List<uint> { 1u, 2u, 3u, 4u, 5u, 6u };
-		// list2 ends up holding the elements 1 to 6 the player does not own yet.
-		for (int num = list.Count - 1; num > -1; num--)
+		List<uint> upgradable = new List<uint>(GameData.myData.elements);
+		List<uint> unowned = new List<uint> { 1u, 2u, 3u, 4u, 5u, 6u };
+		// unowned ends up holding the elements 1 to 6 the player does not own yet.
+		for (int i = upgradable.Count - 1; i > -1; i--)
 		{
-			list2.Remove(list[num]);
+			unowned.Remove(upgradable[i]);
 		}
-		for (int num = list.Count - 1; num > -1; num--)
+		for (int i = upgradable.Count - 1; i > -1; i--)
 		{
-			bool flag = true;
-			for (uint num2 = 1u; num2 < 4; num2++)
+			bool maxed = true;
+			for (uint slot = 1u; slot < 4; slot++)
 			{
-				uint elementLevel = DataManager.GetElementLevel(list[num], num2);
+				uint level = DataManager.GetElementLevel(upgradable[i], slot);
 				// An element stays only if some slot 1 to 3 is at level 0 or has a next level in
 				// config; fully maxed elements are dropped.
-				if (elementLevel == 0 || ElementLevelCFG.items.ContainsKey(list[num] + "_" + num2 + "_" + (elementLevel + 1)))
+				if (level == 0 || ElementLevelCFG.items.ContainsKey(upgradable[i] + "_" + slot + "_" + (level + 1)))
 				{
-					flag = false;
+					maxed = false;
 				}
 			}
-			if (flag)
+			if (maxed)
 			{
-				list.RemoveAt(num);
+				upgradable.RemoveAt(i);
 			}
 		}
 		// Slot 0 upgrades an owned element (cost type 1), slot 1 offers a new one (cost type 2);
 		// item ids are 20000 plus the element id.
-		if (list.Count > 0)
+		if (upgradable.Count > 0)
 		{
-			uint num3 = list[Random.Range(0, list.Count)];
-			uint num4 = (list2.Count > 0) ? list2[Random.Range(0, list2.Count)] : list[Random.Range(0, list.Count)];
-			altarItems[0].SetData(ItemCFG.items[(20000 + num3).ToString()], 1u);
-			altarItems[1].SetData(ItemCFG.items[(20000 + num4).ToString()], (list2.Count > 0) ? 2u : 1u);
+			uint upgrade = upgradable[Random.Range(0, upgradable.Count)];
+			uint offer = (unowned.Count > 0) ? unowned[Random.Range(0, unowned.Count)] : upgradable[Random.Range(0, upgradable.Count)];
+			altarItems[0].SetData(ItemCFG.items[(20000 + upgrade).ToString()], 1u);
+			altarItems[1].SetData(ItemCFG.items[(20000 + offer).ToString()], (unowned.Count > 0) ? 2u : 1u);
 			return;
 		}
-		uint num5 = list2[Random.Range(0, list2.Count)];
+		uint first = unowned[Random.Range(0, unowned.Count)];
 		// Removing the first pick keeps the two new-element offers distinct.
-		list2.Remove(num5);
-		uint num6 = list2[Random.Range(0, list2.Count)];
-		altarItems[0].SetData(ItemCFG.items[(20000 + num5).ToString()], 2u);
-		altarItems[1].SetData(ItemCFG.items[(20000 + num6).ToString()], 2u);
+		unowned.Remove(first);
+		uint second = unowned[Random.Range(0, unowned.Count)];
+		altarItems[0].SetData(ItemCFG.items[(20000 + first).ToString()], 2u);
+		altarItems[1].SetData(ItemCFG.items[(20000 + second).ToString()], 2u);
 	}
 }

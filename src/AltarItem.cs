@@ -63,18 +63,18 @@ public class AltarItem : SceneBase
 		addIcon.SetActive(costType_ == 1);
 		if (costType_ == 1)
 		{
-			uint num = 0u;
-			for (int num2 = NetProxy.shortInfo.ElementLevels.Count - 1; num2 > -1; num2--)
+			uint levelSum = 0u;
+			for (int i = NetProxy.shortInfo.ElementLevels.Count - 1; i > -1; i--)
 			{
-				num += NetProxy.shortInfo.ElementLevels[num2].Level;
+				levelSum += NetProxy.shortInfo.ElementLevels[i].Level;
 			}
 			// Price is ±10% of base; e.g. Price 100, level sum 4, parameter 26 of 10: base 140,
 			// range 126..154 inclusive (upper bound +1 because the int Range excludes it).
-			costMoney = (uint)Random.Range((int)((float)(itemVo_.Price + num * uint.Parse(ParameterCFG.items["26"].Value)) * 0.9f), (int)((float)(itemVo_.Price + num * uint.Parse(ParameterCFG.items["26"].Value)) * 1.1f) + 1);
+			costMoney = (uint)Random.Range((int)((itemVo_.Price + levelSum * uint.Parse(ParameterCFG.items["26"].Value)) * 0.9f), (int)((itemVo_.Price + levelSum * uint.Parse(ParameterCFG.items["26"].Value)) * 1.1f) + 1);
 		}
 		else
 		{
-			costMoney = (uint)Random.Range((int)((float)itemVo_.Price * 0.9f), (int)((float)itemVo_.Price * 1.1f) + 1);
+			costMoney = (uint)Random.Range((int)(itemVo_.Price * 0.9f), (int)(itemVo_.Price * 1.1f) + 1);
 		}
 		uint elementLevel = DataManager.GetElementLevel(itemVo.SubType, 1u);
 		uint elementLevel2 = DataManager.GetElementLevel(itemVo.SubType, 2u);
