@@ -87,44 +87,44 @@ public class World2BossIce : SceneItem
         Vector2 grid = MapManager.GetGrid(target.transform.position);
         // Candidate cells form a 9x9 square, offsets -4..4 on each axis, around the target's grid
         // cell.
-        int num = 5;
-        List<Vector2> list = new List<Vector2>();
-        int num2 = -num + 1;
-        if (num2 < num)
+        int reach = 5;
+        List<Vector2> cells = new List<Vector2>();
+        int dx = -reach + 1;
+        if (dx < reach)
         {
             while (true)
             {
-                int num3 = -num + 1;
-                if (num3 < num)
+                int dy = -reach + 1;
+                if (dy < reach)
                 {
                     while (true)
                     {
-                        Vector2 vector = new Vector2(num2 + grid.x, num3 + grid.y);
+                        Vector2 cell = new Vector2(dx + grid.x, dy + grid.y);
                         // Cells that already hold a block or are not on the path map are skipped,
                         // so two blocks never share a cell.
-                        if (!dropIce.ContainsKey(vector) && MapManager.mapPathData.ContainsKey(vector))
+                        if (!dropIce.ContainsKey(cell) && MapManager.mapPathData.ContainsKey(cell))
                         {
-                            list.Add(vector);
+                            cells.Add(cell);
                         }
-                        num3++;
-                        if (num3 >= num)
+                        dy++;
+                        if (dy >= reach)
                         {
                             break;
                         }
                     }
                 }
-                num2++;
-                if (num2 >= num)
+                dx++;
+                if (dx >= reach)
                 {
                     break;
                 }
             }
         }
-        if (list.Count > 0)
+        if (cells.Count > 0)
         {
-            // The upper bound is passed as list.Count, so the pick is taken to exclude it and
+            // The upper bound is passed as cells.Count, so the pick is taken to exclude it and
             // index within the list.
-            gridPos = list[MathUtil.Range(0, list.Count, MathRandomEnum.Boss)];
+            gridPos = cells[MathUtil.Range(0, cells.Count, MathRandomEnum.Boss)];
             base.transform.position = MapManager.GetPos(gridPos);
             ices.Add(this);
             dropIce.Add(gridPos, this);
@@ -173,8 +173,8 @@ public class World2BossIce : SceneItem
         // In co-op any listed player may be targeted; otherwise only the local player is.
         if (NetProxy.isMultPlayer)
         {
-            List<ActorData> list = NetProxy.actorDatas.Values.ToList();
-            target = list[MathUtil.Range(0, list.Count, MathRandomEnum.Actor)].actor;
+            List<ActorData> players = NetProxy.actorDatas.Values.ToList();
+            target = players[MathUtil.Range(0, players.Count, MathRandomEnum.Actor)].actor;
             return;
         }
         target = GameData.myself;
