@@ -101,10 +101,10 @@ public class CactiItem : BurnItem
 
 	private void OnCollisionEnter2D(Collision2D collision)
 	{
-		Actor component = collision.transform.GetComponent<Actor>();
-		if (component != null && actorCanBeEffect)
+		Actor actor = collision.transform.GetComponent<Actor>();
+		if (actor != null && actorCanBeEffect)
 		{
-			component.ReduceHp(damageValue, 0u, 0f, string.Empty, string.Empty);
+			actor.ReduceHp(damageValue, 0u, 0f, string.Empty, string.Empty);
 			actorCanBeEffect = false;
 			Invoke("ChangeToCannotEffect", float.Parse(ParameterCFG.items["55"].Value));
 		}

@@ -178,7 +178,7 @@ public class NextDoor : SceneBase
 			return;
 		}
 
-		bool flag = true;
+		bool allEntered = true;
 		foreach (KeyValuePair<int, MapRoom> item in MapRoom.roomDic)
 		{
 			if (item.Value.type == RoomType.Hide || item.Value.type == RoomType.Door)
@@ -188,12 +188,12 @@ public class NextDoor : SceneBase
 
 			if (!item.Value.isEnter)
 			{
-				flag = false;
+				allEntered = false;
 				break;
 			}
 		}
 
-		if (flag)
+		if (allEntered)
 		{
 			UpdateStatus(true);
 		}
@@ -228,7 +228,7 @@ public class NextDoor : SceneBase
 			return;
 		}
 
-		bool flag = true;
+		bool allCleared = true;
 		foreach (KeyValuePair<int, MapRoom> item in MapRoom.roomDic)
 		{
 			if (item.Value.type == RoomType.Hide || item.Value.type == RoomType.Door)
@@ -238,12 +238,12 @@ public class NextDoor : SceneBase
 
 			if (!item.Value.isEnter || item.Value.enemys.Count > 0)
 			{
-				flag = false;
+				allCleared = false;
 				break;
 			}
 		}
 
-		if (flag)
+		if (allCleared)
 		{
 			UpdateStatus(true);
 		}
@@ -269,11 +269,11 @@ public class NextDoor : SceneBase
 	/// </summary>
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
-		Player component = collision.GetComponent<Player>();
-		if (!(component == null) && !isEnter)
+		Player player = collision.GetComponent<Player>();
+		if (!(player == null) && !isEnter)
 		{
 			isEnter = true;
-			if (component.uid == NetProxy.userId)
+			if (player.uid == NetProxy.userId)
 			{
 				Singleton<MapManager>.Instance.Enter((uint)levelType);
 			}

@@ -184,16 +184,16 @@ public class Skill_Blow : MagicBase
             {
                 Vector3 start = caster.currPos;
                 Vector3 end = actors[k].currPos;
-                Vector3 vector3 = end - start;
-                float temptAngle = Mathf.Acos(Vector3.Dot(attackDirect.normalized, vector3.normalized)) * Mathf.Rad2Deg;
-                if (temptAngle < skillVo.Angle / 2f || attackDirect.normalized == (Vector2)vector3.normalized)
+                Vector3 offset = end - start;
+                float temptAngle = Mathf.Acos(Vector3.Dot(attackDirect.normalized, offset.normalized)) * Mathf.Rad2Deg;
+                if (temptAngle < skillVo.Angle / 2f || attackDirect.normalized == (Vector2)offset.normalized)
                 {
-                    hit = Physics2D.Raycast(caster.currPos, end - start, vector3.magnitude, LayerUtil.WallMasks());
+                    hit = Physics2D.Raycast(caster.currPos, end - start, offset.magnitude, LayerUtil.WallMasks());
                     if (hit.collider == null)
                     {
                         if (magicRes.ContainsKey("HitEffect"))
                             Destroy(Instantiate(magicRes["HitEffect"], actors[k].transform), 1.5f);
-                        actors[k].ReduceHp(caster, skillVo, vector3);
+                        actors[k].ReduceHp(caster, skillVo, offset);
                     }
                 }
             }

@@ -12,16 +12,15 @@ public class Skill_Death_Pond : MagicBase
 	{
 		base.StartMagic();
 
-		Vector2 vector = MapManager.GetGrid(caster.transform.position);
+		Vector2 grid = MapManager.GetGrid(caster.transform.position);
 		for (int indexX = -1; indexX < 0; indexX++) 
 		{
 			for (int indexY = -1; indexY < 0; indexY++) 
 			{
-				Vector2 vec = new Vector2 (vector.x, vector.y);
                 // The grid key is x*1000 + y, so tile (12,7) is 12007. This needs y below 1000.
-                if (Singleton<MapManager>.Instance.mapGird.ContainsKey((int)(vec.x * 1000) + (int)(vec.y)))
+                if (Singleton<MapManager>.Instance.mapGird.ContainsKey((int)(grid.x * 1000) + (int)(grid.y)))
                 {
-					GameObject fire = Instantiate (magicRes["MainEffect"], MapManager.GetPos(vec), Quaternion.identity);
+					GameObject fire = Instantiate (magicRes["MainEffect"], MapManager.GetPos(grid), Quaternion.identity);
 					Rigidbody2D rigidbody = fire.AddComponent<Rigidbody2D> ();
 					// A static body with a trigger lets the pond get trigger callbacks without
 					// being pushed.

@@ -6,14 +6,14 @@ using UnityEngine;
 public class SpiderTrap : HuntingTrap
 {
     /// <summary>
-    /// flag blocks re-entry from other triggers that fire in the same physics step before
+    /// triggered blocks re-entry from other triggers that fire in the same physics step before
     /// destruction.
     /// </summary>
-    bool flag;
+    bool triggered;
 
     public override void OnTriggerEnter2D(Collider2D collision)
     {
-        if (!flag)
+        if (!triggered)
         {
             if (collision.gameObject.layer.IsNotAvailable() && Vector2.Distance(collision.transform.position, transform.position) < 0.1f)
             {
@@ -27,7 +27,7 @@ public class SpiderTrap : HuntingTrap
                 {
                     if (CommonUtil.CanDamage(caster, target, skillVo) && !target.isFly)
                     {
-                        flag = true;
+                        triggered = true;
 
                         if (magicRes.ContainsKey("SubEffect"))
                         {
