@@ -30,7 +30,7 @@ public class BombItem : BurnItem
 				// countdown.
 				if (i != 0 || j != 0)
 				{
-					Vector2 key = new Vector2((float)i + gridPos.x, (float)j + gridPos.y);
+					Vector2 key = new Vector2(i + gridPos.x, j + gridPos.y);
 					if (burnItemPos.ContainsKey(key) && !burningPos.ContainsKey(key))
 					{
 						burnItemPos[key].BombFire();

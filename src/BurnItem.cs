@@ -79,7 +79,7 @@ public class BurnItem : SceneItem
 		{
 			for (int j = -1; j < 2; j++)
 			{
-				Vector2 key = new Vector2((float)i + gridPos.x, (float)j + gridPos.y);
+				Vector2 key = new Vector2(i + gridPos.x, j + gridPos.y);
 				if (burnItemPos.ContainsKey(key) && !burningPos.ContainsKey(key))
 				{
 					// Each neighbour builds a 100-tick countdown at one tick per frame while this
