@@ -266,9 +266,10 @@ public class World2Boss : Monster
                         sizeY_--;
                     }
 
+                    Vector2 roomOffset = new Vector2(Singleton<MapManager>.Instance.currRoom.offsetX, Singleton<MapManager>.Instance.currRoom.offsetY);
                     foreach (var waterFronzen in MapWaterFrezon.frezonPos)
                     {
-                        Vector2 pos = waterFronzen.Key - new Vector2(Singleton<MapManager>.Instance.currRoom.offsetX, Singleton<MapManager>.Instance.currRoom.offsetY);
+                        Vector2 pos = waterFronzen.Key - roomOffset;
 
                         int sizeY__ = windDirect * (int)pos.x + sizeY_;
 
