@@ -82,7 +82,10 @@ public class MimicAI : AIBase
 
     public void RemoveMinic(EventData data)
     {
-        StartCoroutine(Remove());
+        if ((uint)data.data == actor.uid)
+        {
+            StartCoroutine(Remove());
+        }
     }
 
     IEnumerator Remove()

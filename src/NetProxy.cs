@@ -1032,7 +1032,7 @@ public class NetProxy
                 }
                 break;
             case SynType.RemoveMinic:
-                var thkey = byteBuffer.ReadInt();
+                var thkey = byteBuffer.ReadUInt();
                 EventSystem.DispatchEvent(EventType.RemoveMinic, thkey);
                 break;
             case SynType.SetImmune:

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+﻿using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -128,11 +128,13 @@ public class MonsterTests : RoomFrames
         Host.Wait(2);
         Assert.True(mimic.isImmune);
         hero.transform.position = new Vector3(1.6f, 1.2f, 0);
+        Actor sleeper = Spawn(1020, 0.2f, 0.2f);
         Assert.True(Within(0.5f, () => !mimic.isImmune));
         Host.Wait(5.5f);
         Assert.Contains(mimic, room.enemys);
         Assert.True(Within(2, () => mimic == null));
         Assert.DoesNotContain(mimic, room.enemys);
+        Assert.True(sleeper != null && sleeper.isImmune);
     }
 
     [Fact]
