@@ -35,9 +35,12 @@ public class Skill_Cast_Capacity_Series_Slash : Skill_Capacity
         GameObject go=new GameObject();
         go.transform.position = castPos;
         go.AddComponent<Cast_Line_Normal>().SetData(caster, skillVo, attackDirect, magicRes);
-        // Destroys the skill after the first shot, so the Interval repeat never fires a second
-        // time.
-        Destroy(gameObject);
+        // An AI caster fires once, from Attack, and the skill ends there; a player's keeps firing
+        // each Interval until the release's Duration runs out.
+        if (caster.isAI)
+        {
+            Destroy(gameObject);
+        }
     }
     protected override void OnDestroy()
     {

@@ -67,8 +67,12 @@ public class Skill_Lock_Cast_Series_Slash : Skill_Capacity
             }
 
         }
-        // Removes the skill after one volley, so the Interval repeat does not fire again.
-        Destroy(gameObject);
+        // An AI caster fires one volley, from Attack, and the skill ends there; a player's keeps
+        // firing each Interval until the release's Duration runs out.
+        if (caster.isAI)
+        {
+            Destroy(gameObject);
+        }
     }
     protected override void OnDestroy()
     {

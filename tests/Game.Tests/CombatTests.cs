@@ -227,6 +227,27 @@ public class CombatTests : Frames
         Assert.Equal(foes.Select(f => f.uid).OrderBy(u => u), Object.FindObjectsOfType<Cast_Follow_Bouncy>().Select(b => b.followTarget.uid).OrderBy(u => u));
     }
 
+    /// <summary>The charged series slashes (3246; hero 2's locked 2246, three shields a volley) fire each Interval while the full charge is held.</summary>
+    [Theory]
+    [InlineData(1u, 3246u)]
+    [InlineData(2u, 2246u)]
+    public void AHeldFullChargeKeepsSlashingEachInterval(uint heroId, uint skillId)
+    {
+        hero.actorData = GameData.myData = new ActorData(heroId, 1);
+        hero.actorData.actor = hero;
+        hero.actorData.elements.AddRange(new uint[] { 2, 4, 6 });
+        Object.Destroy(Spawn(1002, CampType.Enemy, 0.35f).GetComponent<AIBase>());
+        PlayerInput input = hero.GetComponent<PlayerInput>();
+        foreach (uint element in new uint[] { 2, 4, 6 }) input.SelectElement(element);
+        Assert.Equal(skillId, hero.currSkillData.skillVo.Id);
+
+        HashSet<MagicEffectBase> shots = new HashSet<MagicEffectBase>();
+        input.AttackJoystick(new Vector2(50, 0));
+        for (int frame = 0; frame < 120; frame++, Host.Step()) shots.UnionWith(Object.FindObjectsOfType<MagicEffectBase>());
+
+        Assert.True(shots.Count > 3, shots.Count + " shots");
+    }
+
     /// <summary>The tutorial's rocks give way to a Phoenix-tagged magic only.</summary>
     [Theory]
     [InlineData(new uint[] { 1, 3 }, true)]
