@@ -14,7 +14,7 @@ public class ThunderStorm : MagicEffectBase
     private void DoDamage()
     {
         float damageRange = skillVo.DamageRange * MapManager.textSize;
-        List<Actor> list = new List<Actor>();
+        List<Actor> list = CommonUtil.GetEnemys(caster);
         // Iterates backwards so entries can be skipped or removed safely.
         for (int i = list.Count - 1; i > -1; i--)
         {
