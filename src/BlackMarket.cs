@@ -60,9 +60,8 @@ public class BlackMarket : SceneItem {
 
         List<string> itemIds = new List<string>();
         List<uint> num = new List<uint>();
-        // Loops until three distinct items are picked; if fewer than three valid entries remain,
-        // it never ends.
-        while(itemIds.Count < 3) {
+        // Loops until three distinct items are picked, or no unpicked non-empty entry is left.
+        while(itemIds.Count < 3 && items.Exists(id => id != "0" && !itemIds.Contains(id))) {
             int choice = -1;
             int currHash = MathUtil.Range(0, 10000, MathRandomEnum.BlackMarket);
             int totalHash = 0;

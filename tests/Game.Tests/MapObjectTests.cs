@@ -416,6 +416,21 @@ public class MapObjectTests : DataFrames
         Assert.Superset(new HashSet<uint> { 30012, 30013, 30014 }, offered);
     }
 
+    /// <summary>Goods that leave fewer than three distinct items (an empty entry aside) fill the slots they can and hide the rest.</summary>
+    [Fact]
+    public void AStallWithTwoGoodsLeftShowsThemAndHidesTheThirdSlot()
+    {
+        BlackMarket market = Place("BlackMarket", new Vector2(104, 104)).GetComponent<BlackMarket>();
+        foreach (DropVo drop in new[] { DropCFG.items["21"], DropCFG.items["22"] })
+        {
+            drop.Reward = "0,30001,30002";
+            drop.Num = "1,1,1";
+            drop.Weights = "2000,4000,4000";
+        }
+        Assert.True(System.Threading.Tasks.Task.Run(market.UpdateShop).Wait(5000), "the roll never ends");
+        Assert.Equal(new[] { true, true, false }, market.blackMarketList.Select(slot => slot.gameObject.activeSelf));
+    }
+
     /// <summary>The old stack dropped at the hero's feet stays there until the hero steps off it and back.</summary>
     [Fact]
     public void BuyingAtAStallWhileCarryingAnotherKindLeavesTheOldStackOnTheFloorUntilTheHeroWalksOntoIt()
