@@ -56,7 +56,7 @@ public class Cast_Follow_Bouncy : Cast_Follow_Normal
             bouncy.damageActor = actorObject;
             // followTarget, level and damageActor are set before SetData so the first Update
             // already uses them.
-            bouncy.SetData(caster, skillVo, direct, magicRes);
+            bouncy.SetData(caster, skillVo, direct, magicRes, addPower);
         }
     }
 

@@ -227,6 +227,25 @@ public class CombatTests : Frames
         Assert.Equal(foes.Select(f => f.uid).OrderBy(u => u), Object.FindObjectsOfType<Cast_Follow_Bouncy>().Select(b => b.followTarget.uid).OrderBy(u => u));
     }
 
+    /// <summary>A fully charged bouncing shot (3234) hands its charge on to each ball that bounces on from a hit.</summary>
+    [Fact]
+    public void EachBounceCarriesTheChargeOfTheShot()
+    {
+        hero.actorData.elements.Add(4);
+        foreach (float x in new[] { 0.35f, 0.5f }) Object.Destroy(Spawn(1002, CampType.Enemy, x).GetComponent<AIBase>());
+        PlayerInput input = hero.GetComponent<PlayerInput>();
+        foreach (uint element in new uint[] { 2, 3, 4 }) input.SelectElement(element);
+
+        input.AttackJoystick(new Vector2(50, 0));
+        Host.Wait(1.1f);
+        input.AttackJoystick(Vector2.zero);
+        HashSet<Cast_Follow_Bouncy> balls = new HashSet<Cast_Follow_Bouncy>();
+        for (int frame = 0; frame < 120; frame++, Host.Step()) balls.UnionWith(Object.FindObjectsOfType<Cast_Follow_Bouncy>());
+
+        Assert.True(balls.Count > 2, balls.Count + " balls");
+        Assert.All(balls, ball => Assert.Equal(1f, ball.addPower));
+    }
+
     /// <summary>The charged series slashes (3246; hero 2's locked 2246, three shields a volley) fire each Interval while the full charge is held.</summary>
     [Theory]
     [InlineData(1u, 3246u)]
